@@ -1,0 +1,12 @@
+namespace NORDALIN
+{
+    /// <summary>
+    /// Ways a client can sign in to the service.
+    /// </summary>
+    public enum EcmAuthType
+    {
+        Bearer,
+        Basic,
+        Negotiate
+    }
+}

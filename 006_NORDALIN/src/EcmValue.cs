@@ -1,0 +1,10 @@
+namespace NORDALIN
+{
+    /// <summary>
+    /// A single field value, always carried as text.
+    /// </summary>
+    public class EcmValue
+    {
+        public string Value { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace ScanReviewTool
+{
+    /// <summary>
+    /// Raised for a page that was redacted automatically.
+    /// </summary>
+    public delegate void PageAutoRedactedHandler(object sender, PageAutoRedactedEventArgs eventArgs);
+}
