@@ -2,7 +2,7 @@ namespace OAuth
 {
     using Microsoft.Web.WebView2.Core;
     using Microsoft.Web.WebView2.WinForms;
-    using MIVITIX_UI;
+    using OCL_UI;
     using System;
     using System.ComponentModel;
     using System.Linq;

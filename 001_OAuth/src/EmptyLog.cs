@@ -1,4 +1,4 @@
-using MIVITIX_Logging;
+using OCL_Logging;
 
 namespace OAuth
 {

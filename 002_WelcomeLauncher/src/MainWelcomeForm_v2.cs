@@ -1,10 +1,10 @@
 using NORDALIN;
-using MIVITIX_CM_Common;
-using MIVITIX_Licensing;
-using MIVITIX_Logging;
-using MIVITIX_Persist;
-using MIVITIX_Trapeze;
-using MIVITIX_UI;
+using OCL_CM_Common;
+using OCL_Licensing;
+using OCL_Logging;
+using OCL_Persist;
+using OCL_Trapeze;
+using OCL_UI;
 using RapidRedact;
 using RapidRedact.Processes;
 using RapidRedact.Reporting.Browser;
@@ -479,7 +479,7 @@ namespace WelcomeLauncher
             _contextMenuLastClosedWhen = DateTime.Now;
         }
 
-        private void MainPresenter_ViewChangeEvent(object sender, MIVITIX_UI.Events.ViewChangeEventArgs e)
+        private void MainPresenter_ViewChangeEvent(object sender, OCL_UI.Events.ViewChangeEventArgs e)
         {
             try
             {

@@ -1,7 +1,7 @@
-using MIVITIX_Logging;
-using MIVITIX_Persist;
-using MIVITIX_UI;
-using MIVITIX_Trapeze;
+using OCL_Logging;
+using OCL_Persist;
+using OCL_UI;
+using OCL_Trapeze;
 using RapidRedact;
 using RapidRedactSharedUI;
 using System;
@@ -25,8 +25,8 @@ namespace WelcomeLauncher
 
         private Panel _titlePanel;
         private Label _title;
-        private MIVITIX_UI.OdlButton _redactButton;
-        private MIVITIX_UI.OdlButton _threeDotButton;
+        private OCL_UI.OdlButton _redactButton;
+        private OCL_UI.OdlButton _threeDotButton;
         private ContextMenuStrip _threeDotMenu;
         private ToolStripMenuItem _showUnredactedMenuItem;
         private ToolStripMenuItem _showBeingRedactedMenuItem;
@@ -40,7 +40,7 @@ namespace WelcomeLauncher
         private ProjectViewSummaryTile _processedTile;
         private Panel _listTitlePanel;
         private Label _listTitle;
-        private MIVITIX_UI.OdlListView _listView;
+        private OCL_UI.OdlListView _listView;
 
         private readonly MessageBoxNotifier _notifier;
         private readonly Timer _timer;
@@ -258,7 +258,7 @@ namespace WelcomeLauncher
             imageList1.Images.Add(image, Color.Transparent);
             imageList1.Images.Add(image, Color.Transparent);
 
-            _threeDotButton = new MIVITIX_UI.OdlButton
+            _threeDotButton = new OCL_UI.OdlButton
             {
                 OdlButtonGroup = OdlButtonGroup.Secondary,
                 ImageList = imageList1,
@@ -268,7 +268,7 @@ namespace WelcomeLauncher
             _threeDotButton.Click += ThreeDotButton_Click;
             _titlePanel.Controls.Add(_threeDotButton);
 
-            _redactButton = new MIVITIX_UI.OdlButton
+            _redactButton = new OCL_UI.OdlButton
             {
                 OdlButtonGroup = OdlButtonGroup.Primary,
                 Name = "redactButton",

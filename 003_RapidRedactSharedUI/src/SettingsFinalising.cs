@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using OCL_Logging;
 using OCL_Trapeze;
-using OSL_Page_Numbering;
+using RenteRia;
 using OCL_UI;
 using RapidRedact;
 

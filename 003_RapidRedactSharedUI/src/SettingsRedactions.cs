@@ -2,8 +2,8 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
-using MIVITIX_Logging;
-using MIVITIX_Trapeze;
+using OCL_Logging;
+using OCL_Trapeze;
 using RapidRedact;
 
 namespace RapidRedactSharedUI
@@ -26,8 +26,8 @@ namespace RapidRedactSharedUI
             using (new LogTimer("SettingsRedactions-Constructor"))
             {
                 InitializeComponent();
-                BackColor = MIVITIX_UI.Theme.Current.Layer1BGC;
-                textToolGroupBox.BackColor = MIVITIX_UI.Theme.Current.Layer1BGC;
+                BackColor = OCL_UI.Theme.Current.Layer1BGC;
+                textToolGroupBox.BackColor = OCL_UI.Theme.Current.Layer1BGC;
                 _parent = parent;
                 _notifier = notifier;
                 _errorProvider = errorProvider;
@@ -259,7 +259,7 @@ namespace RapidRedactSharedUI
                 return false;
             }
             showAutoRedactionsCheckBox.Enabled = true;
-            showAutoRedactionsCheckBox.Font = MIVITIX_UI.Theme.Current.TextFont;
+            showAutoRedactionsCheckBox.Font = OCL_UI.Theme.Current.TextFont;
             showAutoRedactionsCheckBox.Text = _savedAutoRedactionsText;
             return Settings.ShowAutoRedactionDialog;
         }
@@ -271,7 +271,7 @@ namespace RapidRedactSharedUI
             templatesPathBrowseButton.Enabled = enabled;
             if (enabled)
             {
-                templatesPathTextBox.Font = MIVITIX_UI.Theme.Current.TextFont;
+                templatesPathTextBox.Font = OCL_UI.Theme.Current.TextFont;
             }
             else
             {
@@ -341,7 +341,7 @@ namespace RapidRedactSharedUI
         {
             Log.Verbose("SettingsRedactions_Load", 1);
             SetControlsFromSettings();
-            labelTitle.Font = MIVITIX_UI.Theme.Current.Heading2Font;
+            labelTitle.Font = OCL_UI.Theme.Current.Heading2Font;
             // IsValid may run before Load. The flag makes it load the settings itself in that
             // case.
             _loaded = true;
@@ -571,7 +571,7 @@ namespace RapidRedactSharedUI
             }
         }
 
-        static FontFamily GetFontFamily(MIVITIX_UI.OdlComboBoxSimple comboBox)
+        static FontFamily GetFontFamily(OCL_UI.OdlComboBoxSimple comboBox)
         {
             FontFamily fontFamily = comboBox.SelectedItem as FontFamily;
             if (fontFamily == null)

@@ -7,6 +7,7 @@ namespace NORDALIN
     {
         Bearer,
         Basic,
-        Negotiate
+        Negotiate,
+        OAuthImplicit
     }
 }

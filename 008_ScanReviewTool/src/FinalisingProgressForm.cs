@@ -13,7 +13,7 @@ using RapidRedactSharedUI;
 using RapidRedact;
 using OCL_Logging;
 
-using OSL_Page_Numbering;
+using RenteRia;
 
 #endregion
 

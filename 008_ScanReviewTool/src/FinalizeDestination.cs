@@ -12,8 +12,8 @@ namespace ScanReviewTool {
 	using RapidRedact;
 	using RapidRedact.Reporting;
 	using RapidRedactShared;
-	using MIVITIX_UI;
-	using Log = MIVITIX_Logging.Log;
+	using OCL_UI;
+	using Log = OCL_Logging.Log;
 	using SharedResources = RapidRedactSharedUI.SharedResources;
 
 	public class FinalizeDestination : UserControl {
@@ -60,11 +60,11 @@ namespace ScanReviewTool {
 		private ToolStripMenuItem _autoOpenMenuItem;
 
 		//remembered values
-		private readonly MIVITIX_Persist.StickyBool _rememberedSearchable;
-		private readonly MIVITIX_Persist.StickyBool _rememberedTiffFormat;
-		private readonly MIVITIX_Persist.StickyString _rememberedRedactedOutputDefinition;
-		private readonly MIVITIX_Persist.StickyString _rememberedReportTypeCode;
-		private readonly MIVITIX_Persist.StickyString _rememberedDestination;
+		private readonly OCL_Persist.StickyBool _rememberedSearchable;
+		private readonly OCL_Persist.StickyBool _rememberedTiffFormat;
+		private readonly OCL_Persist.StickyString _rememberedRedactedOutputDefinition;
+		private readonly OCL_Persist.StickyString _rememberedReportTypeCode;
+		private readonly OCL_Persist.StickyString _rememberedDestination;
 
 		// display names
 		private const string _fileDisplayName = "File System";
@@ -89,18 +89,18 @@ namespace ScanReviewTool {
 			Job = job;
 
 			// remembered values
-			_rememberedSearchable = new MIVITIX_Persist.StickyBool(
+			_rememberedSearchable = new OCL_Persist.StickyBool(
 				"Searchable Redacted Output",
 				RapidRedact.Settings.RetainOcrText);
 			// The key includes the output kind, so each of the redacted, audit, working and report
 			// panels remembers its own format and destination.
-			_rememberedTiffFormat = new MIVITIX_Persist.StickyBool(
+			_rememberedTiffFormat = new OCL_Persist.StickyBool(
 				string.Format("Finalize {0} TIFF Format", output),
 				defaultValue: false);
-			_rememberedRedactedOutputDefinition = new MIVITIX_Persist.StickyString(
+			_rememberedRedactedOutputDefinition = new OCL_Persist.StickyString(
 				"Last Redacted Output Definition",
 				defaultValue: null);
-			_rememberedReportTypeCode = new MIVITIX_Persist.StickyString(
+			_rememberedReportTypeCode = new OCL_Persist.StickyString(
 				"Last Report Type Code",
 				defaultValue: RapidRedact.Reporting.ReportType.GetAll().First().Code);
 			string destinationDisplayName = GetDisplayName(DestinationMedia.File);
@@ -110,7 +110,7 @@ namespace ScanReviewTool {
 			if(job is ContentManagerReviewJob) {
 				destinationDisplayName = GetDisplayName(DestinationMedia.ContentManager);
 			}
-			_rememberedDestination = new MIVITIX_Persist.StickyString(
+			_rememberedDestination = new OCL_Persist.StickyString(
 				string.Format("Finalize {0} Destination", output),
 				defaultValue: destinationDisplayName);
 

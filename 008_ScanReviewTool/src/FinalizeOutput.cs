@@ -1,5 +1,5 @@
 using OCL_Persist;
-using BeldaNor;
+using RapidRedact;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -217,7 +217,7 @@ namespace ScanReviewTool
 
             // The expand button is still created and wired up when hidden, so layout code can
             // always rely on it.
-            if (!BeldaNor.Settings.Experimental)
+            if (!RapidRedact.Settings.Experimental)
             {
                 _expandButton.Visible = false;
             }

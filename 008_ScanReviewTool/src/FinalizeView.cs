@@ -1,5 +1,5 @@
 using OCL_UI;
-using BeldaNor;
+using RapidRedact;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;

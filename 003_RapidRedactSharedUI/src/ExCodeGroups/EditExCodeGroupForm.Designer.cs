@@ -30,19 +30,19 @@ namespace RapidRedactSharedUI.ExCodeGroups
 		{
 			this.components = new System.ComponentModel.Container();
 			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(EditExCodeGroupForm));
-			this.menuNameLabel = new MIVITIX_UI.GarneroLabel();
-			this.groupNameTextBox = new MIVITIX_UI.GarneroTextBoxSimple();
+			this.menuNameLabel = new OCL_UI.OdlLabel();
+			this.groupNameTextBox = new OCL_UI.OdlTextBoxSimple();
 			this.menuTreeView = new System.Windows.Forms.TreeView();
 			this.imageList = new System.Windows.Forms.ImageList(this.components);
-			this.addButton = new MIVITIX_UI.GarneroButton();
-			this.editButton = new MIVITIX_UI.GarneroButton();
-			this.moveUpButton = new MIVITIX_UI.GarneroButton();
-			this.moveLeftButton = new MIVITIX_UI.GarneroButton();
-			this.moveRightButton = new MIVITIX_UI.GarneroButton();
-			this.moveDownButton = new MIVITIX_UI.GarneroButton();
-			this.deleteButton = new MIVITIX_UI.GarneroButton();
-			this.okButton = new MIVITIX_UI.GarneroButton();
-			this.cancelButton = new MIVITIX_UI.GarneroButton();
+			this.addButton = new OCL_UI.OdlButton();
+			this.editButton = new OCL_UI.OdlButton();
+			this.moveUpButton = new OCL_UI.OdlButton();
+			this.moveLeftButton = new OCL_UI.OdlButton();
+			this.moveRightButton = new OCL_UI.OdlButton();
+			this.moveDownButton = new OCL_UI.OdlButton();
+			this.deleteButton = new OCL_UI.OdlButton();
+			this.okButton = new OCL_UI.OdlButton();
+			this.cancelButton = new OCL_UI.OdlButton();
 			this.AddNodeContextMenu = new System.Windows.Forms.ContextMenuStrip(this.components);
 			this.addExemptionCodeToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.addSubmenuToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -111,7 +111,7 @@ namespace RapidRedactSharedUI.ExCodeGroups
 			this.addButton.IsSelected = false;
 			this.addButton.Location = new System.Drawing.Point(320, 74);
 			this.addButton.Name = "addButton";
-			this.addButton.GarneroButtonGroup = MIVITIX_UI.GarneroButtonGroup.Secondary;
+			this.addButton.OdlButtonGroup = OCL_UI.OdlButtonGroup.Secondary;
 			this.addButton.Size = new System.Drawing.Size(67, 23);
 			this.addButton.TabIndex = 5;
 			this.addButton.Text = "&Add";
@@ -124,7 +124,7 @@ namespace RapidRedactSharedUI.ExCodeGroups
 			this.editButton.IsSelected = false;
 			this.editButton.Location = new System.Drawing.Point(320, 104);
 			this.editButton.Name = "editButton";
-			this.editButton.GarneroButtonGroup = MIVITIX_UI.GarneroButtonGroup.Secondary;
+			this.editButton.OdlButtonGroup = OCL_UI.OdlButtonGroup.Secondary;
 			this.editButton.Size = new System.Drawing.Size(67, 23);
 			this.editButton.TabIndex = 6;
 			this.editButton.Text = "&Edit";
@@ -138,7 +138,7 @@ namespace RapidRedactSharedUI.ExCodeGroups
 			this.moveUpButton.IsSelected = false;
 			this.moveUpButton.Location = new System.Drawing.Point(338, 146);
 			this.moveUpButton.Name = "moveUpButton";
-			this.moveUpButton.GarneroButtonGroup = MIVITIX_UI.GarneroButtonGroup.Primary;
+			this.moveUpButton.OdlButtonGroup = OCL_UI.OdlButtonGroup.Primary;
 			this.moveUpButton.Size = new System.Drawing.Size(30, 23);
 			this.moveUpButton.TabIndex = 7;
 			this.moveUpButton.UseVisualStyleBackColor = true;
@@ -151,7 +151,7 @@ namespace RapidRedactSharedUI.ExCodeGroups
 			this.moveLeftButton.IsSelected = false;
 			this.moveLeftButton.Location = new System.Drawing.Point(321, 175);
 			this.moveLeftButton.Name = "moveLeftButton";
-			this.moveLeftButton.GarneroButtonGroup = MIVITIX_UI.GarneroButtonGroup.Primary;
+			this.moveLeftButton.OdlButtonGroup = OCL_UI.OdlButtonGroup.Primary;
 			this.moveLeftButton.Size = new System.Drawing.Size(30, 23);
 			this.moveLeftButton.TabIndex = 8;
 			this.moveLeftButton.UseVisualStyleBackColor = true;
@@ -164,7 +164,7 @@ namespace RapidRedactSharedUI.ExCodeGroups
 			this.moveRightButton.IsSelected = false;
 			this.moveRightButton.Location = new System.Drawing.Point(357, 175);
 			this.moveRightButton.Name = "moveRightButton";
-			this.moveRightButton.GarneroButtonGroup = MIVITIX_UI.GarneroButtonGroup.Primary;
+			this.moveRightButton.OdlButtonGroup = OCL_UI.OdlButtonGroup.Primary;
 			this.moveRightButton.Size = new System.Drawing.Size(30, 23);
 			this.moveRightButton.TabIndex = 9;
 			this.moveRightButton.UseVisualStyleBackColor = true;
@@ -177,7 +177,7 @@ namespace RapidRedactSharedUI.ExCodeGroups
 			this.moveDownButton.IsSelected = false;
 			this.moveDownButton.Location = new System.Drawing.Point(338, 204);
 			this.moveDownButton.Name = "moveDownButton";
-			this.moveDownButton.GarneroButtonGroup = MIVITIX_UI.GarneroButtonGroup.Primary;
+			this.moveDownButton.OdlButtonGroup = OCL_UI.OdlButtonGroup.Primary;
 			this.moveDownButton.Size = new System.Drawing.Size(30, 23);
 			this.moveDownButton.TabIndex = 10;
 			this.moveDownButton.UseVisualStyleBackColor = true;
@@ -189,7 +189,7 @@ namespace RapidRedactSharedUI.ExCodeGroups
 			this.deleteButton.IsSelected = false;
 			this.deleteButton.Location = new System.Drawing.Point(320, 267);
 			this.deleteButton.Name = "deleteButton";
-			this.deleteButton.GarneroButtonGroup = MIVITIX_UI.GarneroButtonGroup.Secondary;
+			this.deleteButton.OdlButtonGroup = OCL_UI.OdlButtonGroup.Secondary;
 			this.deleteButton.Size = new System.Drawing.Size(67, 23);
 			this.deleteButton.TabIndex = 11;
 			this.deleteButton.Text = "&Delete";
@@ -203,7 +203,7 @@ namespace RapidRedactSharedUI.ExCodeGroups
 			this.okButton.IsSelected = false;
 			this.okButton.Location = new System.Drawing.Point(231, 319);
 			this.okButton.Name = "okButton";
-			this.okButton.GarneroButtonGroup = MIVITIX_UI.GarneroButtonGroup.Primary;
+			this.okButton.OdlButtonGroup = OCL_UI.OdlButtonGroup.Primary;
 			this.okButton.Size = new System.Drawing.Size(75, 23);
 			this.okButton.TabIndex = 12;
 			this.okButton.Text = "OK";
@@ -217,7 +217,7 @@ namespace RapidRedactSharedUI.ExCodeGroups
 			this.cancelButton.IsSelected = false;
 			this.cancelButton.Location = new System.Drawing.Point(312, 319);
 			this.cancelButton.Name = "cancelButton";
-			this.cancelButton.GarneroButtonGroup = MIVITIX_UI.GarneroButtonGroup.Secondary;
+			this.cancelButton.OdlButtonGroup = OCL_UI.OdlButtonGroup.Secondary;
 			this.cancelButton.Size = new System.Drawing.Size(75, 23);
 			this.cancelButton.TabIndex = 13;
 			this.cancelButton.Text = "Cancel";
@@ -292,18 +292,18 @@ namespace RapidRedactSharedUI.ExCodeGroups
 
 		#endregion
 
-		private MIVITIX_UI.GarneroLabel menuNameLabel;
-		private MIVITIX_UI.GarneroTextBoxSimple groupNameTextBox;
+		private OCL_UI.OdlLabel menuNameLabel;
+		private OCL_UI.OdlTextBoxSimple groupNameTextBox;
 		private System.Windows.Forms.TreeView menuTreeView;
-		private MIVITIX_UI.GarneroButton addButton;
-		private MIVITIX_UI.GarneroButton editButton;
-		private MIVITIX_UI.GarneroButton moveUpButton;
-		private MIVITIX_UI.GarneroButton moveLeftButton;
-		private MIVITIX_UI.GarneroButton moveRightButton;
-		private MIVITIX_UI.GarneroButton moveDownButton;
-		private MIVITIX_UI.GarneroButton deleteButton;
-		private MIVITIX_UI.GarneroButton okButton;
-		private MIVITIX_UI.GarneroButton cancelButton;
+		private OCL_UI.OdlButton addButton;
+		private OCL_UI.OdlButton editButton;
+		private OCL_UI.OdlButton moveUpButton;
+		private OCL_UI.OdlButton moveLeftButton;
+		private OCL_UI.OdlButton moveRightButton;
+		private OCL_UI.OdlButton moveDownButton;
+		private OCL_UI.OdlButton deleteButton;
+		private OCL_UI.OdlButton okButton;
+		private OCL_UI.OdlButton cancelButton;
 		private System.Windows.Forms.ContextMenuStrip AddNodeContextMenu;
 		private System.Windows.Forms.ToolStripMenuItem addExemptionCodeToolStripMenuItem;
 		private System.Windows.Forms.ToolStripMenuItem addSubmenuToolStripMenuItem;

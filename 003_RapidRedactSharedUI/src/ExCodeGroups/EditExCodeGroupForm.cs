@@ -6,8 +6,8 @@ using System.Windows.Forms;
 using RapidRedact;
 using RapidRedact.ExCodeGroups;
 
-using MIVITIX_Persist;
-using MIVITIX_UI;
+using OCL_Persist;
+using OCL_UI;
 
 namespace RapidRedactSharedUI.ExCodeGroups
 {
@@ -22,7 +22,7 @@ namespace RapidRedactSharedUI.ExCodeGroups
 	/// </item>
 	/// </list>
 	/// </summary>
-	public partial class EditExCodeGroupForm : GarneroForm
+	public partial class EditExCodeGroupForm : OdlForm
 	{
 		private TreeNode _groupNode;
 		private bool _editEnabled;
@@ -81,7 +81,7 @@ namespace RapidRedactSharedUI.ExCodeGroups
 			var newNodeParent = GetSelectedNode();
 			if (GetDepth(newNodeParent) > MaxDepth)
 			{
-				GarneroMessageBox.Show(this, "Cannot add exemption code, you have reached the maximum menu depth.",
+				OdlMessageBox.Show(this, "Cannot add exemption code, you have reached the maximum menu depth.",
 					"Add Exemption Code");
 				return null;
 			}
@@ -108,7 +108,7 @@ namespace RapidRedactSharedUI.ExCodeGroups
 			// code but refuses a sub-menu.
 			if (GetDepth(newNodeParent) + 1 > MaxDepth)
 			{
-				GarneroMessageBox.Show(this, "Cannot add a sub-menu, you have reached the maximum menu depth.",
+				OdlMessageBox.Show(this, "Cannot add a sub-menu, you have reached the maximum menu depth.",
 					"Add Sub-menu");
 				return null;
 			}
@@ -203,7 +203,7 @@ namespace RapidRedactSharedUI.ExCodeGroups
 		{
 			if (node == _groupNode)
 			{
-				GarneroMessageBox.Show(this, "Cannot delete the whole group.", "Delete Group",
+				OdlMessageBox.Show(this, "Cannot delete the whole group.", "Delete Group",
 					MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				return;
 			}
@@ -457,7 +457,7 @@ namespace RapidRedactSharedUI.ExCodeGroups
 			if (_existingNames.Contains(name))
 			{
 				var message = $"There is already a group with the name \"{name}\"; please change the name.";
-				GarneroMessageBox.Show(this, message, "Group Name");
+				OdlMessageBox.Show(this, message, "Group Name");
 				errorProvider.SetError(groupNameTextBox, message);
 				return false;
 			}

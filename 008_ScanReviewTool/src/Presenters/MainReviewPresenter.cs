@@ -1,6 +1,6 @@
-using MIVITIX_Logging;
-using MIVITIX_UI;
-using MIVITIX_UI.Events;
+using OCL_Logging;
+using OCL_UI;
+using OCL_UI.Events;
 
 namespace ScanReviewTool.Presenters
 {
