@@ -16,7 +16,7 @@ using RapidRedact.SearchTargets;
 
 namespace RapidRedactSharedUI
 {
-	public class AutomaticRedactionsForm : OdlForm
+	public partial class AutomaticRedactionsForm : OdlForm
 	{
 		private readonly List<SearchTarget> _searchTargets;
 		private readonly List<Template> _templates = TemplateHelper.GetAll();

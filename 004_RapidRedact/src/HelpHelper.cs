@@ -1,5 +1,5 @@
 using Microsoft.Win32;
-using MIVITIX_Logging;
+using OCL_Logging;
 using System;
 using System.Diagnostics;
 using System.IO;

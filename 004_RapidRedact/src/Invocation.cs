@@ -27,7 +27,7 @@ namespace RapidRedact
 		{
 			// An IPC client channel can be registered only once per process, which is why this is
 			// done in the static constructor.
-			ChannelServices.RegisterChannel(new IpcClientChannel(), true);
+			ChannelServices.RegisterChannel(new IpcClientChannel(), false);
 		}
 
 		protected static string ProgramDirectoryPath

@@ -21,7 +21,7 @@ namespace RapidRedact
             }
             catch (Exception e)
             {
-                MIVITIX_Logging.Log.Error(e, "Error during static PDFTronHelper constructor");
+                OCL_Logging.Log.Error(e, "Error during static PDFTronHelper constructor");
             }
         }
 
@@ -34,11 +34,11 @@ namespace RapidRedact
             // touching PDFNet.
             if (!CanConvertToPdf(inputFilePath))
             {
-                MIVITIX_Logging.Log.Error("Input MS Office document type not supported");
+                OCL_Logging.Log.Error("Input MS Office document type not supported");
                 return false;
             }
 
-            using (new MIVITIX_Logging.LogTimer("PdfTronHelper-ConvertOfficeToPdf"))
+            using (new OCL_Logging.LogTimer("PdfTronHelper-ConvertOfficeToPdf"))
             {
                 try
                 {
@@ -52,20 +52,20 @@ namespace RapidRedact
                         }
                         catch (Exception e)
                         {
-                            MIVITIX_Logging.Log.Error(e, "PDFTron Convert.ToPdf failed (falling back on Convert.OfficeToPDF)");
+                            OCL_Logging.Log.Error(e, "PDFTron Convert.ToPdf failed (falling back on Convert.OfficeToPDF)");
                             pdftron.PDF.Convert.OfficeToPDF(doc, inputFilePath, null);
                         }
                         // Saved linearized so the PDF can be displayed before it has been read in
                         // full.
                         doc.Save(outputFilePath, pdftron.SDF.SDFDoc.SaveOptions.e_linearized);
-                        MIVITIX_Logging.Log.Verbose("Successfully saved PDF converted from office document");
+                        OCL_Logging.Log.Verbose("Successfully saved PDF converted from office document");
                     }
 
                     return true;
                 }
                 catch (Exception ex)
                 {
-                    MIVITIX_Logging.Log.Error(ex, "Error during ConvertOfficeToPdf");
+                    OCL_Logging.Log.Error(ex, "Error during ConvertOfficeToPdf");
 
                     return false;
                 }
@@ -74,7 +74,7 @@ namespace RapidRedact
 
         public static bool CanConvertToPdf(string filePath)
         {
-            MIVITIX_Logging.Log.Verbose("PdfTronHelper-CanConvertToPdf");
+            OCL_Logging.Log.Verbose("PdfTronHelper-CanConvertToPdf");
             return IsSupportedType(Path.GetExtension(filePath));
         }
 

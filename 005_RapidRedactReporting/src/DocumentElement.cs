@@ -5,7 +5,6 @@ using System.Xml;
 using OCL_Persist;
 using OCL_Trapeze;
 
-using RapidRedact.Redactions.Storage;
 
 namespace RapidRedact.Reporting
 {

@@ -4,7 +4,6 @@ using System.Xml;
 
 using OCL_Persist;
 using OCL_Trapeze;
-using RapidRedact.Redactions.Storage;
 
 namespace RapidRedact.Reporting
 {

@@ -8,19 +8,6 @@ using OCL_Trapeze;
 namespace ScanReviewTool
 {
 
-    /// <summary>
-    /// Carries the number of a page that was redacted automatically.
-    /// </summary>
-    public class PageAutoRedactedEventArgs : EventArgs
-    {
-        public readonly int PageNum;
-
-        public PageAutoRedactedEventArgs(int pageNum)
-        {
-            PageNum = pageNum;
-        }
-    }
-
     public partial class ReviewView : UserControl, IOdlView
     {
         public event EventHandler FinalizeButton_Click;

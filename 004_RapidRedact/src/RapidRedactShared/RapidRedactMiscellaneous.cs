@@ -7,8 +7,12 @@ namespace RapidRedactShared
 public enum DocumentFormats:int
 {
 	Pdf = 0,
+	PDF = Pdf,
 	Tiff = 1,
-	DontCare = 2
+	TIFF = Tiff,
+	DontCare = 2,
+	LeaveUnchanged = DontCare,
+	None = DontCare
 };
 
 public enum DestinationMedia:int{
@@ -17,7 +21,12 @@ public enum DestinationMedia:int{
 		Printer = 2,
 		Trim = 3,
 		Ecm = 4,
-		ContentManager = 5
+		ContentManager = 5,
+		None = -1,
+		DefaultFolder = File,
+		Print = Printer,
+		TRIM = Trim,
+		ECM = Ecm
 	}
 #endregion
 }

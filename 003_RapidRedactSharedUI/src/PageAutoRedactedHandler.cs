@@ -1,4 +1,4 @@
-namespace ScanReviewTool
+namespace RapidRedactSharedUI
 {
     /// <summary>
     /// Raised for a page that was redacted automatically.

@@ -1,0 +1,45 @@
+using System.Windows.Forms;
+using OCL_Logging;
+using OCL_Trapeze;
+
+namespace RapidRedact
+{
+	public static partial class RapidRedact
+	{
+		/// <summary>
+		/// A plugin for the view, placed and sized like the placeholder that marks its place.
+		/// </summary>
+		public static TrapezePlugin MakeTrapezePlugin(Control view, Trapeze trapeze, Panel placeholder)
+		{
+			PerformTrimChecks(trapeze, view);
+			return new TrapezePlugin
+			{
+				Name = "trapezePlugin",
+				Location = placeholder.Location,
+				Size = placeholder.Size,
+				Anchor = placeholder.Anchor,
+				Dock = placeholder.Dock,
+				TabIndex = placeholder.TabIndex
+			};
+		}
+
+		/// <summary>
+		/// Called before a plugin is made: logs when the TRIM integration is licensed and chosen
+		/// but the engine cannot reach TRIM.
+		/// </summary>
+		public static void PerformTrimChecks(Trapeze trapeze, Control owner)
+		{
+			if (Feature.TrimIntegration.Licensed
+				&& Settings.ContentManagerConnection == Settings.ContentManagerConnectionType.Connect
+				&& !trapeze.TrimIsAvailable)
+			{
+				Log.Warning("The TRIM integration is licensed but TRIM is not available", 1);
+			}
+		}
+
+		public static bool TrimIsAvailable(Trapeze trapeze, TrapezePlugin plugin)
+		{
+			return plugin != null && trapeze.TrimIsAvailable;
+		}
+	}
+}

@@ -1,0 +1,68 @@
+using System.IO;
+using System.Linq;
+using OCL_CM_Common;
+using RapidRedact;
+using ScanReviewTool;
+using Xunit;
+
+namespace Tests.ContentManager
+{
+    [Collection("ContentManager")]
+    public class ContentManagerReviewJobTests : ContentManagerTestBase
+    {
+        private static ContentManagerReviewJob NewJob(long uri, string sourceFile) =>
+            new ContentManagerReviewJob(new ReviewToolCommandLine(new[] { "-origin", ContentManagerHelper.MakeContentManagerPath(uri.ToString()), "-file", sourceFile }));
+
+        [Fact]
+        public void FinalisedOutputIsStoredAsARecordRelatedToTheOriginal()
+        {
+            var job = NewJob(_original, NewFile("Letter.tif", "original"));
+            var config = ContentManagerHelper.DocumentConfig.Redacted;
+
+            var uri = job.SendOutputItem(NewFile("R - Letter.pdf", "redacted"), config.DefaultRecordTypeUri, _original, true, config);
+
+            var output = _cm.GetRelatedRecords(_original).Single();
+            Assert.Equal(uri, output.Uri);
+            Assert.Equal("R - Letter", output.Title);
+            Assert.Equal(_container, output.ContainerUri);
+            Assert.True(output.Final);
+            Assert.Equal("redacted", File.ReadAllText(_cm.ExportDocument(uri, _folder)));
+        }
+
+        [Fact]
+        public void CheckedOutWorkingRecordRefusesASecondCheckoutUntilClosed()
+        {
+            var first = NewJob(_original, NewFile("Letter.tif", "original"));
+            first.SendWorkingFile(NewFile("W - Letter.rxf", "w1"), 1, _original, ContentManagerHelper.DocumentConfig.Working, true);
+            var working = _cm.GetRelatedRecords(_original).Single().Uri;
+            Assert.True(first.UnlockWorkingFile());
+
+            var reviewer = NewJob(working, NewFile("W - Letter.rxf", "w1"));
+            var other = NewJob(working, NewFile("W - Letter.rxf", "w1"));
+            Assert.Equal(ContentManagerHelper.MakeContentManagerPath(_original.ToString()), reviewer.Origin);
+            reviewer.EnsureWorkingFileLocked();
+            Assert.Throws<CmException>(() => other.EnsureWorkingFileLocked());
+
+            reviewer.SendWorkingFile(NewFile("W - Letter.rxf", "w2"), 1, _original, ContentManagerHelper.DocumentConfig.Working, true);
+            Assert.Equal(2, _cm.GetRecord(working).Revision);
+            Assert.Throws<CmException>(() => other.EnsureWorkingFileLocked());
+
+            Assert.True(reviewer.UnlockWorkingFile());
+            other.EnsureWorkingFileLocked();
+        }
+
+        [Fact]
+        public void FinalisedItemIsUpdatedInTheProjectRecord()
+        {
+            var project = ContentManagerHelper.CreateProjectFromContainer(_container.ToString());
+            ContentManagerHelper.DocumentConfig = project.ContentManagerConfig;
+
+            NewJob(_original, NewFile("Letter.tif", "original")).UpdateProjectItemInfo(ProjectItemStatus.Complete, 3, 1, 2);
+
+            var item = ContentManagerHelper.CreateProjectFromRecord(project.SaveLocation).Items[_original.ToString()];
+            Assert.Equal(ProjectItemStatus.Complete, item.Status);
+            Assert.Equal(3, item.TotalPages);
+            Assert.Equal(2, ContentManagerHelper.GetContentManagerItem(project.SaveLocation).CurrentVersionNumber);
+        }
+    }
+}
