@@ -112,7 +112,7 @@ namespace RapidRedactSharedUI
             ecmLabel.Name = "ecmLabel";
             ecmLabel.Size = new System.Drawing.Size(85, 15);
             ecmLabel.TabIndex = 22;
-            ecmLabel.Text = "Objective ECM";
+            ecmLabel.Text = "ECM";
             // 
             // buttonRedactEcmConfig
             // 

@@ -6,7 +6,7 @@ using System.Drawing;
 using OCL_Logging;
 using OCL_UI;
 using RapidRedact;
-using RapidRedactReporting;
+using RapidRedact.Reporting;
 using RapidRedactShared;
 using OCL_TrapEze = OCL_Trapeze.TrapezePlugin;
 

@@ -986,7 +986,7 @@ namespace RapidRedact
                         switch (status)
                         {
                             case ProjectItemStatus.Unprocessed:
-                                var record = new InProgressProjectItem(document.Id, document.Name, DateTime.UtcNow, user.Name);
+                                var record = new InProgressProjectItem(document.Id, document.Name, DateTime.UtcNow, user.Name, false);
                                 project.InProgressItems.Add(documentId, record);
                                 // Returning from inside the try still runs the finally block. The
                                 // project is saved, with this item now in InProgressItems, before
@@ -1539,7 +1539,7 @@ namespace RapidRedact
                                 case ProjectItemStatus.Unprocessed:
                                     // This path stamps local time, while GetNextProjectDocumentId
                                     // stamps DateTime.UtcNow for the same kind of record.
-                                    var record = new InProgressProjectItem(document.Id, document.Name, DateTime.Now, user.Name);
+                                    var record = new InProgressProjectItem(document.Id, document.Name, DateTime.Now, user.Name, false);
                                     project.InProgressItems.Add(child.Id, record);
                                     break;
 

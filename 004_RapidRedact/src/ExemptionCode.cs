@@ -15,7 +15,5 @@ namespace RapidRedact
 		public string Code { get; }
 
 		public string Description { get; }
-
-		public override string ToString() => Code;
 	}
 }

@@ -120,9 +120,9 @@ namespace RapidRedact
 	public enum ProjectSourceType
 	{
 		FileSystem,
+		DocumentManager = FileSystem,
 		ECM,
 		Ecm = ECM,
-		ContentManager,
-		DocumentManager
+		ContentManager
 	}
 }

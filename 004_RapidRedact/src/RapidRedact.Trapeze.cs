@@ -12,6 +12,7 @@ namespace RapidRedact
 		public static TrapezePlugin MakeTrapezePlugin(Control view, Trapeze trapeze, Panel placeholder)
 		{
 			PerformTrimChecks(trapeze, view);
+			TrapezePlugin.ExemptionCodeSource = ExemptionCodeHelper.GetVisibleGroupCodes;
 			return new TrapezePlugin
 			{
 				Name = "trapezePlugin",

@@ -91,7 +91,7 @@ namespace ScanReviewTool {
 			// remembered values
 			_rememberedSearchable = new OCL_Persist.StickyBool(
 				"Searchable Redacted Output",
-				RapidRedact.Settings.RetainOcrText);
+				global::RapidRedact.Settings.RetainOcrText);
 			// The key includes the output kind, so each of the redacted, audit, working and report
 			// panels remembers its own format and destination.
 			_rememberedTiffFormat = new OCL_Persist.StickyBool(
@@ -102,7 +102,7 @@ namespace ScanReviewTool {
 				defaultValue: null);
 			_rememberedReportTypeCode = new OCL_Persist.StickyString(
 				"Last Report Type Code",
-				defaultValue: RapidRedact.Reporting.ReportType.GetAll().First().Code);
+				defaultValue: global::RapidRedact.Reporting.ReportType.GetAll().First().Code);
 			string destinationDisplayName = GetDisplayName(DestinationMedia.File);
 			if(job is EcmReviewJob) {
 				destinationDisplayName = GetDisplayName(DestinationMedia.Ecm);

@@ -7,7 +7,7 @@ using OCL_Logging;
 using OCL_Trapeze;
 using OCL_UI;
 using RapidRedact;
-using RapidRedactReporting;
+using RapidRedact.Reporting;
 
 namespace ScanReviewTool
 {

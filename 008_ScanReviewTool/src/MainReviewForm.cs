@@ -378,7 +378,7 @@ namespace ScanReviewTool
                 Log.Verbose("Opening file job.");
                 using (new LogTimer($"Loading {_job.SourcePath}"))
                 {
-                    DocumentTypes documentType = this._redactionPlugin.Open(filePath, pagesPerScreen: 1);
+                    DocumentTypes documentType = this._redactionPlugin.Open(filePath, pageNum: 1);
                     this._ispdfworkingfile = _redactionPlugin.IsPDFWorkingFile;
                     if (WindowState == FormWindowState.Minimized)
                     {
@@ -473,7 +473,7 @@ namespace ScanReviewTool
             if (this._cmd.HasTargetsFile)
             {
                 var searchTargets = GetSearchTargetsFromFile(this._cmd.TargetsFilePath);
-                this._redactionPlugin.SetAutoRedactions(searchTargets);
+                this._redactionPlugin.SetAutoRedactions(searchTargets, null);
             }
             else if (!Settings.ShowAutoRedactionDialog)
             {

@@ -770,7 +770,7 @@ namespace ScanReviewTool
             {
                 // Any failure to launch the file is shown to the user and then dropped, so the
                 // output already sent still counts as a success.
-                RapidRedact.Processes.ProcessLauncher.Show(filePath);
+                global::RapidRedact.Processes.ProcessLauncher.Show(filePath);
             }
             catch (Exception exception)
             {

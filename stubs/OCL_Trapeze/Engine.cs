@@ -12,8 +12,11 @@ namespace OCL_Trapeze
     {
         public enum DebugMessages { InconsistentPageSize }
 
-        public void InitialisePlugin(TrapezePlugin plugin, string iniFileName, string prefsRoot, string productName) =>
+        public void InitialisePlugin(TrapezePlugin plugin, string iniFileName, string prefsRoot, string productName)
+        {
+            plugin.GetPreferences().Load(prefsRoot);
             Log.Info($"Imaging plugin initialised for {productName} ({iniFileName}, {prefsRoot})");
+        }
 
         public void DisableDebugMessages(DebugMessages m) => Log.Verbose($"Imaging engine: {m} messages are not shown");
         public void DisableLogging() => Log.Info("Imaging engine logging switched off");

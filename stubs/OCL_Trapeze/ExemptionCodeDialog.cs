@@ -18,6 +18,8 @@ namespace OCL_Trapeze
         internal static List<KeyValuePair<string, TrapezeExemptionCodes>> CodeGroups() =>
             ExemptionCodeSource?.Invoke()?.ToList() ?? new List<KeyValuePair<string, TrapezeExemptionCodes>>();
 
+        private static IEnumerable<Control> Descendants(Control c) => c.Controls.Cast<Control>().SelectMany(k => new[] { k }.Concat(Descendants(k)));
+
         /// <summary>Lets the user tick the codes (and Show line); on OK the ticked codes replace <paramref name="codes"/>.</summary>
         public void ShowExemptionCodeDialog(ref TrapezeExemptionCodes codes, IntPtr hParent)
         {
@@ -25,30 +27,42 @@ namespace OCL_Trapeze
                 if (dialog.ShowDialog(FromHandle(hParent) ?? FindForm()) == DialogResult.OK) dialog.Apply(codes);
         }
 
+        private ContextMenuStrip _codeMenu;
+
         /// <summary>Shows the codes as a menu at a screen point; the chosen code, or no codes when the menu is dismissed.</summary>
         public TrapezeExemptionCodes ShowExemptionCodeMenu(WinPoint screenTopLeft, IntPtr hParent)
         {
             var result = new TrapezeExemptionCodes(false);
-            using (var menu = new ContextMenuStrip())
+            // One menu is kept for the control's life: under Mono a dialog opened after a disposed menu fails.
+            var menu = _codeMenu = _codeMenu ?? new ContextMenuStrip();
+            menu.Items.Clear();
+            var groups = CodeGroups();
+            var done = false;
+            foreach (var group in groups)
             {
-                var groups = CodeGroups();
-                var done = false;
-                foreach (var group in groups)
+                var items = groups.Count == 1 ? menu.Items : ((ToolStripMenuItem)menu.Items.Add(group.Key)).DropDownItems;
+                group.Value.GetValues(out var sources, out var replacements);
+                for (var i = 0; i < sources.Count; i++)
                 {
-                    var items = groups.Count == 1 ? menu.Items : ((ToolStripMenuItem)menu.Items.Add(group.Key)).DropDownItems;
-                    group.Value.GetValues(out var sources, out var replacements);
-                    for (var i = 0; i < sources.Count; i++)
-                    {
-                        var (code, text) = (sources[i], replacements[i]);
-                        items.Add(new ToolStripMenuItem(code, null, (s, e) => { result.Add(code, text); done = true; }) { ShortcutKeyDisplayString = text });
-                    }
+                    var (code, text) = (sources[i], replacements[i]);
+                    items.Add(new ToolStripMenuItem(code, null, (s, e) => { result.Add(code, text); done = true; }) { ShortcutKeyDisplayString = text });
                 }
-                if (menu.Items.Count == 0) menu.Items.Add("(no exemption codes)").Enabled = false;
-                menu.Closed += (s, e) => done = true;
-                menu.Show(new Point(screenTopLeft.X, screenTopLeft.Y));
-                while (!done) { Application.DoEvents(); Thread.Sleep(10); }
-                Application.DoEvents();
             }
+            if (menu.Items.Count == 0) menu.Items.Add("(no exemption codes)").Enabled = false;
+            ToolStripDropDownClosedEventHandler closed = (s, e) => done = true;
+            menu.Closed += closed;
+            // The loop below does not close the menu on a click or Escape elsewhere, so the window's controls do.
+            MouseEventHandler click = (s, e) => menu.Close();
+            KeyEventHandler escape = (s, e) => { if (e.KeyCode == Keys.Escape) menu.Close(); };
+            var window = (FromHandle(hParent) ?? this).FindForm();
+            var all = window == null ? new List<Control> { this } : new[] { window }.Concat(Descendants(window)).ToList();
+            all.ForEach(c => { c.MouseDown += click; c.KeyDown += escape; });
+            menu.Show(new Point(screenTopLeft.X, screenTopLeft.Y));
+            while (!done) { Application.DoEvents(); Thread.Sleep(10); }
+            Application.DoEvents();
+            all.ForEach(c => { c.MouseDown -= click; c.KeyDown -= escape; });
+            menu.Closed -= closed;
+            window?.Activate();
             return result;
         }
     }
@@ -62,7 +76,7 @@ namespace OCL_Trapeze
         {
             Text = "Exemption Codes";
             ClientSize = new Size(380, 420);
-            codes.GetValues(out var chosen, out var chosenTexts);
+            codes.GetValues(out var chosen, out _);
             var offered = new HashSet<string>();
             foreach (var group in groups.Concat(new[] { new KeyValuePair<string, TrapezeExemptionCodes>("Other", codes) }))
             {

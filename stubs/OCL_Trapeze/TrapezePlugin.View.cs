@@ -31,8 +31,7 @@ namespace OCL_Trapeze
         private readonly List<(ToolStripButton button, Command command, ImageTool tool)> _buttons = new List<(ToolStripButton, Command, ImageTool)>();
         private Bitmap _scaled;
         private bool _dragging, _moved;
-        private Point _down, _last, _downClient, _scrollAtDown;
-        private int _corner = -1;
+        private Point _down, _last, _downClient, _scrollAtDown, _anchor;
         private Anno _resizing;
         private List<Point> _stroke;
         private Rectangle? _rubber;
@@ -95,17 +94,22 @@ namespace OCL_Trapeze
 
         protected override void OnLayout(LayoutEventArgs e)
         {
-            if (_toolbar != null) { _toolbar.Visible = ToolbarVisible; _statusBar.Visible = StatusBarVisible; _pageList.Visible = ThumbnailPaneVisible; }
+            if (_toolbar != null) ShowBars();
             base.OnLayout(e);
+        }
+
+        private void ShowBars()
+        {
+            _toolbar.Visible = ToolbarVisible;
+            _statusBar.Visible = StatusBarVisible;
+            _pageList.Visible = ThumbnailPaneVisible;
         }
 
         private void RefreshView()
         {
             _scaled?.Dispose();
             _scaled = null;
-            _toolbar.Visible = ToolbarVisible;
-            _statusBar.Visible = StatusBarVisible;
-            _pageList.Visible = ThumbnailPaneVisible;
+            ShowBars();
             foreach (var (b, c, tool) in _buttons)
             {
                 if (c is CustomCommand custom) { b.Text = custom.CustomName; b.ToolTipText = custom.CustomName; }
@@ -114,6 +118,7 @@ namespace OCL_Trapeze
                 b.Checked = tool != ImageTool.None ? CurrentTool == tool : c != null && (IsChecked(c) || (c == Command.ShowThumbnailPane && ThumbnailPaneVisible));
             }
             var scale = ViewScale();
+            if (ZoomFit != ZoomFitTo.Factor && CurrentPage != null) _zoomFactor = scale; // zooming in or out starts from the fitted size
             _pageText.Text = CurrentPage == null ? "" : $"Page {CurrentPageNum} of {PageCount}   {scale:P0}";
             _pageList.AutoScrollMinSize = new Size(0, Pages.Count * ThumbHeight);
             _pageList.Invalidate();
@@ -285,7 +290,7 @@ namespace OCL_Trapeze
 
         /// <summary>The annotation under a page point that the Edit tool can pick: the topmost, whole-page redactions last.</summary>
         private Anno HitTest(Point p) =>
-            CurrentPage.Annos.Where(a => Shown(a) && a.Type != AnnotationTypes.Custom && Rectangle.Inflate(a.Rect.ToRectangle(), 2, 2).Contains(p)).LastOrDefault()
+            CurrentPage.Annos.LastOrDefault(a => Shown(a) && a.Type != AnnotationTypes.Custom && Rectangle.Inflate(a.Rect.ToRectangle(), 2, 2).Contains(p))
             ?? CurrentPage.Annos.LastOrDefault(a => Shown(a) && a.Type == AnnotationTypes.Custom);
 
         private void MouseDownOnPage(object sender, MouseEventArgs e)
@@ -314,11 +319,12 @@ namespace OCL_Trapeze
         private void PickForEdit(bool toggle)
         {
             var s = ViewScale();
-            _resizing = SelectedAnnos.Where(Resizable).FirstOrDefault(a => Corners(a.Rect.ToRectangle()).Any(c => Math.Abs(c.X - _down.X) * s <= Grip && Math.Abs(c.Y - _down.Y) * s <= Grip));
+            bool Near(Point c) => Math.Abs(c.X - _down.X) * s <= Grip && Math.Abs(c.Y - _down.Y) * s <= Grip;
+            _resizing = SelectedAnnos.Where(Resizable).FirstOrDefault(a => Corners(a.Rect.ToRectangle()).Any(Near));
             if (_resizing != null)
             {
                 var corners = Corners(_resizing.Rect.ToRectangle());
-                _corner = Array.FindIndex(corners, c => Math.Abs(c.X - _down.X) * s <= Grip && Math.Abs(c.Y - _down.Y) * s <= Grip);
+                _anchor = corners[(Array.FindIndex(corners, Near) + 2) % 4];
                 return;
             }
             var hit = HitTest(_down);
@@ -332,7 +338,7 @@ namespace OCL_Trapeze
 
         private void MouseMoveOnPage(object sender, MouseEventArgs e)
         {
-            if (!_dragging) return;
+            if (!_dragging || (e.Button & MouseButtons.Left) == 0) return;
             var p = ToPage(e.Location);
             switch (CurrentTool)
             {
@@ -357,9 +363,7 @@ namespace OCL_Trapeze
             if (!_moved) { PushUndo(CurrentPage); _moved = true; }
             if (_resizing != null)
             {
-                var corners = Corners(_resizing.Rect.ToRectangle());
-                var opposite = corners[(_corner + 2) % 4];
-                _resizing.Rect = ToWinRect(Rectangle.Intersect(Span(opposite, p), PageBounds));
+                _resizing.Rect = ToWinRect(Rectangle.Intersect(Span(_anchor, p), PageBounds));
                 return;
             }
             foreach (var a in moving)

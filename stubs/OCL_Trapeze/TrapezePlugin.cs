@@ -669,6 +669,7 @@ namespace OCL_Trapeze
                         e.Graphics.DrawImage(bmp, area.Left, area.Top, (int)(bmp.Width * scale), (int)(bmp.Height * scale));
                     }
                     e.HasMorePages = next < Pages.Count;
+                    OnProgress(100 * next / Pages.Count);
                 };
                 doc.Print();
             }

@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
+using Microsoft.Win32;
 
 namespace OCL_Trapeze
 {
@@ -94,8 +95,8 @@ namespace OCL_Trapeze
             sourceCodes = new List<string>(Sources);
             replacementCodes = new List<string>(Replacements);
         }
-        /// <summary>The text drawn on a redaction: the replacement codes, comma separated.</summary>
-        public override string ToString() => string.Join(", ", Replacements);
+        /// <summary>The text drawn on a redaction: the codes, comma separated.</summary>
+        public override string ToString() => string.Join(", ", Sources);
         internal TrapezeExemptionCodes Copy()
         {
             var c = new TrapezeExemptionCodes(ShowLine);
@@ -184,7 +185,20 @@ namespace OCL_Trapeze
         public CompressionWarningLevels ShowLossyWarningForInsertedFilePages { get; set; }
         public ColourType PdfColorType { get; set; } = ColourType.RGB24;
         public bool RemovePageOCRText { get; set; } = true;
-        public bool KeyPagingEnabled { get; set; } = true;
+        private string _registryRoot;
+        private bool _keyPagingEnabled = true;
+        public bool KeyPagingEnabled
+        {
+            get => _keyPagingEnabled;
+            set { _keyPagingEnabled = value; if (_registryRoot != null) using (var key = Registry.CurrentUser.CreateSubKey(_registryRoot)) key.SetValue(nameof(KeyPagingEnabled), value ? 1 : 0); }
+        }
+        /// <summary>Takes the preferences the user changes from a key under HKEY_CURRENT_USER and keeps later changes there.</summary>
+        internal void Load(string registryRoot)
+        {
+            _registryRoot = registryRoot;
+            using (var key = Registry.CurrentUser.OpenSubKey(registryRoot))
+                _keyPagingEnabled = (int)(key?.GetValue(nameof(KeyPagingEnabled)) ?? 1) != 0;
+        }
         public int Resolution { get; private set; } = 200;
         public void SetCompression(CompressionColorLevel level, int method) => Compressions[level] = (CompressionMethod)method;
         public void SetResolution(int resolution, MeasurementUnits units) { if (resolution > 0) Resolution = resolution; }

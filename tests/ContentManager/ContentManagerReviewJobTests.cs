@@ -11,7 +11,8 @@ namespace Tests.ContentManager
     public class ContentManagerReviewJobTests : ContentManagerTestBase
     {
         private static ContentManagerReviewJob NewJob(long uri, string sourceFile) =>
-            new ContentManagerReviewJob(new ReviewToolCommandLine(new[] { "-origin", ContentManagerHelper.MakeContentManagerPath(uri.ToString()), "-file", sourceFile }));
+            new ContentManagerReviewJob(new ReviewToolCommandLine(new[] { "/job:1", "/source:Document", "/file:" + sourceFile,
+                "/origin:" + ContentManagerHelper.MakeContentManagerPath(uri.ToString()) }));
 
         [Fact]
         public void FinalisedOutputIsStoredAsARecordRelatedToTheOriginal()

@@ -10,6 +10,7 @@ using Xunit;
 
 namespace Tests.Core
 {
+    [Collection("Settings registry")]
     public class CoreTests
     {
         private const string SettingsKey = @"Software\RapidRedact\Settings";

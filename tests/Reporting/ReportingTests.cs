@@ -11,6 +11,7 @@ using Xunit;
 
 namespace Tests.Reporting
 {
+    [Collection("Settings registry")]
     public class ReportingTests : IDisposable
     {
         private const string DocA = @"<?xml version=""1.0"" encoding=""utf-8""?>
@@ -91,13 +92,8 @@ namespace Tests.Reporting
         [Fact]
         public void HtmlReportsAreWrittenWithTheStyleSheet()
         {
-            string css = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "reportStyles.css"));
-            // The test runner shadow-copies assemblies without the files beside them; put the style sheet back beside ours.
-            string beside = Path.Combine(Path.GetDirectoryName(typeof(Report).Assembly.Location), "reportStyles.css");
-            if (!File.Exists(beside))
-            {
-                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "reportStyles.css"), beside);
-            }
+            string cssPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "reportStyles.css");
+            string css = File.ReadAllText(cssPath);
             foreach (var type in ReportType.GetAll().Where(t => t.Formats.Contains(ReportFormat.Html)))
             {
                 Assert.Contains(css, Write(type.MakeReport(), ReportFormat.Html, type.MultiDocument ? new[] { "a", "b" } : new[] { "a" }));
@@ -161,7 +157,7 @@ namespace Tests.Reporting
                 {
                     if (oldPath == null)
                     {
-                        key.DeleteValue("ReportDataFolderPath");
+                        key.DeleteValue("ReportDataFolderPath", false);
                     }
                     else
                     {

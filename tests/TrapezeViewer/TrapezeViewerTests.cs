@@ -145,5 +145,28 @@ namespace Tests.TrapezeViewer
             button.PerformClick();
             Assert.Equal(1, raised);
         }
+    
+        [Fact]
+        public void TheKeyPagingPreferenceIsKeptForTheNextPluginAndLetsArrowKeysTurnPages()
+        {
+            var root = @"Software\ViewerTests\" + Guid.NewGuid().ToString("N");
+            try
+            {
+                new OCL_Trapeze.Trapeze().InitialisePlugin(_plugin, "ReviewPlugin.ini", root, "Tests");
+                _plugin.GetPreferences().KeyPagingEnabled = false;
+                Key(Keys.Down);
+                Assert.Equal(1, _plugin.CurrentPageNum);
+
+                using (var next = new TrapezePlugin())
+                {
+                    new OCL_Trapeze.Trapeze().InitialisePlugin(next, "WelcomePlugin.ini", root, "Tests");
+                    Assert.False(next.GetPreferences().KeyPagingEnabled);
+                }
+                _plugin.GetPreferences().KeyPagingEnabled = true;
+                Key(Keys.Down);
+                Assert.Equal(2, _plugin.CurrentPageNum);
+            }
+            finally { Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(root, false); }
+        }
     }
 }

@@ -58,8 +58,6 @@ namespace RapidRedact
 					yield return match;
 			}
 		}
-
-		public override string ToString() => Name;
 	}
 
 	/// <summary>

@@ -1,0 +1,120 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading.Tasks;
+using NORDALIN;
+using RapidRedact;
+using Xunit;
+
+namespace Tests.EcmCore
+{
+    /// <summary>
+    /// EcmHelper against the ECM server stand-in on a free port, signed in as the account running the
+    /// tests. EcmHelper is static, so these tests run one at a time.
+    /// </summary>
+    [Collection("EcmHelper")]
+    public class EcmHelperTests : IDisposable
+    {
+        private readonly string _dir = Path.Combine(Path.GetTempPath(), "ecmcore-" + Guid.NewGuid().ToString("N"));
+        private readonly EcmServer.EcmServer _server;
+
+        public EcmHelperTests()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            _server = new EcmServer.EcmServer(Path.Combine(_dir, "repository"), port);
+            _server.Start();
+            EcmHelper.EcmInstance = new NORDALIN.Ecm(new EcmParams(_server.Url));
+        }
+
+        public void Dispose()
+        {
+            EcmHelper.EcmInstance = null;
+            _server.Dispose();
+            Directory.Delete(_dir, true);
+        }
+
+        private string LocalFile(string name, string text)
+        {
+            var path = Path.Combine(_dir, name);
+            File.WriteAllText(path, text);
+            return path;
+        }
+
+        [Fact]
+        public async Task DocumentIsDownloadedToATempFileForReview()
+        {
+            var id = _server.Import(LocalFile("letter.txt", "Dear Sir"));
+
+            var path = await EcmHelper.MakeDocumentFile(id);
+
+            Assert.Equal("letter.txt", Path.GetFileName(path));
+            Assert.Equal("Dear Sir", File.ReadAllText(path));
+            Assert.Equal(id, EcmHelper.GetObjectId(EcmHelper.MakeEcmPath(id, "dvA3")));
+            await Assert.ThrowsAsync<Exception>(() => EcmHelper.MakeDocumentFile("fA1"));
+        }
+
+        [Fact]
+        public async Task ProjectFromAFolderListsItsDocuments()
+        {
+            var letter = _server.Import(LocalFile("letter.pdf", "pages"));
+            var interview = _server.Import(LocalFile("interview.MP4", "video"));
+
+            var project = await EcmHelper.CreateProjectFromEcmFolder("fA1");
+
+            Assert.Equal(new[] { "Documents (fA1)", "ECM" }, new[] { project.Title, project.SourceName });
+            Assert.Equal(new[] { letter, interview }, project.Items.Keys.OrderBy(k => k == interview));
+            Assert.Equal(ProjectItemStatus.Unredacted, project.Items[letter].Status);
+            Assert.Equal("letter", project.Items[letter].EcmDocument.Name);
+            Assert.Equal(ProjectItemStatus.Unsupported, project.Items[interview].Status);
+        }
+
+        [Fact]
+        public async Task ProjectItemStatusIsUpdatedUnderTheProjectDocumentsLock()
+        {
+            var letter = _server.Import(LocalFile("letter.pdf", "pages"));
+            var project = await EcmHelper.CreateProjectFromEcmFolder("fA1");
+            project.DefaultSaveLocation = "fA1";
+            await EcmHelper.LoadRedactDefinitions();
+            var projectDocumentId = await EcmHelper.SaveProjectToEcmDocument(project);
+            Assert.True(await EcmHelper.IsEcmDocumentRedactProject(projectDocumentId));
+
+            // As the Review Tool marks a finalised item.
+            var locked = await EcmHelper.LockProject(projectDocumentId);
+            Assert.Throws<EcmException>(() => EcmHelper.EcmInstance.CreateDocumentVersion(projectDocumentId, "Other"));
+            locked.Items[letter].Status = ProjectItemStatus.Complete;
+            locked.Items[letter].TotalRedactions = 4;
+            EcmHelper.ReleaseLockWithSave(locked);
+
+            var loaded = await EcmHelper.CreateProjectFromEcmDocumentId(projectDocumentId);
+            Assert.Equal(new[] { project.Id, projectDocumentId, projectDocumentId }, new[] { loaded.Id, loaded.SaveLocation, loaded.EcmIntegrationConfig.ProjectDocumentId });
+            Assert.Equal(2, loaded.EcmDocument.CurrentVersionNumber);
+            Assert.Equal(ProjectItemStatus.Redacted, loaded.Items[letter].Status);
+            Assert.Equal(4, loaded.Items[letter].TotalRedactions);
+            Assert.False(locked.HaveLock);
+        }
+
+        [Fact]
+        public async Task FinalisedOutputGoesBackLinkedToItsOriginalInTheOutputFolder()
+        {
+            var ecm = EcmHelper.EcmInstance;
+            var originalId = _server.Import(LocalFile("letter.tif", "pages"));
+            var original = await ecm.GetDocument(originalId);
+            var config = new EcmRedactDocumentConfig { OutputFolder = "Redacted", NameSuffix = " - Redacted", Publish = true };
+            await EcmHelper.LoadRedactDefinitions();
+
+            var id = await EcmHelper.SaveDocument(original, LocalFile("out.pdf", "redacted"), config, EcmHelper.GetDefinitionId(EcmHelper.RedactedDefinitionName));
+
+            var output = await ecm.GetDocument(id);
+            var folder = await ecm.GetFolder(output.Parent.Id);
+            Assert.Equal(new[] { "letter - Redacted", "pdf", "Redacted", "fA1" }, new[] { output.Name, output.Extension, folder.Name, folder.Parent.Id });
+            Assert.Equal(EcmHelper.RedactDocumentType.Redacted, await EcmHelper.GetRedactDocumentTypeFromDefinitionId(output.Definition.Id));
+            var link = (await ecm.GetDocumentLinks(originalId)).Single();
+            Assert.Equal(new[] { id, await EcmHelper.GetRedactOutputLinkTypeId() }, new[] { link.Target.Id, link.LinkType.Id });
+        }
+    }
+}
