@@ -262,6 +262,7 @@ namespace WelcomeLauncher
                     {
                         var project = Project.Load(persistedProjectFilePath);
                         var projectView = new ProjectView(project);
+                        projectView.ProjectItemActivated += ProjectView_ItemActivated;
                         projectView.ProjectStartRedacting += ProjectView_StartRedacting;
                         _mainPresenter.ProjectsView.Add(projectView);
                     }

@@ -6,13 +6,18 @@ namespace RapidRedact
 {
 	public static partial class RapidRedact
 	{
+		// Every plugin of this process offers the visible exemption-code groups in its code dialog and menu.
+		static RapidRedact()
+		{
+			TrapezePlugin.ExemptionCodeSource = ExemptionCodeHelper.GetVisibleGroupCodes;
+		}
+
 		/// <summary>
 		/// A plugin for the view, placed and sized like the placeholder that marks its place.
 		/// </summary>
 		public static TrapezePlugin MakeTrapezePlugin(Control view, Trapeze trapeze, Panel placeholder)
 		{
 			PerformTrimChecks(trapeze, view);
-			TrapezePlugin.ExemptionCodeSource = ExemptionCodeHelper.GetVisibleGroupCodes;
 			return new TrapezePlugin
 			{
 				Name = "trapezePlugin",

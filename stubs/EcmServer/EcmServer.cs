@@ -30,6 +30,7 @@ namespace EcmServer
             'dotdA12': { 'Id': 'dotdA12', 'Type': 'definition', 'InternalName': 'redact:type:workingdoc' },
             'dotdA13': { 'Id': 'dotdA13', 'Type': 'definition', 'InternalName': 'redact:type:reportdoc' },
             'dotdA14': { 'Id': 'dotdA14', 'Type': 'definition', 'InternalName': 'redact:type:projectdoc' },
+            'dotfA15': { 'Id': 'dotfA15', 'Type': 'definition', 'InternalName': 'file' },
             'dsltA7': { 'Id': 'dsltA7', 'Type': 'linktype', 'Name': 'Redact project' },
             'dsltA8': { 'Id': 'dsltA8', 'Type': 'linktype', 'Name': 'Rendition' },
             'dsltA10': { 'Id': 'dsltA10', 'Type': 'linktype', 'Name': 'Redact output' } } }";
@@ -95,14 +96,20 @@ namespace EcmServer
         }
 
         /// <summary>
-        /// Adds a local file as a new document in the root folder, uploaded by the first user.
+        /// Adds a local file as a new document in the root folder (or in the folder or file given),
+        /// uploaded by the first user.
         /// </summary>
-        public string Import(string filePath)
+        public string Import(string filePath, string parentId = "fA1")
         {
             var query = new NameValueCollection { ["name"] = Path.GetFileNameWithoutExtension(filePath), ["extension"] = Path.GetExtension(filePath).TrimStart('.') };
             var user = Items.Values().First(i => (string)i["Type"] == "user");
-            return (string)Upload(Item("fA1"), query, File.ReadAllBytes(filePath), (JObject)user)["Id"];
+            return (string)Upload(Item(parentId), query, File.ReadAllBytes(filePath), (JObject)user)["Id"];
         }
+
+        /// <summary>
+        /// Adds a file (a record, id q…) in the root folder; the documents imported into it are its inputs.
+        /// </summary>
+        public string AddFile(string name) => (string)Add("file", "qA", new JObject { ["Name"] = name, ["Parent"] = Ref("fA1"), ["Definition"] = Ref("dotfA15") })["Id"];
 
         private void Handle(HttpListenerContext context)
         {

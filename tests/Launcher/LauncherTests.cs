@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using OCL_UI;
 using RapidRedact;
 using WelcomeLauncher;
@@ -67,7 +69,7 @@ namespace Tests.Launcher
                 Assert.Null(presenter.CurrentView);
 
                 presenter.SetOdlMainForm(form);
-                var told = new System.Collections.Generic.List<IOdlView>();
+                var told = new List<IOdlView>();
                 presenter.ViewChangeEvent += (s, e) => told.Add(e.View);
                 presenter.ChangeView(presenter.WelcomeView);
                 presenter.ChangeView(presenter.ProjectsView);
@@ -92,7 +94,7 @@ namespace Tests.Launcher
 
             var list = presenter.ProjectsView.ProjectViews.Single().Controls.OfType<OdlListView>().Single();
             Assert.Equal(new[] { "a.pdf", "b.docx", "c.tif" },
-                list.Items.Cast<System.Windows.Forms.ListViewItem>().Select(i => i.SubItems[1].Text).OrderBy(n => n));
+                list.Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text).OrderBy(n => n));
         }
     }
 }
