@@ -23,11 +23,11 @@ namespace RapidRedact
 			foreach (var arg in args)
 			{
 				var colon = arg.IndexOf(':');
-				var name = colon < 0 ? arg.Substring(1) : arg.Substring(1, colon - 1);
+				var name = !arg.StartsWith("/") ? null : colon < 0 ? arg.Substring(1) : arg.Substring(1, colon - 1);
 				var value = colon < 0 ? null : arg.Substring(colon + 1);
 				var isValue = Array.Exists(ValueNames, n => n.Equals(name, StringComparison.OrdinalIgnoreCase));
 				var isFlag = Array.Exists(FlagNames, n => n.Equals(name, StringComparison.OrdinalIgnoreCase));
-				if (!arg.StartsWith("/") || !(isValue || isFlag))
+				if (!(isValue || isFlag))
 					throw new CommandLineException($"Unknown argument \"{arg}\".");
 				if (isValue && string.IsNullOrEmpty(value) || isFlag && value != null)
 					throw new CommandLineException(isValue ? $"\"/{name}\" needs a value." : $"\"/{name}\" takes no value.");

@@ -154,7 +154,7 @@ namespace RapidRedact
 		public static string FloatingToolbarLocation => GetString(nameof(FloatingToolbarLocation), "bottom");
 		public static string RedactedPageText { get => GetString(nameof(RedactedPageText), "Page Redacted"); set => Set(nameof(RedactedPageText), value); }
 		public static string RedactLanguageLocaleCode { get => GetString(nameof(RedactLanguageLocaleCode), "Default"); set => Set(nameof(RedactLanguageLocaleCode), value); }
-		public static string SharedStampsFilePath => GetString(nameof(SharedStampsFilePath), "");
+		public static string SharedStampsFilePath => GetString(nameof(SharedStampsFilePath), null);
 		public static string TemplateFolderPath { get => GetString(nameof(TemplateFolderPath), ""); set => Set(nameof(TemplateFolderPath), value); }
 		public static string TextRedactionFontName { get => GetString(nameof(TextRedactionFontName), "Arial"); set => Set(nameof(TextRedactionFontName), value); }
 		public static string WatermarkText { get => GetString(nameof(WatermarkText), DefaultWatermarkText); set => Set(nameof(WatermarkText), value); }

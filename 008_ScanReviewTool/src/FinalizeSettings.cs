@@ -3,39 +3,37 @@ using OCL_Trapeze;
 
 namespace ScanReviewTool
 {
+    /// <summary>
+    /// A quality of finalised output, valued in dots per inch.
+    /// </summary>
     public enum FinalizeQuality
     {
-        Low,
-        Medium,
-        High
+        Medium = 200
     }
 
     /// <summary>
-    /// The engine preferences for a colour and quality of finalised output: lower qualities
-    /// compress greyscale and colour pages with JPEG and use fewer dots per inch; only the high
-    /// quality dithers black and white.
+    /// The engine preferences for finalised output of a colour at a quality: greyscale and colour
+    /// pages compressed with JPEG, black and white with G4 and not dithered.
     /// </summary>
     public class FinalizeSettings
     {
         public FinalizeSettings(ColourType colorType, FinalizeQuality quality)
         {
-            var lossy = quality != FinalizeQuality.High ? CompressionMethod.JPEG : CompressionMethod.LZW;
             ColorType = colorType;
-            Dither = colorType == ColourType.BlackAndWhite && quality == FinalizeQuality.High;
-            Resolution = quality == FinalizeQuality.Low ? 150 : quality == FinalizeQuality.Medium ? 200 : 300;
+            Resolution = (int)quality;
             Compressions = new Dictionary<ColourType, CompressionMethod>
             {
                 { ColourType.BlackAndWhite, CompressionMethod.G4Fax },
-                { ColourType.GrayScale, lossy },
-                { ColourType.Color, lossy },
+                { ColourType.GrayScale, CompressionMethod.JPEG },
+                { ColourType.Color, CompressionMethod.JPEG },
                 { ColourType.PdfMono, CompressionMethod.G4Fax },
-                { ColourType.PdfGrayScale, lossy },
-                { ColourType.PdfColor, lossy }
+                { ColourType.PdfGrayScale, CompressionMethod.JPEG },
+                { ColourType.PdfColor, CompressionMethod.JPEG }
             };
         }
 
         public ColourType ColorType { get; }
-        public bool Dither { get; }
+        public bool Dither => false;
         public int Resolution { get; }
         public Dictionary<ColourType, CompressionMethod> Compressions { get; }
     }

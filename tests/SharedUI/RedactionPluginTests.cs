@@ -14,19 +14,14 @@ namespace Tests.SharedUI
 {
 	public class RedactionPluginTests : IDisposable
 	{
-		private sealed class RecordingNotifier : Notifier
+		/// <summary>Answers every message with OK; the messages are logged by Notifier.</summary>
+		private sealed class OkNotifier : Notifier
 		{
-			public readonly List<string> Messages = new List<string>();
-
-			protected override DialogResult Show(string title, string text, MessageBoxButtons buttons, MessageBoxIcon icon, MessageBoxDefaultButton defaultButton)
-			{
-				Messages.Add($"{title}: {text}");
-				return DialogResult.OK;
-			}
+			protected override DialogResult Show(string title, string text, MessageBoxButtons buttons, MessageBoxIcon icon, MessageBoxDefaultButton defaultButton) => DialogResult.OK;
 		}
 
 		private readonly string _dir = Path.Combine(Path.GetTempPath(), "sharedui-" + Guid.NewGuid().ToString("N"));
-		private readonly RecordingNotifier _notifier = new RecordingNotifier();
+		private readonly OkNotifier _notifier = new OkNotifier();
 		private readonly Form _view = new Form();
 		private TrapezePlugin _plugin;
 		private RedactionPlugin _redactionPlugin;

@@ -79,11 +79,14 @@ namespace RapidRedact.RedactPageWorkers
 		#region Coordination of all workers
 
 		/// <summary>
-		/// Tells every running worker to stop at its next step; does not wait for them.
+		/// Tells every running worker to stop at its next step, and frees their pages for new workers;
+		/// does not wait for them.
 		/// </summary>
 		public static void AbortWorkers()
 		{
 			Interlocked.Increment(ref _abortCount);
+			lock (Lock)
+				PageWorkers.Clear();
 		}
 
 		public static bool MasterWorkerRunning()
