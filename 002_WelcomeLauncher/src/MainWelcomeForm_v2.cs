@@ -1394,8 +1394,10 @@ namespace WelcomeLauncher
             {
                 projectView.ProjectStartRedacting += ProjectView_StartRedacting;
             }
-            _mainPresenter.ProjectsView.Add(projectView);
+            // The view is shown first: its first showing loads the persisted projects, which
+            // would otherwise replace this one.
             _mainPresenter.ChangeView(_mainPresenter.ProjectsView);
+            _mainPresenter.ProjectsView.Add(projectView);
 
             // bring the welcome screen back up if it is minimized
             if (WindowState == FormWindowState.Minimized)

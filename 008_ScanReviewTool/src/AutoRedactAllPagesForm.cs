@@ -9,7 +9,8 @@ namespace RapidRedactShared.Display
 {
     /// <summary>
     /// The last automatic-redaction pass before finalising: visits every page, applies the redaction
-    /// targets and template to it, and counts the redactions in the document. Cancel stops it.
+    /// targets and template to it, and counts the redactions in the document. Cancel or closing
+    /// the form stops it.
     /// </summary>
     public class AutoRedactAllPagesForm : OdlForm
     {
@@ -17,7 +18,6 @@ namespace RapidRedactShared.Display
         private readonly OdlLabel _progressLabel = new OdlLabel { Location = new Point(12, 12), Size = new Size(360, 20) };
         private readonly OdlProgressBar _progressBar = new OdlProgressBar { Location = new Point(12, 40), Size = new Size(360, 20) };
         private readonly OdlButton _cancelButton = new OdlButton { Text = "Cancel", Location = new Point(297, 72), DialogResult = DialogResult.Cancel };
-        private bool _cancelled;
 
         public AutoRedactAllPagesForm(RedactionPlugin redactionPlugin)
         {
@@ -29,7 +29,6 @@ namespace RapidRedactShared.Display
             StartPosition = FormStartPosition.CenterParent;
             Controls.AddRange(new Control[] { _progressLabel, _progressBar, _cancelButton });
             CancelButton = _cancelButton;
-            _cancelButton.Click += (s, e) => _cancelled = true;
             Shown += AutoRedactAllPagesForm_Shown;
         }
 
@@ -39,7 +38,7 @@ namespace RapidRedactShared.Display
         {
             var pageCount = _redactionPlugin.PageCount;
             _progressBar.Maximum = Math.Max(pageCount, 1);
-            for (var page = 1; page <= pageCount && !_cancelled; page++)
+            for (var page = 1; page <= pageCount && DialogResult != DialogResult.Cancel; page++)
             {
                 _progressLabel.Text = $"Redacting page {page} of {pageCount}";
                 _redactionPlugin.CurrentPageNum = page;
@@ -50,7 +49,8 @@ namespace RapidRedactShared.Display
                 _progressBar.Value = page;
                 Application.DoEvents();
             }
-            DialogResult = _cancelled ? DialogResult.Cancel : DialogResult.OK;
+            if (DialogResult != DialogResult.Cancel)
+                DialogResult = DialogResult.OK;
         }
     }
 }

@@ -96,5 +96,29 @@ namespace Tests.Launcher
             Assert.Equal(new[] { "a.pdf", "b.docx", "c.tif" },
                 list.Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text).OrderBy(n => n));
         }
+
+        [Fact]
+        public void ClosingKeepsOnlyTheProjectShownForTheNextStart()
+        {
+            // As the launcher shows one dropped folder after another, persisting them on close.
+            var presenter = new MainWelcomePresenter();
+            var first = new Project(ProjectSourceType.FileSystem, "first", _dir, false);
+            var second = new Project(ProjectSourceType.FileSystem, "second", _dir, false);
+            presenter.ProjectsView.Add(new ProjectView(first));
+            presenter.PersistProjects();
+            presenter.ProjectsView.Add(new ProjectView(second));
+            presenter.PersistProjects();
+
+            var saved = Directory.GetFiles(Project.PersistedProjectsDir, "*.redactproj");
+            try
+            {
+                Assert.Equal(new[] { second.Id }, saved.Select(path => Project.Load(path).Id));
+            }
+            finally
+            {
+                foreach (var path in saved)
+                    File.Delete(path);
+            }
+        }
     }
 }

@@ -1,3 +1,5 @@
+using System.IO;
+using System.Linq;
 using OCL_Logging;
 using OCL_Trapeze;
 using OCL_UI;
@@ -75,13 +77,17 @@ namespace WelcomeLauncher.Presenters
 
         /// <summary>
         /// Saves the projects shown to the projects folder, each under its id, so the next start
-        /// loads them again.
+        /// loads them again. Once a project is shown, the files of projects no longer shown go.
         /// </summary>
         public void PersistProjects()
         {
-            foreach (var projectView in ProjectsView.ProjectViews)
+            var savedFilePaths = ProjectsView.ProjectViews.Select(v => v.Project.SaveToDir(Project.PersistedProjectsDir)).ToList();
+            if (savedFilePaths.Any())
             {
-                projectView.Project.SaveToDir(Project.PersistedProjectsDir);
+                foreach (var filePath in Directory.GetFiles(Project.PersistedProjectsDir, "*.redactproj").Except(savedFilePaths))
+                {
+                    File.Delete(filePath);
+                }
             }
         }
 
