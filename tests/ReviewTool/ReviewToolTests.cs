@@ -50,7 +50,7 @@ namespace Tests.ReviewTool
         }
 
         [Fact]
-        public void FinalisingAWorkingFileWithTwoRedactionsWritesRedactedAuditAndWorkingCopies()
+        public void FinalisingAWorkingFileWithTwoRedactionsWritesItsCopiesIntoTheDefaultFolders()
         {
             var trapeze = new RapidRedactTrapeze();
             var plugin = RapidRedact.RapidRedact.MakeTrapezePlugin(_view, trapeze, new Panel { Size = new Size(800, 600) });
@@ -74,14 +74,15 @@ namespace Tests.ReviewTool
             var reporting = new ReportingDocument(plugin, redactionPlugin.GetSearchTargets(), redactionPlugin.Template);
             reporting.AddPage(1, plugin);
             reporting.Write(reportData);
-            var outDir = Path.Combine(_dir, "out");
-            var items = new List<IOutputItem>
-            {
-                new RedactedFile(new DestinationType(DestinationMedia.File, DocumentFormats.Tiff)),
-                new AuditCopy(new DestinationType(DestinationMedia.File, DocumentFormats.Tiff)),
-                new WorkingFile()
-            };
-            items.ForEach(i => i.Path = Path.Combine(outDir, i.MakeFileName("letter", DocumentFormats.DontCare)));
+            var outDir = Directory.CreateDirectory(Path.Combine(_dir, "out")).FullName;
+            Settings.DefaultFoldersRedactedOutputFolderPath = Settings.DefaultFoldersAuditCopyFolderPath = Settings.DefaultFoldersWorkingCopyFolderPath = outDir;
+            var redactedItem = new RedactedFile(new DestinationType(DestinationMedia.DefaultFolder, DocumentFormats.Tiff));
+            var auditItem = new AuditCopy(new DestinationType(DestinationMedia.DefaultFolder, DocumentFormats.Tiff));
+            var workingItem = new WorkingFile(DestinationMedia.DefaultFolder);
+            redactedItem.ToDefaultFolder("letter");
+            auditItem.ToDefaultFolder("letter");
+            workingItem.ToDefaultFolder("letter");
+            var items = new List<IOutputItem> { redactedItem, auditItem, workingItem };
             var working = temp.CreateFile("W - letter.rxf");
             Assert.True(redactionPlugin.SaveWorkingCopyOk(working, false));
             var job = new ScanReviewJob(new ReviewToolCommandLine(new[] { "/job:1", "/source:Document", "/file:" + tiff }));
@@ -103,8 +104,10 @@ namespace Tests.ReviewTool
                         for (var y = box.Top + 2; y < box.Bottom - 2; y += 7)
                             Assert.True(page.GetPixel(x, y).GetBrightness() < 0.2f, $"pixel {x},{y} is not filled");
             }
-            Assert.True(File.Exists(items[1].Path) && File.Exists(items[2].Path));
+            Assert.All(items, i => Assert.True(File.Exists(i.Path) && Path.GetDirectoryName(i.Path) == outDir));
+            Assert.EndsWith(".tif", redactedItem.Path);
             Assert.Equal(2, new ReportingDocument(reportData, tiff).GetRedactions().Count);
+            Settings.DefaultFoldersRedactedOutputFolderPath = Settings.DefaultFoldersAuditCopyFolderPath = Settings.DefaultFoldersWorkingCopyFolderPath = "";
         }
 
         [Fact]

@@ -55,9 +55,12 @@ namespace RapidRedact
 			return System.IO.Path.Combine(folder ?? GetStickyFolder().Value, MakeFileName(baseFileName));
 		}
 
+		/// <summary>
+		/// Remembers the folder of the file path for this kind of item.
+		/// </summary>
 		public virtual void SetDefaultFolder(string filePath)
 		{
-			GetStickyFolder().Value = filePath;
+			GetStickyFolder().Value = System.IO.Path.GetDirectoryName(filePath);
 		}
 
 		public void SetOpenFileDefault(bool defaultValue)
