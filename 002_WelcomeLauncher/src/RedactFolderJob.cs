@@ -7,13 +7,11 @@ namespace WelcomeLauncher
 {
     /// <summary>
     /// A default-folders run: the files of the input folder, redacted one at a time, with counts
-    /// of how each ended. A file stays remaining until it is marked redacted or skipped. While
-    /// scanning, files that arrive in the folder during the run join it.
+    /// of how each ended. A file stays remaining until it is marked redacted or skipped.
     /// </summary>
     public class RedactFolderJob : IDisposable
     {
         private readonly List<string> _remainingFilePaths = new List<string>();
-        private readonly FileSystemWatcher _watcher;
 
         public RedactFolderJob(string inputFolderPath, bool isScanning)
         {
@@ -24,12 +22,6 @@ namespace WelcomeLauncher
             }
 
             _remainingFilePaths.AddRange(Directory.GetFiles(inputFolderPath).OrderBy(p => p, StringComparer.OrdinalIgnoreCase));
-
-            if (isScanning)
-            {
-                _watcher = new FileSystemWatcher(inputFolderPath) { EnableRaisingEvents = true };
-                _watcher.Created += (sender, e) => { lock (_remainingFilePaths) _remainingFilePaths.Add(e.FullPath); };
-            }
         }
 
         public bool FolderExists { get; }
@@ -75,7 +67,6 @@ namespace WelcomeLauncher
 
         public void Dispose()
         {
-            _watcher?.Dispose();
         }
 
         private int IndexOf(string filePath)

@@ -48,7 +48,7 @@ namespace OCL_CM_Common
         }
 
         /// <summary>Where the databases are kept; a server given as a full path is used as it is.</summary>
-        public static string RootFolder { get; set; } =
+        public static string RootFolder { get; } =
             Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "OCL_CM");
 
         public string Id { get; }

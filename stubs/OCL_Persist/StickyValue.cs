@@ -79,22 +79,6 @@ namespace OCL_Persist
         }
     }
 
-    public class StickyInt : StickyValue
-    {
-        private readonly int _defaultValue;
-
-        public StickyInt(string name, int defaultValue) : base(name)
-        {
-            _defaultValue = defaultValue;
-        }
-
-        public int Value
-        {
-            get => int.TryParse(ReadRaw(), out int value) ? value : _defaultValue;
-            set => WriteRaw(value.ToString());
-        }
-    }
-
     /// <summary>A remembered folder. A file path set is kept as its folder; a folder that no longer
     /// exists gives the default special folder.</summary>
     public class StickyPath : StickyString

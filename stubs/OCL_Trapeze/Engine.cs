@@ -104,7 +104,7 @@ namespace OCL_Trapeze
     /// <summary>Page-level access to a TIFF: read pages, or build a new TIFF page by page (written on Dispose).</summary>
     public class TiffDocument : IDisposable
     {
-        [Flags] public enum CopyTiffFlags { None = 0 }
+        [Flags] public enum CopyTiffFlags { }
 
         private readonly List<Page> _pages;
         private readonly string _newPath;

@@ -334,8 +334,7 @@ namespace OCL_Trapeze
                     using (var font = new Font(FontFamily.GenericSansSerif, size, GraphicsUnit.Pixel))
                     {
                         var need = g.MeasureString(text, font, r.Width, format);
-                        if (plugin.ExemptionCodeSizeMethod == TrapezePlugin.ExemptionCodeSizeMethods.FontSizeFromRedactionSize
-                            && (need.Height > r.Height || need.Width > r.Width)) continue;
+                        if (need.Height > r.Height || need.Width > r.Width) continue;
                         g.DrawString(text, font, brush, r, format);
                         return;
                     }

@@ -19,7 +19,7 @@ namespace OCL_Trapeze
         public enum ImageTool { None, Drag, Edit, Rectangle, Scribble, Stamp, Text, RedactedPageAnnotation, RectAnnotation = Rectangle }
         public enum DisplayModes { BlackBox, WhiteBox }
         public enum PrintRange { All }
-        public enum ExemptionCodeSizeMethods { FontSizeFromRedactionSize, FixedFontSize }
+        public enum ExemptionCodeSizeMethods { FontSizeFromRedactionSize }
         [Flags] public enum PrintDialogFlags { None = 0, PrintToFile = 1 }
 
         internal List<Page> Pages = new List<Page>();
@@ -101,7 +101,6 @@ namespace OCL_Trapeze
         public int ThumbnailSelectionCount => Pages.Count > 0 ? 1 : 0;
         public TrapezePreferences GetPreferences() => _preferences;
         internal TrapezeExemptionCodes LastUsedExemptionCodes { get; private set; }
-        internal bool LoggingEnabled { get; private set; } = true;
 
         public ZoomFitTo ZoomFit { get => _zoomFit; set { _zoomFit = value; OnDisplayChanged(); } }
         public double ZoomFactor { get => _zoomFactor; set { _zoomFactor = value; _zoomFit = ZoomFitTo.Factor; OnDisplayChanged(); } }
@@ -118,14 +117,13 @@ namespace OCL_Trapeze
         public void ToggleRapidRedactFileFlag() => _finalOutputFlag = !_finalOutputFlag;
 
         public void ShutDown() => CloseDocument(false);
-        public void DisableLogging() => LoggingEnabled = false;
+        public void DisableLogging() { }
 
         #endregion
 
         #region Document
 
         internal Page CurrentPage => _currentPage >= 1 && _currentPage <= Pages.Count ? Pages[_currentPage - 1] : null;
-        internal string CurrentPath => _path;
 
         public void Open(string path, bool readOnly, int pageNum)
         {
@@ -407,19 +405,6 @@ namespace OCL_Trapeze
             OnDisplayChanged();
         }
 
-        /// <summary>Deletes one annotation of the current page as the user's eraser or Delete key does (the view calls this).</summary>
-        internal void DeleteAnnotation(int num)
-        {
-            ThrowIfBusy();
-            PushUndo(CurrentPage);
-            CurrentPage.Annos.RemoveAll(a => a.Num == num);
-            Selection.Remove(num);
-            if (num == LastAddedAnnotationNum) LastAddedAnnotationNum = -1;
-            DocumentChanged = true;
-            AnnotationCreatedEvent?.Invoke(this, new AnnotationCreatedEventArgs(-1));
-            OnDisplayChanged();
-        }
-
         private void ThrowIfBusy()
         {
             if (IsBusy) throw new TrapezeException(TrapezeException.Busy, "The imaging engine is busy");
@@ -557,7 +542,7 @@ namespace OCL_Trapeze
                 catch (TrapezeException ex) { ok = false; message = ex.Message; }
             }
             if (message != null) Log.Info($"Command {c.Code}: {message}");
-            LastCommandResult = new CommandResult(c.Code, ok, message);
+            LastCommandResult = new CommandResult(ok);
             CommandCompleteEvent?.Invoke(this, new CommandCompleteEventArgs(c.Code, ok));
             return ok;
         }

@@ -159,16 +159,14 @@ namespace OCL_Trapeze
 
     public class CommandResult
     {
-        internal CommandResult(int code, bool ok, string message) { CommandCode = code; CommandSucceeded = ok; Message = message; }
-        public int CommandCode { get; }
+        internal CommandResult(bool ok) { CommandSucceeded = ok; }
         public bool CommandSucceeded { get; }
-        public string Message { get; }
     }
 
     public class Stamp
     {
-        public int ID { get; set; }
-        public string Name { get; set; }
+        public int ID { get; }
+        public string Name { get; }
         public override string ToString() => Name;
     }
 
@@ -176,7 +174,7 @@ namespace OCL_Trapeze
 
     public class TrapezePreferences
     {
-        public enum CompressionWarningLevels { Never, Always }
+        public enum CompressionWarningLevels { Never }
         internal readonly Dictionary<CompressionColorLevel, CompressionMethod> Compressions = new Dictionary<CompressionColorLevel, CompressionMethod>();
         public bool TextAnnoDoubleClickShowsProperties { get; set; }
         public bool ShowBookmarksIn1PageDocs { get; set; }
@@ -222,10 +220,10 @@ namespace OCL_Trapeze
     /// <summary>A page image (32 bpp) with its resolution.</summary>
     public class Dib : IDisposable
     {
-        public Dib(int width, int height, float dpiX = 200, float dpiY = 200)
+        public Dib(int width, int height)
         {
             Bitmap = new Bitmap(width, height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
-            Bitmap.SetResolution(dpiX, dpiY);
+            Bitmap.SetResolution(200, 200);
             using (var g = Graphics.FromImage(Bitmap)) g.Clear(Color.White);
         }
         public Dib(Bitmap bitmap) { Bitmap = bitmap; }
