@@ -230,6 +230,7 @@ namespace ScanReviewTool
 
                 this._notifier.ShowError(errorTitle, exc, msg);
                 // The form is closed whenever the document fails to open.
+                this.Enabled = true; // A disabled form ignores Close under Mono.
                 this.Close();
             }
             finally
@@ -1642,7 +1643,8 @@ namespace ScanReviewTool
                             var success = await this.SaveWorkingFileOk();
                             // A failed save returns with the close already cancelled, so the user
                             // stays in the review window with the work intact.
-                            if (success) this.Close();
+                            // Posted, because a Close nested in FormClosing skips FormClosed under Mono.
+                            if (success) this.BeginInvoke(new Action(this.Close));
                             return;
 
                         default:
@@ -1801,6 +1803,7 @@ namespace ScanReviewTool
                     this._jobResult = JobResult.Complete;
                     // Cleared so that the Close below does not offer to save the working file.
                     this._hasUnsavedWork = false; // This causes FormClosing to *not* ask about saving the working file
+                    this.Enabled = true; // A disabled form ignores Close under Mono.
                     this.Close();
                 }
                 catch (Exception exc)
