@@ -387,6 +387,7 @@ namespace ScanReviewTool {
 			RefreshRedactedOutputDefinitions();
 
 			_redactedOutputSettingsCombo.SelectedIndexChanged += RedactedOutputSettingsCombo_SelectedIndexChanged;
+			_redactedOutputSettingsCombo.AddButton(new OdlButtonDefinition { Button_Click = RedactedOutputSettingsCombo_Button_Click }, true);
 
 			parent.Controls.Add(_redactedOutputSettingsCombo);
 
