@@ -85,6 +85,7 @@ namespace RapidRedactSharedUI
                 {
                     Settings.RemoveRedactedPages = fullPageRemoveRadioButton.Checked;
                     Settings.RedactedPageText = fullPageReplaceTextBox.Text;
+                    SetRemoveTextFromControls();
                     Settings.ThumbnailsInOutput = updateThumbsRadioButton.Checked;
                     Settings.AddPageNumbers = pageNumberingCheckBox.Checked;
                 }
@@ -165,6 +166,7 @@ namespace RapidRedactSharedUI
             fullPageReplaceTextBox.Text = Settings.RedactedPageText;
             GetFullPageButton().Checked = true;
             GetThumbsButton().Checked = true;
+            GetRemoveTextButton().Checked = true;
             pageNumberingCheckBox.Checked = GetAddPageNums();
         }
 

@@ -137,6 +137,7 @@ namespace Tests.SettingsPages
         [Fact]
         public void FinalizingSaveWritesFullPageAndThumbnailChoices()
         {
+            Settings.RetainOcrText = true;
             var page = Shown(new SettingsFinalising(null, new MessageBoxNotifier(null), new ErrorProvider(), new TrapezePlugin()));
             Field<TextBox>(page, "fullPageReplaceTextBox").Text = "Withheld";
             Field<RadioButton>(page, "fullPageRemoveRadioButton").Checked = true;
@@ -148,6 +149,7 @@ namespace Tests.SettingsPages
             Assert.True(Settings.RemoveRedactedPages);
             Assert.Equal("Withheld", Settings.RedactedPageText);
             Assert.False(Settings.ThumbnailsInOutput);
+            Assert.False(Settings.RetainOcrText); // unlicensed: searchable text is removed from all pages
         }
 
         [Fact]
