@@ -18,7 +18,7 @@ namespace RapidRedact
 		public static TrapezePlugin MakeTrapezePlugin(Control view, Trapeze trapeze, Panel placeholder)
 		{
 			PerformTrimChecks(trapeze, view);
-			return new TrapezePlugin
+			var plugin = new TrapezePlugin
 			{
 				Name = "trapezePlugin",
 				Location = placeholder.Location,
@@ -27,6 +27,12 @@ namespace RapidRedact
 				Dock = placeholder.Dock,
 				TabIndex = placeholder.TabIndex
 			};
+			// The default zoom of the Reviewing settings: a fit, or a percentage.
+			if (Settings.ZoomFit == TrapezePlugin.ZoomFitTo.NONE)
+				plugin.ZoomFactor = Settings.ZoomFactor / 100;
+			else
+				plugin.ZoomFit = Settings.ZoomFit;
+			return plugin;
 		}
 
 		/// <summary>

@@ -93,6 +93,7 @@ namespace Tests.SettingsPages
             Assert.Equal(TrapezePlugin.ZoomFitTo.NONE, Settings.ZoomFit);
             Assert.Equal(50f, Settings.ZoomFactor);
             Assert.True(Settings.ZoomEveryPage);
+            Assert.Equal(0.5, RapidRedact.RapidRedact.MakeTrapezePlugin(page, new RapidRedactTrapeze(), new Panel()).ZoomFactor);
 
             Field<ComboBox>(page, "zoomComboBox").SelectedIndex = -1;
             Field<ComboBox>(page, "zoomComboBox").Text = "fifty";
