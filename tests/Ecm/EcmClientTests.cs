@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading.Tasks;
 using NORDALIN;
 using Xunit;
@@ -20,12 +18,7 @@ namespace Tests.Ecm
 
         public EcmClientTests()
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            _server = new EcmServer.EcmServer(Path.Combine(_dir, "repository"), port);
-            _server.Start();
+            _server = Tests.Ecm.EcmTestServer.Start(_dir);
             _ecm = new NORDALIN.Ecm(new EcmParams(_server.Url));
         }
 

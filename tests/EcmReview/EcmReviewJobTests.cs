@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
@@ -35,12 +33,7 @@ namespace Tests.EcmReview
 
         public EcmReviewJobTests()
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            _server = new EcmServer.EcmServer(Path.Combine(_dir, "repository"), port);
-            _server.Start();
+            _server = Tests.Ecm.EcmTestServer.Start(_dir);
             EcmHelper.EcmInstance = new NORDALIN.Ecm(new EcmParams(_server.Url));
             // As the launcher hands a dropped document over: the default config, no project.
             EcmHelper.DefaultConfig = null;

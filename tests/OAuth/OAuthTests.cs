@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
 using OAuth;
@@ -42,10 +41,7 @@ namespace Tests.OAuth
 
             public SignInServer(HttpStatusCode tokenStatus)
             {
-                var probe = new TcpListener(IPAddress.Loopback, 0);
-                probe.Start();
-                Url = $"http://127.0.0.1:{((IPEndPoint)probe.LocalEndpoint).Port}";
-                probe.Stop();
+                Url = $"http://127.0.0.1:{Tests.Ecm.EcmTestServer.FreePort()}";
                 _listener.Prefixes.Add(Url + "/");
                 _listener.Start();
                 Task.Run(() =>
