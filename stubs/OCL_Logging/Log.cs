@@ -25,16 +25,11 @@ namespace OCL_Logging
         }
 
         /// <summary>The folder the log files go to, without a trailing separator.</summary>
-        public static string CurrentLogsDirectory
-        {
-            get
-            {
-                string dir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData),
-                                          "RapidRedact", "Logs");
-                Directory.CreateDirectory(dir);
-                return dir;
-            }
-        }
+        public static string CurrentLogsDirectory => _logsDirectory.Value;
+
+        private static readonly Lazy<string> _logsDirectory = new Lazy<string>(() =>
+            Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData),
+                                                   "RapidRedact", "Logs")).FullName);
 
         public static string CurrentLogFile =>
             Path.Combine(CurrentLogsDirectory, $"{ModuleName} {DateTime.Now:yyyy-MM-dd}.log");
