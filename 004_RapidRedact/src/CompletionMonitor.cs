@@ -7,11 +7,13 @@ namespace RapidRedact
 {
 	/// <summary>
 	/// Lets a Review Tool tell the launcher that a project document is finished. Notifications are
-	/// files in a folder that exists only while a monitor is open, read oldest first.
+	/// files in a folder that exists only while a monitor of this process is open, read oldest
+	/// first.
 	/// </summary>
 	public class CompletionMonitor : IDisposable
 	{
 		private static readonly string Folder = Path.Combine(Path.GetTempPath(), RapidRedact.ProductName, "Completion Notifications");
+		private static int openMonitors;
 
 		public CompletionMonitor()
 		{
@@ -20,6 +22,7 @@ namespace RapidRedact
 			{
 				File.Delete(file);
 			}
+			openMonitors++;
 			MonitorActive = true;
 		}
 
@@ -68,7 +71,10 @@ namespace RapidRedact
 			if (MonitorActive)
 			{
 				MonitorActive = false;
-				Directory.Delete(Folder, true);
+				if (--openMonitors == 0)
+				{
+					Directory.Delete(Folder, true);
+				}
 			}
 		}
 	}

@@ -351,6 +351,11 @@ namespace RapidRedact
             return string.Equals(record.Extension, ".redactproj", StringComparison.OrdinalIgnoreCase);
         }
 
+        private static bool IsRedactOutput(CmRecord record)
+        {
+            return new[] { FinalRecordTypeUri, AuditRecordTypeUri, WorkingRecordTypeUri, ReportRecordTypeUri }.Contains(record.RecordTypeUri);
+        }
+
         private static long FindRecordType(string name)
         {
             var uri = ContentManagerConnection?.FindRecordType(name) ?? 0;
@@ -358,7 +363,7 @@ namespace RapidRedact
         }
 
         /// <summary>
-        /// Track the records of the project's container that are not yet project items
+        /// Track the records of the project's container that are not yet project items, leaving out Redact's outputs
         /// </summary>
         private static bool AddNewProjectItems(Project project)
         {
@@ -369,7 +374,7 @@ namespace RapidRedact
             foreach (var record in Connection.GetContainedRecords(Convert.ToInt64(project.Originals)))
             {
                 var id = record.Uri.ToString();
-                if (record.IsContainer || IsProjectRecord(record) || project.Items.ContainsKey(id))
+                if (record.IsContainer || IsProjectRecord(record) || IsRedactOutput(record) || project.Items.ContainsKey(id))
                     continue;
 
                 var item = new ProjectItem(project, GetContentManagerItem(id))

@@ -1456,7 +1456,7 @@ namespace RapidRedact
                 if (project.IsHighVolume && IsFile(project.Tag))
                 {
                     // Process the record into we know the inputs, processed and outputs folders
-                    var file = (project.Tag as JObject).ToObject<EcmFile>();
+                    var file = project.Tag as EcmFile ?? (project.Tag as JObject).ToObject<EcmFile>();
 
                     // Iterate through inputs
                     var inputChildren = await ecm.GetCollectionChildren(Ecm.EcmCollectionType.InputContents, file.Id);

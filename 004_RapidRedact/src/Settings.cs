@@ -146,7 +146,7 @@ namespace RapidRedact
 		public static string DefaultFoldersReportFormatCode { get => GetString(nameof(DefaultFoldersReportFormatCode), "html"); set => Set(nameof(DefaultFoldersReportFormatCode), value); }
 		public static string DefaultFoldersReportTypeCode { get => GetString(nameof(DefaultFoldersReportTypeCode), "summary"); set => Set(nameof(DefaultFoldersReportTypeCode), value); }
 		public static string DefaultFoldersWorkingCopyFolderPath { get => GetString(nameof(DefaultFoldersWorkingCopyFolderPath), ""); set => Set(nameof(DefaultFoldersWorkingCopyFolderPath), value); }
-		public static string EcmRedactClientId => GetString(nameof(EcmRedactClientId), "redact");
+		public static string EcmRedactClientId => GetString(nameof(EcmRedactClientId), "redact-client");
 		public static string EcmRenditionFileType => GetString(nameof(EcmRenditionFileType), "pdf");
 		public static string EcmRenditionFormat => GetString(nameof(EcmRenditionFormat), "pdf");
 		public static string EcmServerUrl { get => GetString(nameof(EcmServerUrl), ""); set => Set(nameof(EcmServerUrl), value); }

@@ -162,10 +162,10 @@ namespace EcmServer
                             "<input type='submit' value='Sign in'/></form></body></html>";
                     var code = Guid.NewGuid().ToString("N");
                     _codes[code] = (string)user["Id"];
-                    response.Redirect($"{Url}/oauth/oob?code={code}");
+                    response.Redirect($"{Url}/auth/realms/ecm/protocol/openid-connect/oauth/oob?code={code}");
                     return "";
 
-                case "GET oauth/oob":
+                case "GET auth/realms/ecm/protocol/openid-connect/oauth/oob":
                     return "<html><body>Signed in.</body></html>";
 
                 case "POST auth/realms/ecm/protocol/openid-connect/token":

@@ -102,11 +102,16 @@ namespace OCL_CM_Common
             if (!System.IO.File.Exists(_file))
                 Save(new Store
                 {
-                    Next = 3,
+                    Next = 8,
                     RecordTypes = new List<CmRecordType>
                     {
                         new CmRecordType { Uri = 1, Name = "Document" },
                         new CmRecordType { Uri = 2, Name = "Folder", IsContainer = true },
+                        new CmRecordType { Uri = 3, Name = "Redacted Document" },
+                        new CmRecordType { Uri = 4, Name = "Audit Copy" },
+                        new CmRecordType { Uri = 5, Name = "Working Copy" },
+                        new CmRecordType { Uri = 6, Name = "Redaction Report" },
+                        new CmRecordType { Uri = 7, Name = "Redact Project" },
                     },
                 });
         }

@@ -63,6 +63,7 @@ namespace Tests.ContentManager
             Assert.Equal(ProjectItemStatus.Unprocessed, project.Items[_original.ToString()].Status);
             Assert.Equal(ProjectItemStatus.Unsupported, project.Items.Values.Single(i => i.ContentManagerItem.Title == "Interview").Status);
             Assert.True(ContentManagerHelper.IsProject(project.SaveLocation));
+            _cm.CreateRecord(ContentManagerHelper.FinalRecordTypeUri, "R - Letter", NewFile("R - Letter.pdf", "redacted"), _container, _original);
             var again = ContentManagerHelper.CreateProjectFromContainer(_container.ToString());
             Assert.Equal(project.SaveLocation, again.SaveLocation);
             Assert.Equal(2, again.Items.Count);

@@ -80,8 +80,11 @@ namespace Tests.Core
         [Fact]
         public void CompletionNotificationsReachAnOpenMonitorInOrderAndAreDroppedWithoutOne()
         {
+            var replaced = new CompletionMonitor();
             using (var monitor = new CompletionMonitor())
             {
+                // A replaced project view closes its monitor after the new view opened its own.
+                replaced.Dispose();
                 CompletionMonitor.SendNotification("ECM:doc1", false);
                 CompletionMonitor.SendNotification("ECM:doc2", false);
                 Assert.Equal("ECM:doc1", monitor.GetNotification());

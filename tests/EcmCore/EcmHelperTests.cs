@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
+using Newtonsoft.Json.Linq;
 using NORDALIN;
 using RapidRedact;
 using Xunit;
@@ -108,6 +109,37 @@ namespace Tests.EcmCore
             Assert.Equal(EcmHelper.RedactDocumentType.Redacted, await EcmHelper.GetRedactDocumentTypeFromDefinitionId(output.Definition.Id));
             var link = (await ecm.GetDocumentLinks(originalId)).Single();
             Assert.Equal(new[] { id, await EcmHelper.GetRedactOutputLinkTypeId() }, new[] { link.Target.Id, link.LinkType.Id });
+        }
+
+        [Fact]
+        public async Task OpenGovCaseFileBecomesAHighVolumeProjectOfItsInputs()
+        {
+            // A case file whose Redact Variables object names the folder of its inputs.
+            var repository = JObject.Parse(File.ReadAllText(Path.Combine(_dir, "repository", "repository.json")));
+            foreach (var item in JArray.Parse(@"[
+                { 'Id': 'dotdA16', 'Type': 'definition', 'InternalName': 'ois:type:opengovfile' },
+                { 'Id': 'fdA30', 'Type': 'field', 'InternalName': 'redact:field:variables' },
+                { 'Id': 'fdA31', 'Type': 'field', 'InternalName': 'redact:field:inputcontainer' },
+                { 'Id': 'fA34', 'Type': 'folder', 'Name': 'Inputs', 'Parent': { 'Id': 'fA1', 'Type': 'folder' } },
+                { 'Id': 'eoA33', 'Type': 'electronicobject', 'Parent': { 'Id': 'fA1', 'Type': 'folder' },
+                  '_Catalogue': [ { 'FieldValues': [ { 'Field': { 'Id': 'fdA31' }, 'Values': [ { 'Value': 'fA34' } ] } ] } ] },
+                { 'Id': 'qA35', 'Type': 'file', 'Name': 'Case 9', 'Parent': { 'Id': 'fA1', 'Type': 'folder' }, 'Definition': { 'Id': 'dotdA16' },
+                  '_Catalogue': [ { 'FieldValues': [ { 'Field': { 'Id': 'fdA30' }, 'Values': [ { 'Value': 'eoA33' } ] } ] } ] } ]"))
+                repository["Items"][(string)item["Id"]] = item;
+            repository["Next"] = 40;
+            Directory.CreateDirectory(Path.Combine(_dir, "opengov", "repository"));
+            File.WriteAllText(Path.Combine(_dir, "opengov", "repository", "repository.json"), repository.ToString());
+            using (var server = Tests.Ecm.EcmTestServer.Start(Path.Combine(_dir, "opengov")))
+            {
+                var input = server.Import(LocalFile("letter.pdf", "pages"), "qA35");
+                EcmHelper.EcmInstance = new NORDALIN.Ecm(new EcmParams(server.Url));
+                await EcmHelper.LoadRedactDefinitions();
+
+                var project = await EcmHelper.CreateProjectFromEcmFile("qA35");
+
+                Assert.True(project.IsHighVolume);
+                Assert.Equal(new[] { input }, project.UnprocessedItemIds.Concat(project.InProgressItems.Keys));
+            }
         }
     }
 }
