@@ -779,7 +779,7 @@ namespace ScanReviewTool {
 
 		/// <summary>
 		/// Maps a remembered or selected display name back to a destination. An unmatched name is
-		/// logged and treated as the file system.
+		/// logged and treated as the job's own destination (ECM, Content Manager or the file system).
 		/// </summary>
 		private DestinationMedia GetDestinationMedia(string displayName) {
 			switch(displayName) {
@@ -802,7 +802,7 @@ namespace ScanReviewTool {
 			}
 			var defaultDisplayName = GetDisplayName(dest);
 			Log.Warning($"Defaulting to '{defaultDisplayName}' because '{displayName}' is an unsupported destination");
-			return DestinationMedia.File;
+			return dest;
 		}
 
 		#endregion

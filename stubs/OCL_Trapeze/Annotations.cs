@@ -38,7 +38,7 @@ namespace OCL_Trapeze
     /// <summary>A view of an annotation of the plugin's document.</summary>
     public class RR_Annotation
     {
-        public enum Properties { SubType, Origin, RegionName, MatchedTarget, MatchedRegEx, Source, CustomRedactionType, TemplateRegionName, User, Redaction }
+        public enum Properties { SubType, Origin, RegionName, MatchedTarget, MatchedRegEx, Source, CustomRedactionType, Redaction, User = SubType, TemplateRegionName = RegionName }
 
         public static class Sources
         {

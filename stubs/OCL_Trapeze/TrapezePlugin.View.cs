@@ -401,7 +401,7 @@ namespace OCL_Trapeze
                     if (string.IsNullOrEmpty(text)) break;
                     var box = area?.Width > 10 && area?.Height > 10 ? area.Value
                         : Rectangle.Intersect(new Rectangle(_down, new Size((int)(CurrentPage.DpiX * 2), (int)(CurrentPage.DpiY / 3))), PageBounds);
-                    AddUserAnnotation(new Anno { Type = AnnotationTypes.Textbox, Rect = ToWinRect(box), Text = text });
+                    AddUserAnnotation(new Anno { Type = AnnotationTypes.Rectangle, Rect = ToWinRect(box), Text = text });
                     break;
             }
             OnDisplayChanged();

@@ -593,6 +593,7 @@ namespace OCL_Trapeze
                 : c == Command.RotatePageLeft || c == Command.ThumbRotatePagesLeft ? 3 : 0;
             if (turns > 0) { for (var t = 0; t < turns; t++) RotateRight(CurrentPage); DocumentChanged = true; OnDisplayChanged(); return true; }
             message = "This command is not available in this build (no scanner, clipboard pages, stamps, find, TRIM or page moving)";
+            MessageBox.Show(FindForm(), message, "Not Available", MessageBoxButtons.OK, MessageBoxIcon.Information);
             return false;
         }
 

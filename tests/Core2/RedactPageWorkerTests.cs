@@ -20,6 +20,7 @@ namespace Tests.Core2
 		private readonly List<TemplateRedaction> _fullPages = new List<TemplateRedaction>();
 		private bool? _succeeded;
 		private bool _ocrAsked;
+		private readonly List<string> _warnings = new List<string>();
 
 		public RedactPageWorkerTests()
 		{
@@ -39,16 +40,17 @@ namespace Tests.Core2
 		/// <summary>
 		/// The handlers answer the way RedactionPlugin's do; clearPage can cancel.
 		/// </summary>
-		private void Redact(List<SearchTarget> targets, Template template, string clearCancelReason = null)
+		private void Redact(List<SearchTarget> targets, Template template, string clearCancelReason = null, bool measurable = true)
 		{
 			new RedactPageWorker(_plugin,
 				(s, e) => { e.CancelReason = clearCancelReason; e.Busy = false; },
 				(s, e) => { _fullPages.Add(e.Redaction); e.Busy = false; },
-				(s, e) => { e.Width = _plugin.PageWidth; e.Height = _plugin.PageHeight; e.XResolution = _plugin.XResolution; e.YResolution = _plugin.YResolution; e.Busy = false; },
+				(s, e) => { if (!measurable) throw new NotImplementedException("not the current page"); e.Width = _plugin.PageWidth; e.Height = _plugin.PageHeight; e.XResolution = _plugin.XResolution; e.YResolution = _plugin.YResolution; e.Busy = false; },
 				(s, e) => { _ocrAsked = true; e.OcrText = _plugin.GetOcrText(e.OcrTextPageNum).PlainText; e.Busy = false; },
 				(s, e) => { e.Rectangles = _plugin.GetOcrText(e.PageNum).GetRectangles(e.Start, e.End - e.Start + 1); e.Busy = false; },
 				(s, e) => { _added.Add(_plugin.AddAnnotation(e.Annotation)); e.Busy = false; },
 				(s, e) => { _succeeded = e.Succeeded; e.Busy = false; })
+				{ ShowWarningDelegate = (s, e) => _warnings.Add(e.Message) }
 				.RedactPage(true, 1, 1, targets, template);
 		}
 
@@ -93,6 +95,20 @@ namespace Tests.Core2
 			Assert.False(_ocrAsked);
 			Assert.Empty(_added);
 			Assert.Null(_succeeded);
+		}
+
+		[Fact]
+		public void PageThatCannotBeMeasuredYetIsLeftUnsearchedWithoutAWarning()
+		{
+			var inch = new Measurement(1, LengthUnits.Inches);
+			Redact(new List<SearchTarget>(), new Template(Guid.NewGuid(), "Letter", new List<TemplateRedaction>
+			{
+				new TemplateRedaction("Address", new TemplatePages("1"), false, inch, inch, inch, inch, null, true)
+			}), measurable: false);
+
+			Assert.Empty(_added);
+			Assert.Null(_succeeded);
+			Assert.Empty(_warnings);
 		}
 	}
 }

@@ -136,6 +136,9 @@ namespace Tests.SharedUI
 			_redactionPlugin.RedactCurrentPage();
 			Assert.Equal(1, _redactionPlugin.PageCount);
 			Assert.Single(_plugin.CurrentPageAnnotations, a => a.Type == AnnotationTypes.RedactedPage);
+			var report = new RapidRedact.Reporting.ReportingDocument(_plugin, new List<SearchTarget>(), null);
+			report.AddPage(1, _plugin);
+			Assert.Equal(new[] { Environment.UserName }, report.GetUserNames());
 
 			_redactionPlugin.UnredactCurrentPage();
 			Assert.DoesNotContain(_plugin.CurrentPageAnnotations, a => a.Type == AnnotationTypes.RedactedPage);

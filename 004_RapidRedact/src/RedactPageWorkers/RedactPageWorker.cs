@@ -330,8 +330,17 @@ namespace RapidRedact.RedactPageWorkers
 					continue;
 				}
 
-				if (page == null && !Ask(_getPageProperties, page = new GetPagePropertiesEventArgs(pageNum, _generation)))
+				try
+				{
+					if (page == null && !Ask(_getPageProperties, page = new GetPagePropertiesEventArgs(pageNum, _generation)))
+						return false;
+				}
+				catch (Exception ex) when (ex.GetBaseException() is NotImplementedException)
+				{
+					// While OCR runs in the background only the current page can be measured; this
+					// page is searched when it is shown.
 					return false;
+				}
 
 				var rect = new WinRect(ToPixels(region.Left, page.XResolution, page.Width), ToPixels(region.Top, page.YResolution, page.Height),
 					ToPixels(region.Right, page.XResolution, page.Width), ToPixels(region.Bottom, page.YResolution, page.Height));
