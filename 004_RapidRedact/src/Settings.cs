@@ -62,7 +62,7 @@ namespace RapidRedact
 		public static string DefaultTiffFileExtension => ".tif";
 		public static string DefaultWatermarkText => "DRAFT";
 		public static string DefaultTemplatesFolder => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), "RapidRedact Templates");
-		public static string ReportDataFolderPath => GetString(nameof(ReportDataFolderPath), Path.Combine(AppDataFolder, "Reporting Data"));
+		public static string ReportDataFolderPath => Directory.CreateDirectory(GetString(nameof(ReportDataFolderPath), Path.Combine(AppDataFolder, "Reporting Data"))).FullName;
 
 		public static AddColoursActions AddColoursAction { get => GetEnum(nameof(AddColoursAction), AddColoursActions.Prompt); set => Set(nameof(AddColoursAction), value); }
 		public static LossyCompressActions LossyCompressAction { get => GetEnum(nameof(LossyCompressAction), LossyCompressActions.Prompt); set => Set(nameof(LossyCompressAction), value); }

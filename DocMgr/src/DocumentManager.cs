@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Text;
 using System.Threading;
 using OCL_Trapeze;
 using RapidRedact;
@@ -14,7 +15,9 @@ namespace DocMgr
 	{
 		private readonly Notifier notifier = new MessageBoxNotifier(null);
 		private readonly Trapeze trapeze = new RapidRedactTrapeze();
+		private readonly RapidRedactTempFileHelper tempFiles = new RapidRedactTempFileHelper("Document Manager");
 		private readonly Dictionary<int, ReviewToolInvocation> printerJobs = new Dictionary<int, ReviewToolInvocation>();
+		private readonly HashSet<int> cancelledJobs = new HashSet<int>();
 		private readonly ManualResetEvent shutDown;
 		private int lastJobID;
 
@@ -26,7 +29,7 @@ namespace DocMgr
 		// The Review Tool reads neither the destinations, the password nor the OCR choice.
 		public int RedactFile(DestTypes allowedDestinations, string sourceFilePath, bool useDefaultFolders, string password, bool forceOcr, bool thenDelete, string targetsFilePath)
 		{
-			return StartJob(Source.Document, sourceFilePath, null, targetsFilePath, useDefaultFolders, thenDelete);
+			return StartJob(Source.Document, sourceFilePath, null, targetsFilePath, useDefaultFolders, thenDelete, password);
 		}
 
 		public int RedactRecord(DestTypes allowedDestinations, string origin, string sourceFilePath, bool thenDelete)
@@ -49,6 +52,7 @@ namespace DocMgr
 
 		/// <summary>
 		/// Printing failed, so the Review Tool waiting for the pages is closed without asking to save.
+		/// The launcher has already counted the file as skipped, so that job's completion is not passed on.
 		/// </summary>
 		public void CancelPrinterJob(int jobID)
 		{
@@ -57,6 +61,7 @@ namespace DocMgr
 			{
 				if (!this.printerJobs.TryGetValue(jobID, out reviewTool)) { return; }
 				this.printerJobs.Remove(jobID);
+				this.cancelledJobs.Add(jobID);
 			}
 			reviewTool.ShutDown(true);
 		}
@@ -66,6 +71,7 @@ namespace DocMgr
 			lock (this.printerJobs)
 			{
 				this.printerJobs.Remove(jobID);
+				if (this.cancelledJobs.Remove(jobID)) { return; }
 			}
 			LauncherInvocation.BroadcastJobComplete(jobID, result, this.notifier);
 		}
@@ -94,7 +100,7 @@ namespace DocMgr
 		/// Starts the Review Tool with the job on its command line (see ReviewToolCommandLine). A
 		/// printer job's pages arrive later, so its output is named after the printed file.
 		/// </summary>
-		private int StartJob(Source source, string filePath, string origin, string targetsFilePath, bool useDefaultFolders, bool thenDelete)
+		private int StartJob(Source source, string filePath, string origin, string targetsFilePath, bool useDefaultFolders, bool thenDelete, string password = null)
 		{
 			// The exception travels back over IPC, so it must be a serializable one.
 			if (source == Source.Document && Document.GetProcessingMethod(filePath, this.trapeze) == ProcessingMethod.Print)
@@ -103,6 +109,23 @@ namespace DocMgr
 			}
 
 			var jobID = Interlocked.Increment(ref this.lastJobID);
+			// The Review Tool opens a PDF without a password, so an encrypted one is opened here into
+			// a PDF working file. Without the right password the launchers are asked for one, once
+			// the launcher that sent this request has the job id.
+			if (source == Source.Document && TrapezeFile.GetDocumentType(filePath) == DocumentTypes.Pdf
+				&& File.ReadAllText(filePath, Encoding.GetEncoding(28591)).Contains("/Encrypt"))
+			{
+				var workingFile = this.tempFiles.CreateFile(Path.GetFileNameWithoutExtension(filePath) + ".rrpdf");
+				if (!TrapezeFile.ConvertPDFtoRRPDFOK(filePath, workingFile, password ?? "", true, null))
+				{
+					this.tempFiles.DeleteFile(workingFile);
+					ThreadPool.QueueUserWorkItem(_ => LauncherInvocation.BroadcastJobComplete(jobID, JobResult.WaitingForPassword, this.notifier));
+					return jobID;
+				}
+				if (thenDelete) { File.Delete(filePath); }
+				filePath = workingFile;
+				thenDelete = true;
+			}
 			var args = string.Format("/job:{0} /source:{1} \"/file:{2}\"", jobID, source, filePath);
 			if (origin != null) { args += string.Format(" \"/origin:{0}\"", origin); }
 			if (targetsFilePath != null) { args += string.Format(" \"/targets:{0}\"", targetsFilePath); }

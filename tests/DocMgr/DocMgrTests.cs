@@ -6,6 +6,7 @@ using System.Runtime.CompilerServices;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Ipc;
 using System.Threading;
+using OCL_Trapeze;
 using RapidRedact;
 using RapidRedact.Processes;
 using Xunit;
@@ -64,6 +65,9 @@ namespace Tests.DocMgr
 			}
 		}
 
+		private static Tuple<Process, ReviewToolCommandLine> ReviewToolOf(int jobId) =>
+			Until(() => ProcessLauncher.GetProcessesByName("ScanReviewTool").Select(ReadCommandLine).FirstOrDefault(s => s?.Item2.JobId == jobId));
+
 		[Fact]
 		public void RedactFileStartsTheReviewToolWithTheJobOnItsCommandLine()
 		{
@@ -90,21 +94,41 @@ namespace Tests.DocMgr
 		}
 
 		[Fact]
-		public void JobCompleteReachesTheLaunchers()
+		public void LaunchersHearOfCompletedJobsAndOfPasswordsNeededButNotOfCancelledPrinterJobs()
 		{
-			JobCompleteEventArgs received = null;
-			LauncherProxy.RegisterServer((s, e) => received = e, null, null, null, null);
-			// A process named like the command-line launcher, whose launcher port this test serves.
-			using (var launcher = Process.Start(new ProcessStartInfo("bash", "-c \"exec -a mono bash -c read RapidRedactLauncher.exe\"") { UseShellExecute = false, RedirectStandardInput = true }))
+			var received = new System.Collections.Concurrent.ConcurrentQueue<JobCompleteEventArgs>();
+			LauncherProxy.RegisterServer((s, e) => received.Enqueue(e), null, null, null, null);
+			var pdf = Path.Combine(_dir, "locked.pdf");
+			int passwordJob;
+			using (var document = new PdfSharp.Pdf.PdfDocument())
+			{
+				document.AddPage();
+				document.SecuritySettings.UserPassword = "secret";
+				document.Save(pdf);
+			}
+			// A process named like the Welcome Launcher, whose launcher port this test serves.
+			using (var launcher = Process.Start(new ProcessStartInfo("bash", "-c \"exec -a mono bash -c read WelcomeLauncher.exe\"") { UseShellExecute = false, RedirectStandardInput = true }))
 			{
 				var portName = LauncherProxy.GetPortName(launcher.Id);
 				ChannelServices.RegisterChannel(new IpcServerChannel(portName, portName), false);
-				Until(() => ProcessLauncher.GetProcessesByName("RapidRedactLauncher").Any(p => p.Id == launcher.Id));
+				Until(() => ProcessLauncher.GetProcessesByName("WelcomeLauncher").Any(p => p.Id == launcher.Id));
+
+				var printerJob = _proxy.RedactFileFromPrinter(DestTypes.Default, Path.Combine(_dir, "letter.docx"), false, null, false);
+				ReviewToolOf(printerJob).Item1.Kill();
+				_proxy.CancelPrinterJob(printerJob);
+				_proxy.JobComplete(printerJob, JobResult.Cancelled); // as its Review Tool sends on closing
+
+				passwordJob = _proxy.RedactFile(DestTypes.Default, pdf, false, null, false, false, null);
+				Until(() => received.Any(e => e.JobID == passwordJob));
+				var opened = ReviewToolOf(_proxy.RedactFile(DestTypes.Default, pdf, false, "secret", false, false, null));
+				opened.Item1.Kill();
 
 				_proxy.JobComplete(7, JobResult.Cancelled);
 				launcher.Kill();
+				Assert.Equal(DocumentTypes.RRPdf, TrapezeFile.GetDocumentType(opened.Item2.SourceFilePath));
+				Assert.True(opened.Item2.ThenDelete);
 			}
-			Assert.Equal((7, JobResult.Cancelled), (received.JobID, received.Result));
+			Assert.Equal(new[] { (passwordJob, JobResult.WaitingForPassword), (7, JobResult.Cancelled) }, received.Select(e => (e.JobID, e.Result)));
 		}
 	}
 }
