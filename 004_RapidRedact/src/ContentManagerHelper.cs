@@ -214,7 +214,11 @@ namespace RapidRedact
 
         public static ContentManagerItem GetContentManagerItem(string id)
         {
-            var record = Connection.GetRecord(Convert.ToInt64(id));
+            return ToItem(Connection.GetRecord(Convert.ToInt64(id)));
+        }
+
+        private static ContentManagerItem ToItem(CmRecord record)
+        {
             return new ContentManagerItem
             {
                 Uri = record.Uri.ToString(),
@@ -236,8 +240,7 @@ namespace RapidRedact
                 var projectRecord = Connection.GetContainedRecords(uri).FirstOrDefault(IsProjectRecord);
                 if (projectRecord != null)
                 {
-                    RefreshProject(projectRecord.Uri.ToString());
-                    return CreateProjectFromRecord(projectRecord.Uri.ToString());
+                    return RefreshAndLoadProject(projectRecord.Uri.ToString());
                 }
 
                 var project = new Project(ProjectSourceType.ContentManager, Connection.GetRecord(uri).Title, id, false)
@@ -278,6 +281,15 @@ namespace RapidRedact
         /// </summary>
         public static ContentManagerItem RefreshProject(string id)
         {
+            RefreshAndLoadProject(id);
+            return GetContentManagerItem(id);
+        }
+
+        /// <summary>
+        /// The project of the record, with the container's new records added and saved
+        /// </summary>
+        private static Project RefreshAndLoadProject(string id)
+        {
             var project = LockProject(id);
             try
             {
@@ -293,7 +305,7 @@ namespace RapidRedact
                     ReleaseLockWithRevert(project);
                 }
             }
-            return GetContentManagerItem(id);
+            return project;
         }
 
         /// <summary>
@@ -351,11 +363,6 @@ namespace RapidRedact
             return string.Equals(record.Extension, ".redactproj", StringComparison.OrdinalIgnoreCase);
         }
 
-        private static bool IsRedactOutput(CmRecord record)
-        {
-            return new[] { FinalRecordTypeUri, AuditRecordTypeUri, WorkingRecordTypeUri, ReportRecordTypeUri }.Contains(record.RecordTypeUri);
-        }
-
         private static long FindRecordType(string name)
         {
             var uri = ContentManagerConnection?.FindRecordType(name) ?? 0;
@@ -371,13 +378,14 @@ namespace RapidRedact
                 return false;
 
             bool updated = false;
+            var outputRecordTypes = new[] { FinalRecordTypeUri, AuditRecordTypeUri, WorkingRecordTypeUri, ReportRecordTypeUri };
             foreach (var record in Connection.GetContainedRecords(Convert.ToInt64(project.Originals)))
             {
                 var id = record.Uri.ToString();
-                if (record.IsContainer || IsProjectRecord(record) || IsRedactOutput(record) || project.Items.ContainsKey(id))
+                if (record.IsContainer || IsProjectRecord(record) || outputRecordTypes.Contains(record.RecordTypeUri) || project.Items.ContainsKey(id))
                     continue;
 
-                var item = new ProjectItem(project, GetContentManagerItem(id))
+                var item = new ProjectItem(project, ToItem(record))
                 {
                     Status = IntegrationsHelper.GetDefaultProjectItemStatus(record.Extension ?? "")
                 };

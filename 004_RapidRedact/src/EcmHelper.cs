@@ -371,14 +371,14 @@ namespace RapidRedact
 
         public static bool IsFile(object tag)
         {
-            EcmFile ecmFile = tag as EcmFile;
-            // The tag can be an EcmFile object or, once reloaded from a saved project, a JObject
-            // of the same shape.
-            if (ecmFile == null && (tag as JObject) != null)
-                ecmFile = (tag as JObject).ToObject<EcmFile>();
-
-            return ecmFile != null ? true : false;
+            return ToEcmFile(tag) != null;
         }
+
+        /// <summary>
+        /// The tag can be an EcmFile object or, once reloaded from a saved project, a JObject of the
+        /// same shape.
+        /// </summary>
+        private static EcmFile ToEcmFile(object tag) => tag as EcmFile ?? (tag as JObject)?.ToObject<EcmFile>();
 
         /// <summary>
         /// Get the ECM object ID from an ECM path (<A123)
@@ -847,9 +847,7 @@ namespace RapidRedact
                     throw new Exception("Failed to save project to ECM. ECM instance is null");
                 }
 
-                var ecmFile = project.Tag as EcmFile;
-                if (ecmFile == null && (project.Tag as JObject) != null)
-                    ecmFile = (project.Tag as JObject).ToObject<EcmFile>();
+                var ecmFile = ToEcmFile(project.Tag);
                 if (ecmFile == null)
                 {
                     Log.Error("Unable to save Redact project to ECM. ECM file is null.");
@@ -1456,7 +1454,7 @@ namespace RapidRedact
                 if (project.IsHighVolume && IsFile(project.Tag))
                 {
                     // Process the record into we know the inputs, processed and outputs folders
-                    var file = project.Tag as EcmFile ?? (project.Tag as JObject).ToObject<EcmFile>();
+                    var file = ToEcmFile(project.Tag);
 
                     // Iterate through inputs
                     var inputChildren = await ecm.GetCollectionChildren(Ecm.EcmCollectionType.InputContents, file.Id);

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Xml.Linq;
 using OCL_Trapeze;
 using RapidRedact.ExCodeGroups;
 
@@ -29,6 +30,19 @@ namespace RapidRedact
 			for (var i = 0; i < sourceCodes.Count; i++)
 				result.Add(new ExemptionCode(sourceCodes[i], i < replacementCodes.Count ? replacementCodes[i] : ""));
 			return result;
+		}
+
+		/// <summary>
+		/// The codes as ExemptionCode elements, for search target lists and templates.
+		/// </summary>
+		internal static IEnumerable<XElement> ToXml(IEnumerable<ExemptionCode> exemptionCodes)
+		{
+			return exemptionCodes.Select(code => new XElement("ExemptionCode", new XAttribute("code", code.Code), new XAttribute("description", code.Description ?? "")));
+		}
+
+		internal static List<ExemptionCode> FromXml(XElement parent)
+		{
+			return parent.Elements("ExemptionCode").Select(code => new ExemptionCode((string)code.Attribute("code"), (string)code.Attribute("description") ?? "")).ToList();
 		}
 
 		/// <summary>

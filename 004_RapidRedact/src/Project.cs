@@ -99,12 +99,12 @@ namespace RapidRedact
 
         public List<SearchTarget> GetRedactionTargets()
         {
-            return string.IsNullOrEmpty(RedactionTargetsXml) ? new List<SearchTarget>() : new SearchTargetXmlHelper(RedactionTargetsXml).SearchTargets;
+            return SearchTargetXmlHelper.GetSearchTargets(RedactionTargetsXml);
         }
 
         public void SetRedactionTargets(List<SearchTarget> searchTargets)
         {
-            RedactionTargetsXml = new SearchTargetXmlHelper(searchTargets ?? new List<SearchTarget>()).GetXml();
+            RedactionTargetsXml = SearchTargetXmlHelper.GetXml(searchTargets);
         }
 
         /// <summary>

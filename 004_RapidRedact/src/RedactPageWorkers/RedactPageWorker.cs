@@ -304,8 +304,7 @@ namespace RapidRedact.RedactPageWorkers
 					var redactionId = Guid.NewGuid();
 					foreach (var rect in JoinLines(ocrRects.Rectangles))
 					{
-						var annotation = MakeAnnotation(rect, searchTarget.RedactionSource, searchTarget.ExemptionCodes, searchTarget.ShowLine,
-							RR_Annotation.Properties.Redaction, searchTarget.RedactionTarget);
+						var annotation = MakeAnnotation(rect, searchTarget.RedactionSource, searchTarget.ExemptionCodes, searchTarget.ShowLine, searchTarget.RedactionTarget);
 						annotation.RedactionID = redactionId;
 						annotation.Groups.Add(RR_Annotation.MakeGroupName(RR_Annotation.Properties.MatchedTarget, searchTarget.Name) + "}");
 						annotation.Groups.Add(RR_Annotation.MakeGroupName(RR_Annotation.Properties.MatchedRegEx, searchTarget.RegularExpression) + "}");
@@ -344,8 +343,7 @@ namespace RapidRedact.RedactPageWorkers
 
 				var rect = new WinRect(ToPixels(region.Left, page.XResolution, page.Width), ToPixels(region.Top, page.YResolution, page.Height),
 					ToPixels(region.Right, page.XResolution, page.Width), ToPixels(region.Bottom, page.YResolution, page.Height));
-				var annotation = MakeAnnotation(rect, Template.RedactionSource, region.ExemptionCodes, region.ShowLine,
-					RR_Annotation.Properties.Redaction, region.Name);
+				var annotation = MakeAnnotation(rect, Template.RedactionSource, region.ExemptionCodes, region.ShowLine, region.Name);
 				annotation.Groups.Add(RR_Annotation.MakeGroupName(RR_Annotation.Properties.RegionName, region.Name) + "}");
 				if (!Ask(_insertRedactionAnnotation, new InsertRedactionAnnotationEventArgs(pageNum, _generation, annotation)))
 					return false;
@@ -353,13 +351,12 @@ namespace RapidRedact.RedactPageWorkers
 			return true;
 		}
 
-		private static RR_RectangleRedactionAnnotation MakeAnnotation(WinRect rect, string redactionSource, List<ExemptionCode> exemptionCodes, bool showLine,
-			RR_Annotation.Properties property, string value)
+		private static RR_RectangleRedactionAnnotation MakeAnnotation(WinRect rect, string redactionSource, List<ExemptionCode> exemptionCodes, bool showLine, string redaction)
 		{
 			using (var codes = ExemptionCodeHelper.ToTrapezeFormat(exemptionCodes, showLine))
 			{
 				var annotation = new RR_RectangleRedactionAnnotation(rect, redactionSource, codes, exemptionCodes.Count);
-				annotation.Groups.Add(RR_Annotation.MakeGroupName(property, value) + "}");
+				annotation.Groups.Add(RR_Annotation.MakeGroupName(RR_Annotation.Properties.Redaction, redaction) + "}");
 				return annotation;
 			}
 		}

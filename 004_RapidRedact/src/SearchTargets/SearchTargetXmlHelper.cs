@@ -50,17 +50,35 @@ namespace RapidRedact.SearchTargets
 
 		public bool BadXml { get; }
 
+		/// <summary>
+		/// The targets in the XML; none for null or empty XML.
+		/// </summary>
+		public static List<SearchTarget> GetSearchTargets(string xml)
+		{
+			return string.IsNullOrEmpty(xml) ? new List<SearchTarget>() : new SearchTargetXmlHelper(xml).SearchTargets;
+		}
+
+		public static string GetXml(List<SearchTarget> searchTargets)
+		{
+			return new SearchTargetXmlHelper(searchTargets ?? new List<SearchTarget>()).GetXml();
+		}
+
 		public string GetXml()
 		{
-			var root = new XElement(RootName);
-			foreach (var searchTarget in SearchTargets)
-				root.Add(WriteTarget(searchTarget));
-			return root.ToString(SaveOptions.DisableFormatting);
+			return MakeRoot().ToString(SaveOptions.DisableFormatting);
 		}
 
 		public void WriteToFile(string filePath)
 		{
-			new XDocument(XElement.Parse(GetXml())).Save(filePath);
+			new XDocument(MakeRoot()).Save(filePath);
+		}
+
+		private XElement MakeRoot()
+		{
+			var root = new XElement(RootName);
+			foreach (var searchTarget in SearchTargets)
+				root.Add(WriteTarget(searchTarget));
+			return root;
 		}
 
 		private static XElement WriteTarget(SearchTarget searchTarget)
@@ -85,8 +103,7 @@ namespace RapidRedact.SearchTargets
 					break;
 			}
 
-			foreach (var exemptionCode in searchTarget.ExemptionCodes)
-				element.Add(new XElement("ExemptionCode", new XAttribute("code", exemptionCode.Code), new XAttribute("description", exemptionCode.Description ?? "")));
+			element.Add(ExemptionCodeHelper.ToXml(searchTarget.ExemptionCodes));
 			return element;
 		}
 
@@ -110,9 +127,7 @@ namespace RapidRedact.SearchTargets
 		{
 			var id = Guid.Parse((string)element.Attribute("id"));
 			var showLine = (bool?)element.Attribute("showLine") ?? true;
-			var exemptionCodes = new List<ExemptionCode>();
-			foreach (var code in element.Elements("ExemptionCode"))
-				exemptionCodes.Add(new ExemptionCode((string)code.Attribute("code"), (string)code.Attribute("description") ?? ""));
+			var exemptionCodes = ExemptionCodeHelper.FromXml(element);
 
 			switch (element.Name.LocalName)
 			{

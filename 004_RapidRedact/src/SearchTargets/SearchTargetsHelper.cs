@@ -15,13 +15,12 @@ namespace RapidRedact.SearchTargets
 
 		public static List<SearchTarget> GetStickySearchTargets()
 		{
-			var xml = StickySearchTargets.Value;
-			return string.IsNullOrEmpty(xml) ? new List<SearchTarget>() : new SearchTargetXmlHelper(xml).SearchTargets;
+			return SearchTargetXmlHelper.GetSearchTargets(StickySearchTargets.Value);
 		}
 
 		public static void SetStickySearchTargets(List<SearchTarget> searchTargets)
 		{
-			StickySearchTargets.Value = new SearchTargetXmlHelper(searchTargets ?? new List<SearchTarget>()).GetXml();
+			StickySearchTargets.Value = SearchTargetXmlHelper.GetXml(searchTargets);
 		}
 
 		public static Template GetStickyTemplate()

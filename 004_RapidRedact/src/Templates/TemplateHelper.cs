@@ -47,15 +47,11 @@ namespace RapidRedact
 				foreach (var region in root.Elements("Region"))
 				{
 					var unit = (LengthUnits)Enum.Parse(typeof(LengthUnits), (string)region.Attribute("units") ?? nameof(LengthUnits.Inches));
-					var exemptionCodes = new List<ExemptionCode>();
-					foreach (var code in region.Elements("ExemptionCode"))
-						exemptionCodes.Add(new ExemptionCode((string)code.Attribute("code"), (string)code.Attribute("description") ?? ""));
-
 					redactions.Add(new TemplateRedaction((string)region.Attribute("name"), new TemplatePages((string)region.Attribute("pages")),
 						(bool?)region.Attribute("fullPage") ?? false,
 						GetMeasurement(region, "left", unit), GetMeasurement(region, "top", unit),
 						GetMeasurement(region, "right", unit), GetMeasurement(region, "bottom", unit),
-						exemptionCodes, (bool?)region.Attribute("showLine") ?? true));
+						ExemptionCodeHelper.FromXml(region), (bool?)region.Attribute("showLine") ?? true));
 				}
 				return new Template(Guid.Parse((string)root.Attribute("id")), (string)root.Attribute("name"), redactions);
 			}
@@ -85,8 +81,7 @@ namespace RapidRedact
 					new XAttribute("top", redaction.Top.ToUnit(unit)),
 					new XAttribute("right", redaction.Right.ToUnit(unit)),
 					new XAttribute("bottom", redaction.Bottom.ToUnit(unit)));
-				foreach (var exemptionCode in redaction.ExemptionCodes)
-					region.Add(new XElement("ExemptionCode", new XAttribute("code", exemptionCode.Code), new XAttribute("description", exemptionCode.Description ?? "")));
+				region.Add(ExemptionCodeHelper.ToXml(redaction.ExemptionCodes));
 				root.Add(region);
 			}
 			return root.ToString(SaveOptions.DisableFormatting);
