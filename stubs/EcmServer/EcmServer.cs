@@ -49,9 +49,13 @@ namespace EcmServer
             _listener.Prefixes.Add(Url + "/");
             Directory.CreateDirectory(Path.Combine(folder, "content"));
             var path = Path.Combine(folder, "repository.json");
-            _repository = JObject.Parse(File.Exists(path) ? File.ReadAllText(path) : NewRepository);
-            if (!File.Exists(path))
-                Add("user", "uA", new JObject { ["Name"] = Environment.UserName, ["_Login"] = Environment.UserName });
+            if (File.Exists(path))
+            {
+                _repository = JObject.Parse(File.ReadAllText(path));
+                return;
+            }
+            _repository = JObject.Parse(NewRepository);
+            Add("user", "uA", new JObject { ["Name"] = Environment.UserName, ["_Login"] = Environment.UserName });
             Save();
         }
 
@@ -252,7 +256,7 @@ namespace EcmServer
                     return Upload(Item(id), query, body, user);
 
                 case "POST documents/id/draft":
-                    return Lock(Item(id, "document"), query["reason"], user);
+                    return Public(Lock(Item(id, "document"), query["reason"], user));
 
                 case "DELETE documents/id/draft":
                     var locked = Item(id, "document");
@@ -325,7 +329,7 @@ namespace EcmServer
             document["_Draft"] = version["Id"];
             document["LockedBy"] = Ref((string)user["Id"]);
             Touch(document);
-            return Public(version);
+            return version;
         }
 
         /// <summary>
@@ -333,7 +337,6 @@ namespace EcmServer
         /// </summary>
         private JObject Release(JObject version, NameValueCollection query, byte[] content, JObject user)
         {
-            version = Item((string)version["Id"], "version");
             if ((string)version["State"] != "Draft")
                 throw new HttpError(409, "The version is already released");
             File.WriteAllBytes(ContentPath((string)version["Id"]), content);

@@ -117,11 +117,14 @@ namespace OCL_Trapeze
 
         /// <summary>Writes the pages as a multi-page TIFF: 1 bit (G4) for black and white pages, else 8-bit grey or RGB.</summary>
         /// <remarks>A page made by <paramref name="render"/> is disposed once written.</remarks>
-        public static void WriteTiff(string path, IList<Page> pages, TrapezePreferences prefs, Func<Page, Page> render = null)
+        public static void WriteTiff(string path, IList<Page> pages, TrapezePreferences prefs, Func<Page, Page> render = null) =>
+            File.WriteAllBytes(path, TiffBytes(path, pages, prefs, render));
+
+        public static byte[] TiffBytes(string name, IList<Page> pages, TrapezePreferences prefs, Func<Page, Page> render = null)
         {
             using (var ms = new MemoryStream())
             {
-                using (var tif = Tiff.ClientOpen(path, "w", ms, new TiffStream()))
+                using (var tif = Tiff.ClientOpen(name, "w", ms, new TiffStream()))
                 {
                     for (var i = 0; i < pages.Count; i++)
                     {
@@ -130,7 +133,7 @@ namespace OCL_Trapeze
                         finally { if (render != null) p.Dispose(); }
                     }
                 }
-                File.WriteAllBytes(path, ms.ToArray());
+                return ms.ToArray();
             }
         }
 
@@ -284,7 +287,9 @@ namespace OCL_Trapeze
     /// <summary>Draws the finished pages: redactions burnt into the pixels, or see-through for the audit copy.</summary>
     internal static class Render
     {
-        private static readonly string[] Markers = { "ImageArea", "NonText", "CurrentPage", "SearchedPages", "SearchTargets", "RapidRedactVersion", "RedactionTemplate", "TransientAnnotation" };
+        private static readonly string[] Markers = { RR_Annotation.Sources.ImageArea, RR_Annotation.Sources.NonText, RR_Annotation.Sources.CurrentPage,
+            RR_Annotation.Sources.SearchedPages, RR_Annotation.Sources.SearchTargets, RR_Annotation.Sources.RapidRedactVersion,
+            RR_Annotation.Sources.RedactionTemplate, RR_Annotation.Sources.TransientAnnotation };
 
         /// <summary>True for the annotations that hide page content.</summary>
         public static bool Hides(Anno a) =>
@@ -308,19 +313,26 @@ namespace OCL_Trapeze
                 {
                     var r = a.Type == AnnotationTypes.Custom ? whole : a.Rect.ToRectangle();
                     if (a.Type == AnnotationTypes.Line && a.Points.Count > 1)
-                        using (var pen = new Pen(fill.Color, Math.Max(8, src.DpiX / 12)) { StartCap = LineCap.Round, EndCap = LineCap.Round, LineJoin = LineJoin.Round })
-                            g.DrawLines(pen, a.Points.ToArray());
+                        using (var pen = StrokePen(fill.Color, src)) g.DrawLines(pen, a.Points.ToArray());
                     else
                         g.FillRectangle(fill, r);
                     if (seeThrough) g.DrawRectangle(edge, r);
-                    var label = string.Join("\n", new[] { a.Type == AnnotationTypes.Custom ? plugin.RedactedPageText : a.Text,
-                        plugin.RemoveExemptionCodesFromRedactedOutput && !seeThrough ? "" : a.Codes?.ToString() }.Where(s => !string.IsNullOrEmpty(s)));
+                    var label = Label(plugin, a, !plugin.RemoveExemptionCodesFromRedactedOutput || seeThrough);
                     if (label.Length > 0 && a.Type != AnnotationTypes.Line) DrawLabel(g, plugin, label, r, src.DpiY, seeThrough ? Color.Black : Color.White);
                 }
             }
             bmp.SetResolution(src.DpiX, src.DpiY);
             return new Page { Image = bmp, DpiX = src.DpiX, DpiY = src.DpiY };
         }
+
+        /// <summary>A scribble's pen: round, as wide as a twelfth of an inch (at least 8 pixels).</summary>
+        internal static Pen StrokePen(Color colour, Page page) =>
+            new Pen(colour, Math.Max(8, page.DpiX / 12)) { StartCap = LineCap.Round, EndCap = LineCap.Round, LineJoin = LineJoin.Round };
+
+        /// <summary>The text drawn on a redaction: its text (the redacted-page text for a whole page) and its codes, one a line.</summary>
+        internal static string Label(TrapezePlugin plugin, Anno a, bool withCodes) =>
+            string.Join("\n", new[] { a.Type == AnnotationTypes.Custom ? plugin.RedactedPageText : a.Text, withCodes ? a.Codes?.ToString() : null }
+                .Where(t => !string.IsNullOrEmpty(t)));
 
         /// <summary>Draws text centred in the box, as large as fits up to MaxExemptionCodeFontSize points.</summary>
         private static void DrawLabel(Graphics g, TrapezePlugin plugin, string text, Rectangle r, float dpi, Color colour)
@@ -372,13 +384,8 @@ namespace OCL_Trapeze
             using (var zip = ZipFile.Open(tmp, ZipArchiveMode.Create))
             {
                 using (var s = zip.CreateEntry(DocEntry).Open()) doc.Save(s);
-                var tif = Path.GetTempFileName();
-                try
-                {
-                    Imaging.WriteTiff(tif, pages, null);
-                    zip.CreateEntryFromFile(tif, PagesEntry);
-                }
-                finally { File.Delete(tif); }
+                var tif = Imaging.TiffBytes(path, pages, null);
+                using (var s = zip.CreateEntry(PagesEntry).Open()) s.Write(tif, 0, tif.Length);
             }
             File.Copy(tmp, path, true);
             File.Delete(tmp);

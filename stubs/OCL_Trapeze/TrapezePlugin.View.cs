@@ -30,6 +30,7 @@ namespace OCL_Trapeze
         private Canvas _pageList;
         private readonly List<(ToolStripButton button, Command command, ImageTool tool)> _buttons = new List<(ToolStripButton, Command, ImageTool)>();
         private Bitmap _scaled;
+        private (string path, Image image) _picture; // the last picture annotation's image, so painting does not read the file again
         private bool _dragging, _moved;
         private Point _down, _last, _downClient, _scrollAtDown, _anchor;
         private Anno _resizing;
@@ -221,7 +222,7 @@ namespace OCL_Trapeze
                 }
                 pen.Color = Color.Red;
                 if (_rubber.HasValue) g.DrawRectangle(pen, _rubber.Value);
-                if (_stroke?.Count > 1) using (var ink = StrokePen(Color.FromArgb(128, Color.Black), page)) g.DrawLines(ink, _stroke.ToArray());
+                if (_stroke?.Count > 1) using (var ink = Render.StrokePen(Color.FromArgb(128, Color.Black), page)) g.DrawLines(ink, _stroke.ToArray());
             }
         }
 
@@ -230,7 +231,8 @@ namespace OCL_Trapeze
             if (a.Type == AnnotationTypes.Picture)
             {
                 if (!File.Exists(a.ImagePath)) return;
-                using (var img = Image.FromFile(a.ImagePath))
+                if (_picture.path != a.ImagePath) { _picture.image?.Dispose(); _picture = (a.ImagePath, Image.FromFile(a.ImagePath)); }
+                var img = _picture.image;
                 using (var see = new ImageAttributes())
                 {
                     see.SetColorMatrix(new ColorMatrix { Matrix33 = 0.3f });
@@ -243,10 +245,10 @@ namespace OCL_Trapeze
             var colour = tint.HasValue ? Color.FromArgb(110, tint.Value) : Color.Black;
             var box = a.Type == AnnotationTypes.Custom ? PageBounds : a.Rect.ToRectangle();
             if (a.Type == AnnotationTypes.Line && a.Points.Count > 1)
-                using (var pen = StrokePen(colour, page)) g.DrawLines(pen, a.Points.ToArray());
+                using (var pen = Render.StrokePen(colour, page)) g.DrawLines(pen, a.Points.ToArray());
             else
                 using (var fill = new SolidBrush(colour)) g.FillRectangle(fill, box);
-            var label = string.Join("\n", new[] { a.Type == AnnotationTypes.Custom ? RedactedPageText : a.Text, a.Codes?.ToString() }.Where(t => !string.IsNullOrEmpty(t)));
+            var label = Render.Label(this, a, true);
             if (label.Length == 0 || a.Type == AnnotationTypes.Line) return;
             var lines = label.Split('\n').Length;
             var size = Math.Max(6, Math.Min(MaxExemptionCodeFontSize * page.DpiY / 72f, box.Height / (lines * 1.4f)));
@@ -255,9 +257,6 @@ namespace OCL_Trapeze
             using (var format = new StringFormat { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center })
                 g.DrawString(label, font, brush, box, format);
         }
-
-        private static Pen StrokePen(Color colour, Page page) =>
-            new Pen(colour, Math.Max(8, page.DpiX / 12)) { StartCap = LineCap.Round, EndCap = LineCap.Round, LineJoin = LineJoin.Round };
 
         private void PaintPageList(object sender, PaintEventArgs e)
         {

@@ -57,7 +57,7 @@ namespace OCL_Trapeze
 
         protected override void Dispose(bool disposing)
         {
-            if (disposing) Pages.ForEach(p => p.Dispose());
+            if (disposing) { Pages.ForEach(p => p.Dispose()); _picture.image?.Dispose(); }
             base.Dispose(disposing);
         }
 
@@ -295,7 +295,7 @@ namespace OCL_Trapeze
             if (!KeepRedactedPages) { RemovePages(_currentPage, _currentPage); return; }
             if (PageIsRedacted()) return;
             var a = new Anno { Type = AnnotationTypes.RedactedPage, Rect = new WinRect(0, 0, PageWidth, PageHeight), Text = RedactedPageText ?? "" };
-            if (UserAnnotationsAreRedactions) a.Groups.AddRange(NewAnnotationGroups.Select(RR_Annotation.Normalise));
+            if (UserAnnotationsAreRedactions) a.Groups.AddRange(NewAnnotationGroups);
             AddAnnotationCore(a);
         }
 

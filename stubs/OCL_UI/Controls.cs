@@ -132,7 +132,6 @@ namespace OCL_UI
     public class OdlComboBoxSimple : ComboBox
     {
         private bool _drawBorder;
-        private bool _isDroppedDown;
 
         public OdlComboBoxSimple()
         {
@@ -150,24 +149,8 @@ namespace OCL_UI
         /// <summary>Whether the list is open; setting it opens or closes the list once the control exists.</summary>
         public bool IsDroppedDown
         {
-            get => _isDroppedDown;
-            set
-            {
-                _isDroppedDown = value;
-                if (IsHandleCreated && DroppedDown != value) { DroppedDown = value; }
-            }
-        }
-
-        protected override void OnDropDown(EventArgs e)
-        {
-            _isDroppedDown = true;
-            base.OnDropDown(e);
-        }
-
-        protected override void OnDropDownClosed(EventArgs e)
-        {
-            _isDroppedDown = false;
-            base.OnDropDownClosed(e);
+            get => DroppedDown;
+            set { if (IsHandleCreated && DroppedDown != value) { DroppedDown = value; } }
         }
 
         protected override void WndProc(ref Message m)
