@@ -104,12 +104,12 @@ namespace Tests.Core2
 		[Fact]
 		public void TargetsAreReadFromCsvAndBadLinesAreReported()
 		{
-			var notifier = new RecordingNotifier();
+			var notifier = new TestNotifier();
 			var csv = "Smith\n\"Smith, John\",yes,no,s22,s47F\n\nJones,perhaps\n";
 			var helper = new SearchTargetCsvHelper(new StringReader(csv), notifier);
 
 			Assert.True(helper.BadCsv);
-			Assert.Contains("4", notifier.Warnings.Single());
+			Assert.Contains("4", notifier.Shown.Single());
 			var second = (PlainTextSearchTarget)helper.SearchTargets[1];
 			Assert.Equal(2, helper.SearchTargets.Count);
 			Assert.Equal("Smith, John", second.PlainTextTarget);
@@ -121,16 +121,5 @@ namespace Tests.Core2
 		private static string[] Describe(IEnumerable<SearchTarget> targets) =>
 			targets.Select(t => $"{t.GetType().Name}|{t.Id}|{t.Name}|{t.RegularExpression}|{t.IsCaseSensitive}|{t.ShowLine}|" +
 				string.Join(";", t.ExemptionCodes.Select(c => c.Code + "=" + c.Description))).ToArray();
-
-		private class RecordingNotifier : Notifier
-		{
-			public readonly List<string> Warnings = new List<string>();
-
-			protected override DialogResult Show(string title, string text, MessageBoxButtons buttons, MessageBoxIcon icon, MessageBoxDefaultButton defaultButton)
-			{
-				Warnings.Add(text);
-				return DialogResult.OK;
-			}
-		}
 	}
 }

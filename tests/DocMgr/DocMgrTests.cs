@@ -77,10 +77,10 @@ namespace Tests.DocMgr
 
 			var jobId = _proxy.RedactFile(DestTypes.Default, file, true, null, false, true, targets);
 
-			var started = Until(() => ProcessLauncher.GetProcessesByName("ScanReviewTool").Select(ReadCommandLine).FirstOrDefault(s => s?.Item2.SourceFilePath == file));
+			var started = ReviewToolOf(jobId);
 			started.Item1.Kill(); // it shows "Not Licensed"
 			var cmd = started.Item2;
-			Assert.Equal((jobId, Source.Document, targets, true, true, false), (cmd.JobId, cmd.Source, cmd.TargetsFilePath, cmd.UseDefaultFolders, cmd.ThenDelete, cmd.HasOrigin));
+			Assert.Equal((file, Source.Document, targets, true, true, false), (cmd.SourceFilePath, cmd.Source, cmd.TargetsFilePath, cmd.UseDefaultFolders, cmd.ThenDelete, cmd.HasOrigin));
 		}
 
 		[Fact]

@@ -10,30 +10,19 @@ namespace Tests.Ecm
     /// <summary>
     /// The ECM client against the server stand-in, started on a free port over a new repository.
     /// </summary>
-    public class EcmClientTests : IDisposable
+    public class EcmClientTests : EcmServerTestBase
     {
-        private readonly string _dir = Path.Combine(Path.GetTempPath(), "ecm-" + Guid.NewGuid().ToString("N"));
-        private readonly EcmServer.EcmServer _server;
         private readonly NORDALIN.Ecm _ecm;
 
         public EcmClientTests()
         {
-            _server = Tests.Ecm.EcmTestServer.Start(_dir);
             _ecm = new NORDALIN.Ecm(new EcmParams(_server.Url));
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             _ecm.Dispose();
-            _server.Dispose();
-            Directory.Delete(_dir, true);
-        }
-
-        private string LocalFile(string name, string text)
-        {
-            var path = Path.Combine(_dir, name);
-            File.WriteAllText(path, text);
-            return path;
+            base.Dispose();
         }
 
         private string Upload(string name, string text) =>

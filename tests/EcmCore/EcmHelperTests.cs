@@ -14,29 +14,17 @@ namespace Tests.EcmCore
     /// tests. EcmHelper is static, so these tests run one at a time.
     /// </summary>
     [Collection("EcmHelper")]
-    public class EcmHelperTests : IDisposable
+    public class EcmHelperTests : Tests.Ecm.EcmServerTestBase
     {
-        private readonly string _dir = Path.Combine(Path.GetTempPath(), "ecmcore-" + Guid.NewGuid().ToString("N"));
-        private readonly EcmServer.EcmServer _server;
-
         public EcmHelperTests()
         {
-            _server = Tests.Ecm.EcmTestServer.Start(_dir);
             EcmHelper.EcmInstance = new NORDALIN.Ecm(new EcmParams(_server.Url));
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             EcmHelper.EcmInstance = null;
-            _server.Dispose();
-            Directory.Delete(_dir, true);
-        }
-
-        private string LocalFile(string name, string text)
-        {
-            var path = Path.Combine(_dir, name);
-            File.WriteAllText(path, text);
-            return path;
+            base.Dispose();
         }
 
         [Fact]

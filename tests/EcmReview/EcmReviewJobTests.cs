@@ -26,33 +26,21 @@ namespace Tests.EcmReview
     /// ECM server stand-in on a free port.
     /// </summary>
     [Collection("EcmHelper")]
-    public class EcmReviewJobTests : IDisposable
+    public class EcmReviewJobTests : Tests.Ecm.EcmServerTestBase
     {
-        private readonly string _dir = Path.Combine(Path.GetTempPath(), "ecmreview-" + Guid.NewGuid().ToString("N"));
-        private readonly EcmServer.EcmServer _server;
-
         public EcmReviewJobTests()
         {
-            _server = Tests.Ecm.EcmTestServer.Start(_dir);
             EcmHelper.EcmInstance = new NORDALIN.Ecm(new EcmParams(_server.Url));
             // As the launcher hands a dropped document over: the default config, no project.
             EcmHelper.DefaultConfig = null;
             EcmHelper.DocumentConfig = EcmHelper.DefaultConfig;
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             EcmHelper.EcmInstance = null;
             EcmHelper.DefaultConfig = EcmHelper.DocumentConfig = null;
-            _server.Dispose();
-            Directory.Delete(_dir, true);
-        }
-
-        private string LocalFile(string name, string text)
-        {
-            var path = Path.Combine(_dir, name);
-            File.WriteAllText(path, text);
-            return path;
+            base.Dispose();
         }
 
         private EcmReviewJob NewJob(string documentId, string sourceFile) =>

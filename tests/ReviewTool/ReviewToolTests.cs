@@ -18,11 +18,6 @@ namespace Tests.ReviewTool
 {
     public class ReviewToolTests : IDisposable
     {
-        private sealed class SilentNotifier : Notifier
-        {
-            protected override DialogResult Show(string title, string text, MessageBoxButtons buttons, MessageBoxIcon icon, MessageBoxDefaultButton defaultButton) => DialogResult.OK;
-        }
-
         private readonly string _dir = Path.Combine(Path.GetTempPath(), "reviewtool-" + Guid.NewGuid().ToString("N"));
         private readonly Form _view = new Form();
 
@@ -56,7 +51,7 @@ namespace Tests.ReviewTool
             var plugin = RapidRedact.RapidRedact.MakeTrapezePlugin(_view, trapeze, new Panel { Size = new Size(800, 600) });
             _view.Controls.Add(plugin);
             trapeze.InitialisePlugin(plugin, "ReviewPlugin.ini", Settings.TrapezePreferencesRoot, RapidRedact.RapidRedact.ProductName);
-            var notifier = new SilentNotifier();
+            var notifier = new TestNotifier();
             var temp = new RapidRedactTempFileHelper("ReviewToolTests");
             var redactionPlugin = new RedactionPlugin(plugin, notifier, temp);
             redactionPlugin.ConfigureForRapidRedact();

@@ -13,17 +13,6 @@ namespace Tests.SettingsPages
 {
     public partial class SettingsTests
     {
-        private class RecordingNotifier : Notifier
-        {
-            public string Shown;
-
-            protected override DialogResult Show(string title, string text, MessageBoxButtons buttons, MessageBoxIcon icon, MessageBoxDefaultButton defaultButton)
-            {
-                Shown = text;
-                return DialogResult.OK;
-            }
-        }
-
         /// <summary>Opens the settings dialog at a group, as the launcher does after presetting it.</summary>
         private static SettingsForm OpenDialog(string group)
         {
@@ -109,7 +98,7 @@ namespace Tests.SettingsPages
         [Fact]
         public void LicencePageListsNoFeaturesAndRefusesAnOfflineKey()
         {
-            var notifier = new RecordingNotifier();
+            var notifier = new TestNotifier();
             var page = Shown(new SettingsLicence(null, notifier));
             var list = Field<ListView>(page, "featuresListView");
             Assert.DoesNotContain(list.Items.Cast<ListViewItem>(), item => item.Tag is Feature);
@@ -128,7 +117,7 @@ namespace Tests.SettingsPages
             timer.Start();
             Field<Button>(page, "buttonChangeOfflineLicense").PerformClick();
 
-            Assert.NotNull(notifier.Shown);
+            Assert.NotEmpty(notifier.Shown);
             Assert.False(Feature.OCR.Licensed);
             Assert.DoesNotContain(list.Items.Cast<ListViewItem>(), item => item.Tag is Feature);
         }
@@ -136,7 +125,7 @@ namespace Tests.SettingsPages
         [Fact]
         public void RedactionsSaveWritesTintRectangleAndClickAction()
         {
-            var page = Shown(new SettingsRedactions(null, new RecordingNotifier(), new ErrorProvider(), new OCL_Trapeze.Trapeze(), null));
+            var page = Shown(new SettingsRedactions(null, new TestNotifier(), new ErrorProvider(), new OCL_Trapeze.Trapeze(), null));
             Field<CheckBox>(page, "displayTintCheckBox").Checked = true;
             Field<Button>(page, "displayTintButton").BackColor = Color.Red;
             Field<Button>(page, "rectangleColourButton").BackColor = Color.Blue;
@@ -155,7 +144,7 @@ namespace Tests.SettingsPages
         [Fact]
         public void ExemptionCodesSaveWritesActionColourAndOutputChoice()
         {
-            var page = Shown(new SettingsExemptionCodes(new RecordingNotifier(), new ErrorProvider(), new TrapezePlugin()));
+            var page = Shown(new SettingsExemptionCodes(new TestNotifier(), new ErrorProvider(), new TrapezePlugin()));
             Field<CheckBox>(page, "autoAddCheckBox").Checked = true;
             Field<RadioButton>(page, "lastUsedRadioButton").Checked = true;
             Field<Button>(page, "colourButton").BackColor = Color.Green;

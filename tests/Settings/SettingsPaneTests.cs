@@ -124,18 +124,6 @@ namespace Tests.SettingsPages
         }
 
         [Fact]
-        public void AppearanceSaveReportsAThemeChange()
-        {
-            var page = Shown(new SettingsAppearance(new MessageBoxNotifier(null)));
-            var light = !Settings.GetRegistryLightTheme();
-            Field<RadioButton>(page, light ? "lightThemeRadioButton" : "darkThemeRadioButton").Checked = true;
-            page.Save(out var changed);
-
-            Assert.True(changed);
-            Assert.Equal(light, Settings.GetRegistryLightTheme());
-        }
-
-        [Fact]
         public void FinalizingSaveWritesFullPageAndThumbnailChoices()
         {
             Settings.RetainOcrText = true;

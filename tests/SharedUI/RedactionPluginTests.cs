@@ -14,14 +14,8 @@ namespace Tests.SharedUI
 {
 	public class RedactionPluginTests : IDisposable
 	{
-		/// <summary>Answers every message with OK; the messages are logged by Notifier.</summary>
-		private sealed class OkNotifier : Notifier
-		{
-			protected override DialogResult Show(string title, string text, MessageBoxButtons buttons, MessageBoxIcon icon, MessageBoxDefaultButton defaultButton) => DialogResult.OK;
-		}
-
 		private readonly string _dir = Path.Combine(Path.GetTempPath(), "sharedui-" + Guid.NewGuid().ToString("N"));
-		private readonly OkNotifier _notifier = new OkNotifier();
+		private readonly TestNotifier _notifier = new TestNotifier();
 		private readonly Form _view = new Form();
 		private TrapezePlugin _plugin;
 		private RedactionPlugin _redactionPlugin;
