@@ -4,9 +4,11 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using OCL_Trapeze;
 using RapidRedact;
+using RapidRedact.Processes;
 using RapidRedact.Reporting;
 using RapidRedactShared;
 using RapidRedactShared.Display;
@@ -103,6 +105,36 @@ namespace Tests.ReviewTool
             Assert.EndsWith(".tif", redactedItem.Path);
             Assert.Equal(2, new ReportingDocument(reportData, tiff).GetRedactions().Count);
             Settings.DefaultFoldersRedactedOutputFolderPath = Settings.DefaultFoldersAuditCopyFolderPath = Settings.DefaultFoldersWorkingCopyFolderPath = "";
+        }
+
+        [Fact]
+        public void FileSentToAFolderIsOpenedWithTheDesktopsOpener()
+        {
+            // An opener first on the PATH notes the file it is asked to open.
+            var opened = Path.Combine(_dir, "opened");
+            File.WriteAllText(Path.Combine(_dir, "xdg-open"), $"#!/bin/sh\necho \"$1\" > '{opened}.new' && mv '{opened}.new' '{opened}'\n");
+            ProcessLauncher.Run("chmod", "+x " + Path.Combine(_dir, "xdg-open")).WaitForExit();
+            var path = Environment.GetEnvironmentVariable("PATH");
+            Environment.SetEnvironmentVariable("PATH", _dir + ":" + path);
+            try
+            {
+                var working = Path.Combine(_dir, "W - letter.rxf");
+                File.WriteAllText(working, "pages");
+                var item = new WorkingFile { Path = Path.Combine(_dir, "out", "W - letter.rxf"), OpenFile = true };
+                var notifier = new TestNotifier();
+                var job = new ScanReviewJob(new ReviewToolCommandLine(new[] { "/job:1", "/source:Document", "/file:" + working }));
+                var output = new OutputProcessor(new List<IOutputItem> { item }, working, null, null, null, null, null, notifier, null, job);
+
+                Assert.True(output.SendOutputItemOk(1).Result);
+                Assert.Empty(notifier.Shown);
+                for (var i = 0; i < 100 && !File.Exists(opened); i++)
+                    Thread.Sleep(100);
+                Assert.Equal(item.Path, File.ReadAllText(opened).Trim());
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PATH", path);
+            }
         }
 
         [Fact]

@@ -24,10 +24,16 @@ namespace RapidRedact.Processes
 		}
 
 		/// <summary>
-		/// Opens a document in the program the system associates with it.
+		/// Opens a document in the program the system associates with it. Mono's shell execute
+		/// runs the document itself, so there the desktop's opener, xdg-open, is asked instead.
 		/// </summary>
 		public static void Show(string filePath, ProcessWindowStyle windowStyle = ProcessWindowStyle.Normal)
 		{
+			if (Type.GetType("Mono.Runtime") != null)
+			{
+				Run("xdg-open", "\"" + filePath + "\"");
+				return;
+			}
 			Process.Start(new ProcessStartInfo(filePath) { UseShellExecute = true, WindowStyle = windowStyle });
 		}
 
