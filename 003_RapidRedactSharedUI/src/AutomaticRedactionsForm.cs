@@ -259,9 +259,7 @@ namespace RapidRedactSharedUI
 				Log.Verbose(string.Format("Cancelled deletion of {0} redaction targets.", listViewItems.Count));
 				return;
 			}
-			// Items are removed one at a time from the ListView. When the collection passed in is
-			// the view's own Items, the enumeration walks a collection that shrinks as it goes.
-			foreach (ListViewItem item in listViewItems)
+			foreach (ListViewItem item in new ArrayList(listViewItems))
 			{
 				searchTargetListView.Items.Remove(item);
 				Log.Info(string.Format("Removed redaction targetText \"{0}\"", item.Text));
