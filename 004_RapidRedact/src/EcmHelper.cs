@@ -182,8 +182,9 @@ namespace RapidRedact
             }
         }
 
-        public static string DefaultConfigFilePath { get; set; }
-        public static string DocumentConfigFilePath { get; set; }
+        // Config is in the parent of the log folder (log dir is one sub folder deeper)
+        public static string DefaultConfigFilePath => Path.Combine(Path.GetDirectoryName(Log.CurrentLogsDirectory), "default-ecm-integration-config.json");
+        public static string DocumentConfigFilePath => Path.Combine(Path.GetDirectoryName(Log.CurrentLogsDirectory), "ecm-integration-config.json");
 
         /// <summary>
         /// Save the file to configFilePath
@@ -1132,9 +1133,6 @@ namespace RapidRedact
         {
             try
             {
-                // Config is in the parent of the log folder (log dir is one sub folder deeper)
-                DefaultConfigFilePath = Path.Combine(Path.GetDirectoryName(Log.CurrentLogsDirectory), "default-ecm-integration-config.json");
-
                 if (!File.Exists(DefaultConfigFilePath))
                 {
                     CreateDefaultConfig();
@@ -1172,9 +1170,6 @@ namespace RapidRedact
         {
             try
             {
-                // Config is in the parent of the log folder (log dir is one sub folder deeper)
-                DocumentConfigFilePath = Path.Combine(Path.GetDirectoryName(Log.CurrentLogsDirectory), "ecm-integration-config.json");
-
                 if (!File.Exists(DocumentConfigFilePath))
                 {
                     CreateDocumentConfig();

@@ -462,6 +462,7 @@ namespace EcmServer
             var server = new EcmServer(args[0], args.Length > 1 ? int.Parse(args[1]) : 8085);
             foreach (var file in args.Skip(2))
                 Console.WriteLine($"{server.Import(file)}  {file}");
+            server.Save();
             server.Start();
             Console.WriteLine($"ECM server stand-in at {server.Url}, repository in {args[0]}");
             Thread.Sleep(Timeout.Infinite);

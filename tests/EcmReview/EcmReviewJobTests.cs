@@ -134,6 +134,28 @@ namespace Tests.EcmReview
         }
 
         [Fact]
+        public async Task LaunchersProjectStartWritesTheProjectsConfigThatTheReviewToolReads()
+        {
+            var file = _server.AddFile("Case 12");
+            var first = _server.Import(LocalFile("a.pdf", "a"), file);
+            var project = await EcmHelper.CreateProjectFromEcmFile(file);
+            File.Delete(EcmHelper.DocumentConfigFilePath);
+
+            // The launcher's start of the project's next document.
+            using (var launcher = new MainWelcomeForm())
+            {
+                SynchronizationContext.SetSynchronizationContext(null);
+                await (Task)typeof(MainWelcomeForm).GetMethod("RedactNext", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(launcher, new object[] { project });
+            }
+            // As the Review Tool process starts, with no config in memory.
+            EcmHelper.DefaultConfig = EcmHelper.DocumentConfig = null;
+            var reviewed = await NewJob(first, LocalFile("a.pdf", "a")).GetProject();
+            File.Delete(EcmHelper.DocumentConfigFilePath);
+
+            Assert.Equal(project.Id, reviewed?.Id);
+        }
+
+        [Fact]
         public void IntegrationsPaneSignsInToTheServerAndSaveHandsTheClientOn()
         {
             var saved = (Settings.EcmServerUrl, Settings.EcmAuthMethod, Settings.EcmUsername, Settings.ContentManagerConnection);
