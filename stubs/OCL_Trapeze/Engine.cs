@@ -60,10 +60,9 @@ namespace OCL_Trapeze
         public static bool ConvertPDFtoRRPDFOKEx(string pdf, string rrpdf, string password, bool overwrite, ColourType colour, int resolution, object progress)
         {
             if (!overwrite && File.Exists(rrpdf)) return false;
-            var grey = colour == ColourType.Greyscale4Colour || colour == ColourType.Grey8 || colour == ColourType.Grey16 || colour == ColourType.AutoGreyscale;
             try
             {
-                var pages = Imaging.RasterisePdf(pdf, password, resolution > 0 ? resolution : 200, grey);
+                var pages = Imaging.RasterisePdf(pdf, password, resolution > 0 ? resolution : 200, Imaging.IsGrey(colour));
                 WorkingFile.Write(rrpdf, DocumentTypes.PdfWorkingFile, pages);
                 pages.ForEach(p => p.Dispose());
                 return true;

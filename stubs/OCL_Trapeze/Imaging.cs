@@ -186,10 +186,8 @@ namespace OCL_Trapeze
                 foreach (var source in pages)
                 {
                     var p = render == null ? source : render(source);
-                    using (var ms = new MemoryStream())
+                    using (var ms = PdfImage(p.Image))
                     {
-                        p.Image.Save(ms, ImageFormat.Png);
-                        ms.Position = 0;
                         var page = doc.AddPage();
                         page.Width = XUnit.FromPoint(p.Image.Width * 72.0 / p.DpiX);
                         page.Height = XUnit.FromPoint(p.Image.Height * 72.0 / p.DpiY);
@@ -201,6 +199,89 @@ namespace OCL_Trapeze
                 }
                 doc.Save(path);
             }
+        }
+
+        /// <summary>The image as a PNG, or as a BMP of 1 bit for black and white and 8 bits for greys, which PDFsharp keeps as such.</summary>
+        private static MemoryStream PdfImage(Bitmap image)
+        {
+            var ms = new MemoryStream();
+            int w = image.Width, h = image.Height;
+            var px = Pixels(image);
+            var kind = Kind(px);
+            if (kind == ColourType.Colour16_5)
+                image.Save(ms, ImageFormat.Png);
+            else
+                using (var bmp = new Bitmap(w, h, kind == ColourType.Mono ? PixelFormat.Format1bppIndexed : PixelFormat.Format8bppIndexed))
+                {
+                    var palette = bmp.Palette;
+                    for (var i = 0; i < palette.Entries.Length; i++)
+                    {
+                        var level = i * 255 / (palette.Entries.Length - 1);
+                        palette.Entries[i] = Color.FromArgb(level, level, level);
+                    }
+                    bmp.Palette = palette;
+                    var data = bmp.LockBits(new Rectangle(0, 0, w, h), ImageLockMode.WriteOnly, bmp.PixelFormat);
+                    var row = new byte[data.Stride];
+                    for (var y = 0; y < h; y++)
+                    {
+                        Array.Clear(row, 0, row.Length);
+                        for (var x = 0; x < w; x++)
+                            if (kind != ColourType.Mono) row[x] = (byte)px[y * w + x];
+                            else if ((px[y * w + x] & 255) != 0) row[x >> 3] |= (byte)(0x80 >> (x & 7));
+                        Marshal.Copy(row, 0, data.Scan0 + y * data.Stride, row.Length);
+                    }
+                    bmp.UnlockBits(data);
+                    bmp.Save(ms, ImageFormat.Bmp);
+                    // The header's colours-used count, which PDFsharp reads the palette by (0 fails for 256 colours).
+                    ms.Position = 46;
+                    ms.Write(BitConverter.GetBytes(palette.Entries.Length), 0, 4);
+                }
+            ms.Position = 0;
+            return ms;
+        }
+
+        public static bool IsGrey(ColourType colour) =>
+            colour == ColourType.Greyscale4Colour || colour == ColourType.Grey8 || colour == ColourType.Grey16 || colour == ColourType.AutoGreyscale;
+
+        /// <summary>
+        /// The page at <paramref name="dpi"/> in the colours of <paramref name="colour"/>: black and white (diffusing
+        /// the error for Mono_dither), greys, or as it is.
+        /// </summary>
+        public static Page Convert(Page src, ColourType colour, int dpi)
+        {
+            int w = (int)Math.Round(src.Image.Width * dpi / src.DpiX), h = (int)Math.Round(src.Image.Height * dpi / src.DpiY);
+            var bmp = new Bitmap(w, h, PixelFormat.Format32bppArgb);
+            using (var g = Graphics.FromImage(bmp))
+            {
+                g.Clear(Color.White);
+                g.InterpolationMode = InterpolationMode.HighQualityBicubic;
+                g.DrawImage(src.Image, new Rectangle(0, 0, w, h));
+            }
+            var mono = colour == ColourType.Mono || colour == ColourType.Mono_dither;
+            if (mono || IsGrey(colour))
+            {
+                var px = Pixels(bmp);
+                float[] error = new float[w + 2], next = new float[w + 2];
+                for (var y = 0; y < h; y++)
+                {
+                    for (var x = 0; x < w; x++)
+                    {
+                        var v = px[y * w + x];
+                        var grey = 0.299f * ((v >> 16) & 255) + 0.587f * ((v >> 8) & 255) + 0.114f * (v & 255) + error[x + 1];
+                        var level = !mono ? (int)Math.Round(grey) : grey < 128 ? 0 : 255;
+                        px[y * w + x] = (int)(0xFF000000 | (uint)level * 0x10101);
+                        if (colour != ColourType.Mono_dither) continue;
+                        var e = (grey - level) / 16;
+                        error[x + 2] += 7 * e; next[x] += 3 * e; next[x + 1] += 5 * e; next[x + 2] += e;
+                    }
+                    (error, next) = (next, error);
+                    Array.Clear(next, 0, next.Length);
+                }
+                bmp.Dispose();
+                bmp = FromPixels(px, w, h);
+            }
+            bmp.SetResolution(dpi, dpi);
+            return new Page { Image = bmp, DpiX = dpi, DpiY = dpi };
         }
 
         /// <summary>Turns each PDF page into a page image with pdftoppm.</summary>

@@ -244,13 +244,21 @@ namespace OCL_Trapeze
                 else if (!final)
                     throw new TrapezeException(TrapezeException.Failed, $"Cannot write a document as {type}");
                 else if (type == DocumentTypes.Pdf || (type == DocumentTypes.PdfWorkingFile && Path.GetExtension(path).ToLowerInvariant() == ".pdf"))
-                    Imaging.WritePdf(path, Pages, p => Render.Redacted(this, p));
+                    Imaging.WritePdf(path, Pages, Redacted);
                 else
-                    Imaging.WriteTiff(path, Pages, _preferences, p => Render.Redacted(this, p));
+                    Imaging.WriteTiff(path, Pages, _preferences, Redacted);
                 if (withAudit && final && !string.IsNullOrEmpty(AuditCopyFilePath))
                     Imaging.WriteTiff(AuditCopyFilePath, Pages, _preferences, p => Render.Audit(this, p));
             }
             finally { IsBusy = false; }
+        }
+
+        /// <summary>The page with its redactions burnt in; one from a PDF in the preferences' PDF colour type and resolution.</summary>
+        private Page Redacted(Page page)
+        {
+            var redacted = Render.Redacted(this, page);
+            if (TypeOfCurrentDocument != DocumentTypes.PdfWorkingFile) return redacted;
+            using (redacted) return Imaging.Convert(redacted, _preferences.PdfColorType, _preferences.Resolution);
         }
 
         #endregion
