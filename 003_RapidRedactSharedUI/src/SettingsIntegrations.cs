@@ -309,8 +309,10 @@ namespace RapidRedactSharedUI
             {
                 Log.Count("ButtonRedactEcmConfig_Click");
 
+                // Reading the default config first writes its file where it is not there yet.
+                _ = EcmHelper.DefaultConfig;
                 // Opens the ECM config file with whatever program the shell associates with it.
-                System.Diagnostics.Process.Start(EcmHelper.DefaultConfigFilePath);
+                RapidRedact.Processes.ProcessLauncher.Show(EcmHelper.DefaultConfigFilePath);
             }
             catch (Exception ex)
             {
