@@ -4,11 +4,9 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using OCL_Trapeze;
 using RapidRedact;
-using RapidRedact.Processes;
 using RapidRedact.Reporting;
 using RapidRedactShared;
 using RapidRedactShared.Display;
@@ -110,13 +108,7 @@ namespace Tests.ReviewTool
         [Fact]
         public void FileSentToAFolderIsOpenedWithTheDesktopsOpener()
         {
-            // An opener first on the PATH notes the file it is asked to open.
-            var opened = Path.Combine(_dir, "opened");
-            File.WriteAllText(Path.Combine(_dir, "xdg-open"), $"#!/bin/sh\necho \"$1\" > '{opened}.new' && mv '{opened}.new' '{opened}'\n");
-            ProcessLauncher.Run("chmod", "+x " + Path.Combine(_dir, "xdg-open")).WaitForExit();
-            var path = Environment.GetEnvironmentVariable("PATH");
-            Environment.SetEnvironmentVariable("PATH", _dir + ":" + path);
-            try
+            using (var opener = new RecordingOpener())
             {
                 var working = Path.Combine(_dir, "W - letter.rxf");
                 File.WriteAllText(working, "pages");
@@ -127,13 +119,7 @@ namespace Tests.ReviewTool
 
                 Assert.True(output.SendOutputItemOk(1).Result);
                 Assert.Empty(notifier.Shown);
-                for (var i = 0; i < 100 && !File.Exists(opened); i++)
-                    Thread.Sleep(100);
-                Assert.Equal(item.Path, File.ReadAllText(opened).Trim());
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("PATH", path);
+                Assert.Equal(item.Path, opener.Opened());
             }
         }
 

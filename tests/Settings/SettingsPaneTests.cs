@@ -3,13 +3,11 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using OCL_Persist;
 using OCL_Trapeze;
 using RapidRedact;
-using RapidRedact.Processes;
 using RapidRedactSharedUI;
 using Xunit;
 
@@ -190,33 +188,27 @@ namespace Tests.SettingsPages
         [Fact]
         public void EcmConfigurationOnAFreshInstallWritesTheDefaultsAndOpensThem()
         {
-            // An opener first on the PATH notes the file it is asked to open, if it is there.
-            var dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
-            var opened = Path.Combine(dir, "opened");
-            File.WriteAllText(Path.Combine(dir, "xdg-open"), $"#!/bin/sh\n[ -f \"$1\" ] && echo \"$1\" > '{opened}.new' && mv '{opened}.new' '{opened}'\n");
-            ProcessLauncher.Run("chmod", "+x " + Path.Combine(dir, "xdg-open")).WaitForExit();
-            var path = Environment.GetEnvironmentVariable("PATH");
-            Environment.SetEnvironmentVariable("PATH", dir + ":" + path);
             // A fresh install: no config file and none read yet.
             var config = EcmHelper.DefaultConfigFilePath;
+            var users = config + ".users";
             if (File.Exists(config))
-                File.Move(config, Path.Combine(dir, "config"));
+                File.Move(config, users);
             EcmHelper.DefaultConfig = null;
             try
             {
-                var page = new SettingsIntegrations(null, new TrapezePlugin(), new OCL_Trapeze.Trapeze());
-                page.GetType().GetMethod("ButtonRedactEcmConfig_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[] { null, EventArgs.Empty });
-                for (var i = 0; i < 100 && !File.Exists(opened); i++)
-                    Thread.Sleep(100);
+                using (var opener = new RecordingOpener())
+                {
+                    var page = new SettingsIntegrations(null, new TrapezePlugin(), new OCL_Trapeze.Trapeze());
+                    page.GetType().GetMethod("ButtonRedactEcmConfig_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[] { null, EventArgs.Empty });
 
-                Assert.Equal(config, File.ReadAllText(opened).Trim());
+                    Assert.Equal(config, opener.Opened());
+                }
             }
             finally
             {
-                Environment.SetEnvironmentVariable("PATH", path);
                 File.Delete(config);
-                if (File.Exists(Path.Combine(dir, "config")))
-                    File.Move(Path.Combine(dir, "config"), config);
+                if (File.Exists(users))
+                    File.Move(users, config);
                 EcmHelper.DefaultConfig = null;
             }
         }
