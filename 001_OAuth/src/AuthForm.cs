@@ -28,10 +28,10 @@ namespace OAuth
         {
             _product = product;
             _server = server;
-            // authUrl and clientId must not be null. They are lowercased here so the URL checks in
-            // NavigationCompleted compare without regard to case.
-            _authUrl = authUrl.ToLower();
-            _clientId = clientId.ToLower();
+            // authUrl and clientId must not be null. The URL checks in NavigationCompleted compare
+            // without regard to case.
+            _authUrl = authUrl;
+            _clientId = clientId;
             InitializeComponent();
             Text = $"{Text} - {server}";
             Width = width;
@@ -75,7 +75,7 @@ namespace OAuth
         private async void AuthForm_Load(object sender, EventArgs e)
         {
             var webView2Folder = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
-            var product = _product ?? _clientId;
+            var product = _product ?? _clientId.ToLower();
             // Browser data is kept per product (or client id when product is null) and per server,
             // so sign-in cookies never mix between servers.
             var fullPath = System.IO.Path.Combine(webView2Folder, "ExampleVendor", product, SanitizeFolderName(_server), "WebView2");
@@ -91,11 +91,11 @@ namespace OAuth
 
         private void AuthWebView2_NavigationCompleted(object sender, CoreWebView2NavigationCompletedEventArgs e)
         {
-            var query = HttpUtility.ParseQueryString(authWebView2.Source.Query.ToLower());
+            var query = HttpUtility.ParseQueryString(authWebView2.Source.Query);
             var url = authWebView2.Source.ToString().ToLower();
             // Only a page under the auth URL, on the oob path and with a code query, ends the
             // dialog. Login and error pages leave it open.
-            if (url.Contains(_authUrl) && url.Contains("oauth/oob") && query.AllKeys.Contains("code"))
+            if (url.Contains(_authUrl.ToLower()) && url.Contains("oauth/oob") && query.AllKeys.Contains("code", StringComparer.OrdinalIgnoreCase))
             {
                 // Stopping the timer keeps Timer_Tick from restoring a closing form.
                 _timer.Stop();
