@@ -838,7 +838,7 @@ namespace WelcomeLauncher
 
         private void ShowSettings()
         {
-            var form = new SettingsForm(trapeze, trapezePlugin, documentManager);
+            var form = new SettingsForm(trapeze, trapezePlugin, DocumentManager);
             form.ShowDialog(this);
             // Settings may change the default-folders paths, so the tile text and content are
             // refreshed after the dialog closes.
