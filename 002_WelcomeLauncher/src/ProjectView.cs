@@ -925,6 +925,11 @@ namespace WelcomeLauncher
 
             if (Project.IsHighVolume)
             {
+                RefreshProjectSummary();
+                AddOrUpdateProjectItems(Project);
+            }
+            else
+            {
                 foreach (var item in Project.Items.Values)
                 {
                     AddOrUpdateProjectItem(item);

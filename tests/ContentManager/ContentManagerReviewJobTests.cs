@@ -1,8 +1,12 @@
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using OCL_CM_Common;
+using OCL_UI;
 using RapidRedact;
 using ScanReviewTool;
+using WelcomeLauncher;
 using Xunit;
 
 namespace Tests.ContentManager
@@ -57,6 +61,9 @@ namespace Tests.ContentManager
         {
             var project = ContentManagerHelper.CreateProjectFromContainer(_container.ToString());
             ContentManagerHelper.DocumentConfig = project.ContentManagerConfig;
+            var view = new ProjectView(project);
+            var refresh = typeof(ProjectView).GetMethod("RefreshContentManagerProject", BindingFlags.NonPublic | BindingFlags.Instance);
+            refresh.Invoke(view, new object[] { false }); // as the launcher's timer does: the first only notes the version
 
             NewJob(_original, NewFile("Letter.tif", "original")).UpdateProjectItemInfo(ProjectItemStatus.Complete, 3, 1, 2);
 
@@ -64,6 +71,9 @@ namespace Tests.ContentManager
             Assert.Equal(ProjectItemStatus.Complete, item.Status);
             Assert.Equal(3, item.TotalPages);
             Assert.Equal(2, ContentManagerHelper.GetContentManagerItem(project.SaveLocation).CurrentVersionNumber);
+            Assert.True((bool)refresh.Invoke(view, new object[] { false }));
+            var row = view.Controls.OfType<OdlListView>().Single().Items.Cast<ListViewItem>().Single(r => r.SubItems[1].Text == "Letter");
+            Assert.Equal("3", row.SubItems[3].Text);
         }
     }
 }
