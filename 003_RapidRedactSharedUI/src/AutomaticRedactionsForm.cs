@@ -287,6 +287,11 @@ namespace RapidRedactSharedUI
 			{
 				ReadSearchTargets(filePath);
 			}
+			catch (UnauthorizedAccessException)
+			{
+				string message = string.Format("Failed to read redaction targets: access was denied to \"{0}\"", Path.GetFileName(filePath));
+				_notifier.ShowWarning("Redaction Targets", message);
+			}
 			catch (IOException)
 			{
 				string baseFilePath = Path.GetFileName(filePath);
@@ -494,8 +499,9 @@ namespace RapidRedactSharedUI
 
 			form.ShowDialog(this);
 			// If the manage dialog leaves a template selected that is not in the combo's current
-			// items, this assignment has no effect. The refresh that follows in
-			// manageTemplatesButton_Click then re-selects the template.
+			// items, the SelectedItem assignment has no effect, so Template is set directly. The
+			// refresh that follows in manageTemplatesButton_Click then selects that template.
+			Template = form.Selected;
 			templateComboBox.SelectedItem = form.Selected;
 		}
 
