@@ -598,7 +598,7 @@ namespace RapidRedactSharedUI
 			_preAppendPageCount = _trapezePlugin.PageCount;
 
 			// Search-and-replace redact pages that need it
-			var firstNewPageNum = _trapezePlugin.PageCount;
+			var firstNewPageNum = _trapezePlugin.PageCount + 1;
 			_trapezePlugin.AppendDocument(pageFilePath, false, false);
 			MarkPageNotAutoRedacted(firstNewPageNum);
 			EnsureBatchPagesAreSearched(firstNewPageNum, false);
@@ -1224,7 +1224,7 @@ namespace RapidRedactSharedUI
 
 			if (PageIsRedacted(out RR_Annotation redactedPageAnnotation))
 			{
-				selectedAnnotations.Add(redactedPageAnnotation.Num, redactedPageAnnotation);
+				selectedAnnotations[redactedPageAnnotation.Num] = redactedPageAnnotation;
 			}
 
 			if (selectedAnnotations.Count == 0)
