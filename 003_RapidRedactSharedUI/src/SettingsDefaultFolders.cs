@@ -262,7 +262,7 @@ namespace RapidRedactSharedUI
 			}
 
 			Settings.SkipFinalizationScreen = skipFinalizationCheckBox.Checked;
-			if ( skipFinalizationCheckBox.Checked )
+			if ( skipFinalizationCheckBox.Checked && _redactedOutputDefinition != null )
 			{
 				// The profile name is remembered only when the finalization screen is skipped. It
 				// is stored by name, so a later refresh can match it against a freshly loaded list

@@ -153,6 +153,8 @@ namespace Tests.SettingsPages
             Field<CheckBox>(page, "createAuditCopiesCheckBox").Checked = false;
             Field<CheckBox>(page, "createWorkingCopiesCheckBox").Checked = false;
             Field<CheckBox>(page, "createReportsCheckBox").Checked = false;
+            Field<ComboBox>(page, "outputProfileComboBox").SelectedIndex = -1; // no output profile held
+            Field<CheckBox>(page, "skipFinalizationCheckBox").Checked = true;
 
             Assert.True(page.IsValid());
             page.Save();
@@ -161,6 +163,7 @@ namespace Tests.SettingsPages
             Assert.Equal("/tmp/in", Settings.DefaultFoldersInputFolderPath);
             Assert.Equal("/tmp/out", Settings.DefaultFoldersRedactedOutputFolderPath);
             Assert.Equal(OutputFormat.Tiff, Settings.DefaultFoldersRedactedOutputFileType);
+            Assert.True(Settings.SkipFinalizationScreen);
 
             // The output folder may not be the input folder.
             Field<TextBox>(page, "redactedOutputFolderPathTextBox").Text = "/tmp/in";
