@@ -179,11 +179,15 @@ namespace RapidRedactSharedUI
 			{
 				SetCompressions(BestLossless);
 			}
-			// With the custom button checked, neither branch runs and no compression is written
-			// here.
+			// With the custom button checked, the compressions chosen in the dialog are written,
+			// if any were chosen.
 			if (bestLossyRadioButton.Checked)
 			{
 				SetCompressions(BestLossy);
+			}
+			if (customCompressionRadioButton.Checked && _customCompressions != null)
+			{
+				SetCompressions(_customCompressions);
 			}
 		}
 
