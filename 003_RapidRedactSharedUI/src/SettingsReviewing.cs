@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Globalization;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using System.Drawing;
@@ -190,7 +191,7 @@ namespace RapidRedactSharedUI
                     break;
                 // NONE lands here. The text matches no list item, so SelectedItem stays null and a
                 // later save parses it again. E.g. 75 shows "75%".
-                default:                            zoomComboBox.Text         = $"{Settings.ZoomFactor}%";
+                default:                            zoomComboBox.Text         = FormattableString.Invariant($"{Settings.ZoomFactor}%");
                     break;
             }
 
@@ -273,7 +274,7 @@ namespace RapidRedactSharedUI
             if (!rxMatch.Success)
                 throw new ArgumentException("Please provide a percentage value, e.g. 33.33%");
             
-            float factor = float.Parse(rxMatch.Groups[1].Value);
+            float factor = float.Parse(rxMatch.Groups[1].Value, CultureInfo.InvariantCulture);
 
             if (factor < 0.01f)
                 throw new ArgumentException($"The minimum zoom is {0.01f}%"); 

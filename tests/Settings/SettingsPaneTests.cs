@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using OCL_Persist;
@@ -97,6 +99,15 @@ namespace Tests.SettingsPages
             Assert.Equal(0.5, RapidRedact.RapidRedact.MakeTrapezePlugin(page, new RapidRedactTrapeze(), new Panel()).ZoomFactor);
 
             Field<ComboBox>(page, "zoomComboBox").SelectedIndex = -1;
+            var culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE"); // a comma-decimal locale
+            try
+            {
+                Field<ComboBox>(page, "zoomComboBox").Text = "12.5%";
+                page.Save();
+                Assert.Equal(12.5f, Settings.ZoomFactor);
+            }
+            finally { Thread.CurrentThread.CurrentCulture = culture; }
             Field<ComboBox>(page, "zoomComboBox").Text = "fifty";
             Assert.False(page.IsValid());
         }
