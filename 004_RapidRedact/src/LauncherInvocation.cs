@@ -130,7 +130,7 @@ namespace RapidRedact
 			foreach (var launcher in launchersByProcessID.Values)
 			{
 				// Cached handles for exited processes stay in the dictionary but are skipped here.
-				// WelcomeLauncherToFront can also set process to null.
+				// A handle with a null process is also skipped.
 				if (launcher.process != null && !launcher.process.HasExited)
 				{
 					result.Add(launcher);
@@ -218,12 +218,12 @@ namespace RapidRedact
 		private void WelcomeLauncherToFront()
 		{
 			Log.Verbose("WelcomeLauncherToFront", 1);
-			// Overwrites this handle's process with the welcome launcher, even when this handle is
-			// for a command-line launcher. It becomes null when none is running.
-			this.process = ProcessLauncher.GetExistingInstance(welcomeLauncherProcessName);
-			if (this.process != null)
+			// Looks up the welcome launcher without changing this handle's process, even when this
+			// handle is for a command-line launcher. Nothing is brought forward when none is running.
+			var welcomeProcess = ProcessLauncher.GetExistingInstance(welcomeLauncherProcessName);
+			if (welcomeProcess != null)
 			{
-				ProcessLauncher.SetForegroundOk(this.process);
+				ProcessLauncher.SetForegroundOk(welcomeProcess);
 			}
 		}
 

@@ -106,13 +106,17 @@ namespace Tests.DocMgr
 				document.SecuritySettings.UserPassword = "secret";
 				document.Save(pdf);
 			}
-			// A process named like the Welcome Launcher, whose launcher port this test serves.
-			using (var launcher = Process.Start(new ProcessStartInfo("bash", "-c \"exec -a mono bash -c read WelcomeLauncher.exe\"") { UseShellExecute = false, RedirectStandardInput = true }))
+			// A process named like a launcher, whose launcher port this test serves.
+			Process Launcher(string name)
 			{
+				var launcher = Process.Start(new ProcessStartInfo("bash", $"-c \"exec -a mono bash -c read {name}.exe\"") { UseShellExecute = false, RedirectStandardInput = true });
 				var portName = LauncherProxy.GetPortName(launcher.Id);
 				ChannelServices.RegisterChannel(new IpcServerChannel(portName, portName), false);
-				Until(() => ProcessLauncher.GetProcessesByName("WelcomeLauncher").Any(p => p.Id == launcher.Id));
-
+				Until(() => ProcessLauncher.GetProcessesByName(name).Any(p => p.Id == launcher.Id));
+				return launcher;
+			}
+			using (var launcher = Launcher("WelcomeLauncher"))
+			{
 				var printerJob = _proxy.RedactFileFromPrinter(DestTypes.Default, Path.Combine(_dir, "letter.docx"), false, null, false);
 				ReviewToolOf(printerJob).Item1.Kill();
 				_proxy.CancelPrinterJob(printerJob);
@@ -128,7 +132,15 @@ namespace Tests.DocMgr
 				Assert.Equal(DocumentTypes.RRPdf, TrapezeFile.GetDocumentType(opened.Item2.SourceFilePath));
 				Assert.True(opened.Item2.ThenDelete);
 			}
-			Assert.Equal(new[] { (passwordJob, JobResult.WaitingForPassword), (7, JobResult.Cancelled) }, received.Select(e => (e.JobID, e.Result)));
+			// A command-line launcher, with no Welcome Launcher running, hears of every later job.
+			using (var launcher = Launcher("RapidRedactLauncher"))
+			{
+				_proxy.JobComplete(8, JobResult.Cancelled);
+				_proxy.JobComplete(9, JobResult.Cancelled);
+				launcher.Kill();
+			}
+			Assert.Equal(new[] { (passwordJob, JobResult.WaitingForPassword), (7, JobResult.Cancelled), (8, JobResult.Cancelled), (9, JobResult.Cancelled) },
+				received.Select(e => (e.JobID, e.Result)));
 		}
 	}
 }
