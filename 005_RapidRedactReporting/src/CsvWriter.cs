@@ -74,6 +74,8 @@ namespace RapidRedact.Reporting
 						containsSeparator = true;
 						break;
 					case ',':
+					case '\r':
+					case '\n':
 						sb.Append(c);
 						containsSeparator = true;
 						break;

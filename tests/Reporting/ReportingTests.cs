@@ -87,6 +87,9 @@ namespace Tests.Reporting
             Assert.Equal(Lines("Page,Redaction,Count,Code,Description", "1,Word or phrase redacted,1,s47F,Personal privacy",
                 "1,Manual redaction,1,s22,Irrelevant material", "\"\",\"\",\"\",s47F,Personal privacy", "3,Template redaction,1,\"\",\"\""),
                 Write(new ExemptionCodeSummaryReport(), ReportFormat.Csv, "a"));
+            var text = new StringWriter();
+            new CsvWriter(text).WriteValue("two" + Environment.NewLine + "lines");
+            Assert.Equal("\"two" + Environment.NewLine + "lines\"", text.ToString());
         }
 
         [Fact]
