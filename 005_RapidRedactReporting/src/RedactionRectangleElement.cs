@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 using OCL_Persist;
 using OCL_Trapeze;
@@ -11,8 +12,8 @@ namespace RapidRedact.Reporting
     public class RedactionRectangleElement : IElement
     {
         /// <summary>
-        /// Stores floats written with the current culture, so a comma-decimal locale will write
-        /// values in a form that other locales may not read back.
+        /// Stores floats written with the invariant culture, so every locale writes
+        /// values in the same form.
         /// </summary>
         public const string XmlName = "ImageRectangle";
 
@@ -47,10 +48,10 @@ namespace RapidRedact.Reporting
         public void Write(XmlWriter writer)
         {
             writer.WriteStartElement(XmlName);
-            writer.WriteAttributeString(x1AttrName, x1.ToString());
-            writer.WriteAttributeString(y1AttrName, y1.ToString());
-            writer.WriteAttributeString(x2AttrName, x2.ToString());
-            writer.WriteAttributeString(y2AttrName, y2.ToString());
+            writer.WriteAttributeString(x1AttrName, x1.ToString(CultureInfo.InvariantCulture));
+            writer.WriteAttributeString(y1AttrName, y1.ToString(CultureInfo.InvariantCulture));
+            writer.WriteAttributeString(x2AttrName, x2.ToString(CultureInfo.InvariantCulture));
+            writer.WriteAttributeString(y2AttrName, y2.ToString(CultureInfo.InvariantCulture));
             writer.WriteEndElement();
         }
 
