@@ -67,10 +67,11 @@ namespace RapidRedact.Reporting
 
             if (!RedactionsByGuid.ContainsKey(redactionGuid))
             {
-                // MakeRedaction returns null for unexpected annotation types. That null is cached,
-                // so a later annotation with the same GUID would fail on AddAnnotation.
+                // MakeRedaction returns null for unexpected annotation types. That null is not
+                // cached, so a later annotation with the same GUID starts a new redaction.
                 var reportingRedaction = MakeRedaction(annotation, pageNum, plugin);
-                RedactionsByGuid.Add(redactionGuid, reportingRedaction);
+                if (reportingRedaction != null)
+                    RedactionsByGuid.Add(redactionGuid, reportingRedaction);
                 return reportingRedaction;
             }
             else
@@ -96,11 +97,14 @@ namespace RapidRedact.Reporting
             // Return existing redaction if applicable
             var redactionGuid = element.Guid;
 
-            // The newly made redaction is not added to RedactionsByGuid. Because of that, each
-            // later element with the same GUID gets its own new redaction instead of reaching
-            // AddElement.
+            // The newly made redaction is added to RedactionsByGuid, so each later element with
+            // the same GUID reaches AddElement.
             if (!RedactionsByGuid.ContainsKey(redactionGuid))
-                return MakeRedaction(element, pageNum);
+            {
+                var newRedaction = MakeRedaction(element, pageNum);
+                RedactionsByGuid.Add(redactionGuid, newRedaction);
+                return newRedaction;
+            }
 
             var reportingRedaction = RedactionsByGuid[redactionGuid];
             reportingRedaction.AddElement(pageNum);

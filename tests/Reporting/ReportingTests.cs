@@ -42,6 +42,8 @@ namespace Tests.Reporting
   <Page number=""1"">
     <Redaction guid=""6a0f4c5e-0000-4000-8000-000000000001"" version=""current"" tag=""John Smith""><RedactionType>RapidRedact_SearchedText</RedactionType><User>jdoe</User>
       <Location x=""1"" y=""2"" x2=""3"" y2=""4"" /><ExemptionCode><Code>s47F</Code><Description>Personal privacy</Description></ExemptionCode></Redaction>
+    <Redaction guid=""6a0f4c5e-0000-4000-8000-000000000001"" version=""current"" tag=""John Smith""><RedactionType>RapidRedact_SearchedText</RedactionType><User>jdoe</User>
+      <Location x=""5"" y=""6"" x2=""7"" y2=""8"" /><ExemptionCode><Code>s47F</Code><Description>Personal privacy</Description></ExemptionCode></Redaction>
     <Redaction guid=""6a0f4c5e-0000-4000-8000-000000000002"" version=""previous""><RedactionType>RapidRedact_Manual</RedactionType><User>jdoe</User></Redaction>
     <Redaction guid=""6a0f4c5e-0000-4000-8000-000000000003"" version=""current""><RedactionType>RapidRedact_Manual</RedactionType><User>jdoe</User><State>Deleted</State></Redaction>
   </Page>
