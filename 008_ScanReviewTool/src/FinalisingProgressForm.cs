@@ -1133,6 +1133,7 @@ namespace ScanReviewTool
             ShowInTaskbar = false;
             Sizable = false;
             Activated += FinalisingProgressForm_Activated;
+            FormClosing += FinalisingProgressForm_FormClosing;
             ResumeLayout(false);
         }
 
