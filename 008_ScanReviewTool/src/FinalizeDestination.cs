@@ -875,7 +875,7 @@ namespace ScanReviewTool {
 					}
 
 					OutputItem.Path = _path;
-					if(updateText) {
+					if(updateText && _destinationTextBox.Text != _path) {
 						_updatingPath = true;
 						_destinationTextBox.Text = _path;
 					}
