@@ -341,11 +341,12 @@ namespace ScanReviewTool
                 foreach (var destination in _destinationControls)
                 {
                     destination.Width = Width;
+                    destination.Top = _headingPanel.Height + controlHeight;
                     controlHeight += destination.Height + _destControlsPadding;
                 }
 
                 // Heading 41, one destination of height 60: 41 + 2 + (60 + 2) = 105. This is 2
-                // more than AddDestination would give. Destinations are not moved here, only
+                // more than AddDestination would give. Destinations are restacked here as well as
                 // resized.
                 _nextDestControlY = _headingPanel.Height + _destControlsPadding + controlHeight;
 
