@@ -40,7 +40,7 @@ namespace ScanReviewTool
         // This path is accessed by the preview file creation logic
         public string PreviewFilePath
         {
-            set { this._originalFilePath = value; }
+            set { this._originalFilePath = value; this._originalPreviewFilePath = null; }
         }
 
         // Initialization of this control that is intended to be called from main find form
@@ -158,6 +158,8 @@ namespace ScanReviewTool
                 var fileNameNoExtension = Path.GetFileNameWithoutExtension(this._originalFilePath);
 
                 // Make a temporary copy of the RRPDF file
+                if (String.IsNullOrEmpty(this._originalPreviewFilePath))
+                    this.InitializePreview();
                 var lastTempFile = this._tempFileHelper.CreateFile(
                     $"P-{fileNameNoExtension}.rrpdf");
                 File.Copy(this._originalPreviewFilePath, lastTempFile, true);
