@@ -417,9 +417,13 @@ namespace ScanReviewTool
             var pdfPath = _tempFileHelper.CreateFile(tempFileName);
             try
             {
-                // The result of ConvertTIFFToPDFOK is not checked, so a failed conversion still
-                // leads to an attempt to send the temporary PDF.
-                TrapezeFile.ConvertTIFFToPDFOK(filePath, pdfPath, null);
+                // A failed conversion is reported as a failed send, and the temporary PDF is not
+                // sent.
+                if (!TrapezeFile.ConvertTIFFToPDFOK(filePath, pdfPath, null))
+                {
+                    return false;
+                }
+
                 return await SendItemOk(item, pdfPath);
             }
             finally
@@ -734,14 +738,19 @@ namespace ScanReviewTool
                     {
                         if (reportItem.Medium == DestinationMedia.ECM)
                         {
-                            // The upload results are not checked, so a failed ECM or Content
-                            // Manager upload still makes this method return true; the failure is
-                            // only shown through the notifier.
-                            await SendToEcmOk(reportItem, tempFilePath, _job, _notifier);
+                            // A failed ECM or Content Manager upload makes this method return
+                            // false; the failure is also shown through the notifier.
+                            if (!await SendToEcmOk(reportItem, tempFilePath, _job, _notifier))
+                            {
+                                return false;
+                            }
                         }
                         else
                         {
-                            SendToContentManagerOk(reportItem, tempFilePath, _job, _notifier);
+                            if (!SendToContentManagerOk(reportItem, tempFilePath, _job, _notifier))
+                            {
+                                return false;
+                            }
                         }
                     }
                     finally

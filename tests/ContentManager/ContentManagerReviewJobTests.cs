@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -5,6 +6,8 @@ using System.Windows.Forms;
 using OCL_CM_Common;
 using OCL_UI;
 using RapidRedact;
+using RapidRedact.Reporting;
+using RapidRedactShared;
 using ScanReviewTool;
 using WelcomeLauncher;
 using Xunit;
@@ -32,6 +35,12 @@ namespace Tests.ContentManager
             Assert.Equal(_container, output.ContainerUri);
             Assert.True(output.Final);
             Assert.Equal("redacted", File.ReadAllText(_cm.ExportDocument(uri, _folder)));
+
+            // A report whose upload fails, here to a record that is gone, is not counted as sent.
+            var report = new ReportOutputItem(ReportType.GetTypeForCode("redaction list"), DestinationMedia.ContentManager) { Path = ContentManagerHelper.MakeContentManagerPath("999") };
+            var reportData = NewFile("Letter.xml", "<RapidRedact><RedactedDocument version=\"3\" pages=\"1\"><AutoRedacts /><Redactions /></RedactedDocument></RapidRedact>");
+            var processor = new OutputProcessor(new List<IOutputItem> { report }, null, null, null, reportData, null, new RapidRedactTempFileHelper("CmTests"), new TestNotifier(), null, job);
+            Assert.False(processor.SendOutputItemOk(1).Result);
         }
 
         [Fact]
