@@ -231,6 +231,15 @@ namespace ScanReviewTool
                 }
                 flowLayoutPanel1.Controls.Remove ( sender as Control );
                 // _definitionsToDelete takes control of the RedactedOutDefControl. We don't want it lying around
+                if ( _currentDefInPreview != null && _currentDefInPreview == sender as Control )
+                {
+                    foreach ( Control control in flowLayoutPanel1.Controls )
+                    {
+                        control.Visible = true;
+                    }
+                    _currentDefInPreview = null;
+                    ShowHeader ();
+                }
             }
             catch ( Exception ex ) 
             {
