@@ -1577,7 +1577,7 @@ namespace RapidRedact
                         {
                             var alias = await ecm.GetAlias(child.Id);
 
-                            // Work-around for ECM bug fixed it 25.4.1 (EP-10227)
+                            // Work-around for an ECM bug fixed in 25.4.1
                             id = alias.Original.Id;
                             type = alias.Original.Type;
                         }

@@ -803,7 +803,7 @@ namespace ScanReviewTool
             // At the point where we call Save (DocumentType.Tiff, trapeze, en)
             // we do not yet have a non-zero-length auditfile.
             // hence we need to make a copy using the redacted file.
-            // P-RR-20110822-20: checking auditFilePath length > 0 doesn't ensure that a valid audit file exists.
+            // Checking auditFilePath length > 0 doesn't ensure that a valid audit file exists.
             // Perhaps Trapeze saves auditfile in the output folder, but we need to check the save folder.
             // Check that the file exists, and that it has non-zero length before attempting to copy redacted copy as audit.
 
