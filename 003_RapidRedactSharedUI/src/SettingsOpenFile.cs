@@ -146,9 +146,7 @@ namespace RapidRedactSharedUI
             }
 
             int padAmount;
-            // The range 0 to 50 here repeats MinPaddingAmount and MaxPaddingAmount, so changing
-            // one pair without the other lets them disagree.
-            if (!int.TryParse(paddingComboBox.Text, out padAmount) || (padAmount < 0) || (padAmount > 50))
+            if (!int.TryParse(paddingComboBox.Text, out padAmount) || (padAmount < MinPaddingAmount) || (padAmount > MaxPaddingAmount))
             {
                 _errorProvider.SetError(paddingComboBox, "Valid padding amounts are between 0 and 50");
                 return false;

@@ -1044,9 +1044,8 @@ namespace ScanReviewTool
             // Maps a step and a fraction onto the bar, for example step 3 at 0.5 gives 100 * 3.5 =
             // 350. The range is 0 to SubStepsPerStep * StepsComplete, so 1300 with thirteen steps.
             // Every step value from 1 to 12 at a fraction of 0.0 to 1.0 stays inside it, so the
-            // setter never gets a value past Maximum. The literal 100 has to stay equal to
-            // SubStepsPerStep, or the range and the values no longer match.
-            progressBar.Value = (int)(100 * ((int)step + stepFraction));
+            // setter never gets a value past Maximum.
+            progressBar.Value = (int)(SubStepsPerStep * ((int)step + stepFraction));
         }
 
 
