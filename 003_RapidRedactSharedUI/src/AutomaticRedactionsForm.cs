@@ -311,7 +311,7 @@ namespace RapidRedactSharedUI
 					ReadXmlSearchTargets(filePath);
 					break;
 				case ".csv":
-					ReadCipherSearchTargets(filePath);
+					ReadCsvSearchTargets(filePath);
 					break;
 				default:
 					string baseFilePath = Path.GetFileName(filePath);
@@ -335,7 +335,7 @@ namespace RapidRedactSharedUI
 			}
 		}
 
-		private void ReadCipherSearchTargets(string filePath)
+		private void ReadCsvSearchTargets(string filePath)
 		{
 			using (TextReader textReader = new StreamReader(filePath))
 			{

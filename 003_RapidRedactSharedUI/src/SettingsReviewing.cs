@@ -9,7 +9,7 @@ using OCL_UI;
 using RapidRedact;
 using RapidRedact.Reporting;
 using RapidRedactShared;
-using OCL_TrapEze = OCL_Trapeze.TrapezePlugin;
+using TrapezePlugin = OCL_Trapeze.TrapezePlugin;
 
 namespace RapidRedactSharedUI
 {
@@ -28,9 +28,9 @@ namespace RapidRedactSharedUI
         {
             readonly string _name1;
             readonly string _name2;
-            readonly OCL_TrapEze.ZoomFitTo _zoomFit;
+            readonly TrapezePlugin.ZoomFitTo _zoomFit;
 
-            public FitMethod(string name1, string name2, OCL_TrapEze.ZoomFitTo zoomFit)
+            public FitMethod(string name1, string name2, TrapezePlugin.ZoomFitTo zoomFit)
             {
                 _name1 = name1;
                 _name2 = name2;
@@ -38,13 +38,13 @@ namespace RapidRedactSharedUI
             }
 
             public string Name => _reduceSelected ? _name2 : _name1;
-            public OCL_TrapEze.ZoomFitTo ZoomFit => _zoomFit;
+            public TrapezePlugin.ZoomFitTo ZoomFit => _zoomFit;
         }
 
         readonly Form                  _parent;
         readonly Notifier              _notifier;
         readonly ErrorProvider         _errorProvider;
-        readonly OCL_TrapEze           _trapezePlugin;
+        readonly TrapezePlugin           _trapezePlugin;
         /// <summary>
         /// Static so the nested FitMethod, which holds no reference to this control, can read it.
         /// It is shared by every instance of this page.
@@ -52,10 +52,10 @@ namespace RapidRedactSharedUI
         static  bool                  _reduceSelected;
         readonly int                  _zoomComboBoxOffset;
         readonly int                  _zoomPageCheckBoxOffset;
-        static readonly FitMethod ZoomToFitPage   = new FitMethod("fit page",   "Zoom to fit page",   OCL_TrapEze.ZoomFitTo.PAGE  );
-        static readonly FitMethod ZoomToFitWidth  = new FitMethod("fit width",  "Zoom to fit width",  OCL_TrapEze.ZoomFitTo.WIDTH );
-        static readonly FitMethod ZoomToFitHeight = new FitMethod("fit height", "Zoom to fit height", OCL_TrapEze.ZoomFitTo.HEIGHT);
-        static readonly FitMethod ReduceToFitPage = new FitMethod("Reduce to fit page", "fit page", OCL_TrapEze.ZoomFitTo.REDUCE);
+        static readonly FitMethod ZoomToFitPage   = new FitMethod("fit page",   "Zoom to fit page",   TrapezePlugin.ZoomFitTo.PAGE  );
+        static readonly FitMethod ZoomToFitWidth  = new FitMethod("fit width",  "Zoom to fit width",  TrapezePlugin.ZoomFitTo.WIDTH );
+        static readonly FitMethod ZoomToFitHeight = new FitMethod("fit height", "Zoom to fit height", TrapezePlugin.ZoomFitTo.HEIGHT);
+        static readonly FitMethod ReduceToFitPage = new FitMethod("Reduce to fit page", "fit page", TrapezePlugin.ZoomFitTo.REDUCE);
 
         IContainer        components;
         OdlCheckBox       continuousMousePagingCheckBox;
@@ -68,7 +68,7 @@ namespace RapidRedactSharedUI
         OdlLabel          labelTitle;
 
         #region Constructor
-        public SettingsReviewing(Form parent, Notifier notifier, ErrorProvider errorProvider, OCL_TrapEze trapezePlugin)
+        public SettingsReviewing(Form parent, Notifier notifier, ErrorProvider errorProvider, TrapezePlugin trapezePlugin)
         {
             using (new LogTimer("SettingsReviewing-Constructor"))
             {
@@ -162,7 +162,7 @@ namespace RapidRedactSharedUI
             {
                 // ZoomFactor is written only here, so choosing a fit mode leaves the stored factor
                 // as it was.
-                Settings.ZoomFit    = OCL_TrapEze.ZoomFitTo.NONE;
+                Settings.ZoomFit    = TrapezePlugin.ZoomFitTo.NONE;
                 Settings.ZoomFactor = GetZoomFactor(zoomComboBox.Text);
             }
             
@@ -181,13 +181,13 @@ namespace RapidRedactSharedUI
         {
             switch (Settings.ZoomFit)
             {
-                case OCL_TrapEze.ZoomFitTo.PAGE:    zoomComboBox.SelectedItem = ZoomToFitPage;   
+                case TrapezePlugin.ZoomFitTo.PAGE:    zoomComboBox.SelectedItem = ZoomToFitPage;   
                     break;
-                case OCL_TrapEze.ZoomFitTo.WIDTH:   zoomComboBox.SelectedItem = ZoomToFitWidth;
+                case TrapezePlugin.ZoomFitTo.WIDTH:   zoomComboBox.SelectedItem = ZoomToFitWidth;
                     break;
-                case OCL_TrapEze.ZoomFitTo.HEIGHT:  zoomComboBox.SelectedItem = ZoomToFitHeight;
+                case TrapezePlugin.ZoomFitTo.HEIGHT:  zoomComboBox.SelectedItem = ZoomToFitHeight;
                     break;
-                case OCL_TrapEze.ZoomFitTo.REDUCE:  zoomComboBox.SelectedItem = ReduceToFitPage;
+                case TrapezePlugin.ZoomFitTo.REDUCE:  zoomComboBox.SelectedItem = ReduceToFitPage;
                     break;
                 // NONE lands here. The text matches no list item, so SelectedItem stays null and a
                 // later save parses it again. E.g. 75 shows "75%".
@@ -298,12 +298,12 @@ namespace RapidRedactSharedUI
 
         private void tabletButton_Click(object sender, EventArgs e)
         {
-            _trapezePlugin.ShowPreferencesPanes(OCL_TrapEze.PreferencesPanes.TABLET, _parent);
+            _trapezePlugin.ShowPreferencesPanes(TrapezePlugin.PreferencesPanes.TABLET, _parent);
         }
 
         private void despeckleButton_Click(object sender, EventArgs eventArgs)
         {
-            _trapezePlugin.ShowPreferencesPanes(OCL_TrapEze.PreferencesPanes.DESPECKLE, _parent);
+            _trapezePlugin.ShowPreferencesPanes(TrapezePlugin.PreferencesPanes.DESPECKLE, _parent);
         }
 
         private void zoomComboBox_SelectedIndexChanged(object sender, EventArgs e)
