@@ -204,8 +204,7 @@ namespace ScanReviewTool
                     // Cancel is disabled from here on because the output loop does not check
                     // Cancelled.
                     cancelButton.Enabled = false;
-                    var sucess = await SendToOutputDestinations(pageCount);
-                    if (sucess)
+                    if (await SendToOutputDestinations(pageCount))
                         UpdateLicenseServerPageCount(pageCount);
                 }
 
@@ -361,9 +360,7 @@ namespace ScanReviewTool
         {
             if (prefs == null)
                 prefs = _trapezePlugin.GetPreferences();
-            var nativeResolution = Settings.PdfResolution;
-            var resolutionUnits = Settings.PdfResolutionUnits;
-            prefs.SetResolution(nativeResolution, resolutionUnits);
+            prefs.SetResolution(Settings.PdfResolution, Settings.PdfResolutionUnits);
         }
 
         private void SetTrapezePdfOutputQualityPreferences()
@@ -866,7 +863,7 @@ namespace ScanReviewTool
                 return;
             }
 
-            var step2Count = 0;
+            var pagesRemoved = 0;
             // Cleared before any removal so that the removed redacted pages are not kept by the
             // plugin.
             _trapezePlugin.KeepRedactedPages = false;
@@ -894,7 +891,7 @@ namespace ScanReviewTool
 
                 // Progress counts the pages removed so far, 1 to Count, not the page numbers,
                 // which run downwards.
-                StepProgress(step, step2Count + 1, pageNums.Count, "Removing redacted page");
+                StepProgress(step, pagesRemoved + 1, pageNums.Count, "Removing redacted page");
                 _trapezePlugin.RemovePages(pageNum, pageNum);
 
                 Log.TimingStop(message);
@@ -905,7 +902,7 @@ namespace ScanReviewTool
                 }
 
                 lastPageDone = pageNum;
-                step2Count++;
+                pagesRemoved++;
             }
 
             StepCompleted(step);

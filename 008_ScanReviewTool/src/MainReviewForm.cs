@@ -21,7 +21,7 @@ using RapidRedact.SearchTargets;
 using RapidRedactShared;
 using RapidRedactShared.Display;
 using RapidRedactSharedUI;
-using Normal = System.Drawing;
+using Drawing = System.Drawing;
 
 namespace ScanReviewTool
 {
@@ -2018,11 +2018,11 @@ namespace ScanReviewTool
                 return null;
             }
 
-            string extension = $"{baseFileName}.xml";
+            string fileName = $"{baseFileName}.xml";
             if (Settings.SaveReportingData)
             {
                 // User wants it saved
-                return FileHelper.CreateUniqueFilePath(Settings.ReportDataFolderPath, extension);
+                return FileHelper.CreateUniqueFilePath(Settings.ReportDataFolderPath, fileName);
             }
 
             bool needsToMakeReport = this.Includes(outputItems, typeof(ReportOutputItem));
@@ -2032,7 +2032,7 @@ namespace ScanReviewTool
             }
 
             // A report is required. Need a temp location for the report data until we have the data for the audit.
-            var tempFile = this._tempFileHelper.CreateFile(extension);
+            var tempFile = this._tempFileHelper.CreateFile(fileName);
             tempFiles.Add(tempFile);
             return tempFile;
         }
@@ -2172,13 +2172,13 @@ namespace ScanReviewTool
 
         private void plugin_ShowToolbarMenu(object sender, EventArgs e)
         {
-            var controlPos = new Normal.Point(0, 0);
+            var controlPos = new Drawing.Point(0, 0);
             this.pluginToolbarContextMenuStrip.Show(this._trapezePlugin, controlPos);
         }
 
         private void plugin_ShowContextMenu(object sender, ContextMenuEventArgs e)
         {
-            var pos = new Normal.Point(e.MouseX, e.MouseY);
+            var pos = new Drawing.Point(e.MouseX, e.MouseY);
             this.pluginThumbnailsContextMenuStrip.Show(pos);
         }
 
@@ -2635,7 +2635,7 @@ namespace ScanReviewTool
 
                 // Menu position is measured from the menu button, not from the form.
                 var hzPosition = 46; // Directly under the logo to the right of the "hamburger" menu button.
-                var menuButtonPos = new Normal.Point(hzPosition, 0);
+                var menuButtonPos = new Drawing.Point(hzPosition, 0);
 
                 var currentView = this._mainPresenter.CurrentView;
                 if (currentView == this._mainPresenter.ReviewView)

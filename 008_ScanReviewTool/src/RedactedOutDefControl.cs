@@ -152,7 +152,7 @@ namespace ScanReviewTool
             };
 
             int verticalMargin = _firstControlY;
-            int rowHeight = 15;
+            int rowGap = 15;
             int controlHeight = 0;
             int controlY = verticalMargin;
             int controlMargin = _horizontalMargin;
@@ -170,7 +170,7 @@ namespace ScanReviewTool
             _bodyPanel.Controls.Add(_descriptionTextBox);
 
             controlHeight = _descriptionTextBox.Height;
-            controlY += controlHeight + rowHeight;
+            controlY += controlHeight + rowGap;
             controlX = controlMargin;
 
             // Each combo takes half the body less margins. With a body width of 400 and margin 15:
@@ -205,7 +205,7 @@ namespace ScanReviewTool
             _bodyPanel.Controls.Add(_qualityCombo);
 
             controlHeight = _qualityCombo.Height;
-            controlY += controlHeight + rowHeight;
+            controlY += controlHeight + rowGap;
             controlX = controlMargin;
 
             // controlY already includes the trailing row gap, so it serves directly as the body
@@ -290,8 +290,8 @@ namespace ScanReviewTool
 
             int p3p4Width = this.Width / 2;
 
-            int p2x = 0;
-            int p2y = 0;
+            int p3x = 0;
+            int p4x = 0;
 
             _panel2.Visible = false;
             _panel3.Visible = false;
@@ -304,11 +304,11 @@ namespace ScanReviewTool
                 lmargin = 0;
                 rmargin = lmargin;
 
-                p2x = p1p2Width;
+                p3x = p1p2Width;
                 
                 // p1p2Width is used as an x coordinate, placing panel 4 directly below panel 3 in
                 // the right-hand column.
-                p2y = p1p2Width;
+                p4x = p1p2Width;
 
                 _panel2.Visible = true;
                 _panel3.Visible = true;
@@ -326,22 +326,21 @@ namespace ScanReviewTool
             _panel2.Location = new Point(rmargin, _panel1.Height);
 
             _panel3.Width = p3p4Width;
-            _panel3.Location = new Point(p2x, 0);
+            _panel3.Location = new Point(p3x, 0);
 
             _panel4.Width = p3p4Width;
-            _panel4.Location = new Point(p2y, _panel3.Height);
+            _panel4.Location = new Point(p4x, _panel3.Height);
 
             // Resize comboboxes to match panel half size
-            var halfD = _panel1.Width / 2;
+            var halfWidth = _panel1.Width / 2;
             // The colour combo's x offset (the body margin) is reused as the margin. For a panel
             // width of 400 and X of 15: half 200, width 200 - 15 - 7 = 178, and the quality combo
             // sits at x 207.
-            var lmargin2 = halfD - _colourTypeCombo.Location.X - _colourTypeCombo.Location.X / 2;
-            var rmargin2 = lmargin2;
+            var comboWidth = halfWidth - _colourTypeCombo.Location.X - _colourTypeCombo.Location.X / 2;
 
-            _colourTypeCombo.Width = lmargin2;
-            _qualityCombo.Width = rmargin2;
-            _qualityCombo.Location = new Point(halfD + _colourTypeCombo.Location.X / 2, _qualityCombo.Location.Y);
+            _colourTypeCombo.Width = comboWidth;
+            _qualityCombo.Width = comboWidth;
+            _qualityCombo.Location = new Point(halfWidth + _colourTypeCombo.Location.X / 2, _qualityCombo.Location.Y);
         }
 
         #region Layout events
