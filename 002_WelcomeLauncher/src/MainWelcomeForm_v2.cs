@@ -847,10 +847,10 @@ namespace WelcomeLauncher
 
             if (form.ThemeChanged)
             {
-                string msg1 = $"The new Theme setting will be applied to {ProductName} windows when next started.";
-                string msg2 = "Do you want to restart the Welcome Screen now?";
+                string message = $"The new Theme setting will be applied to {ProductName} windows when next started.";
+                string question = "Do you want to restart the Welcome Screen now?";
 
-                if (notifier.AskYesNo("Theme Change", msg2, msg1,
+                if (notifier.AskYesNo("Theme Change", question, message,
                     MessageBoxDefaultButton.Button1) == DialogResult.Yes)
                 {
                     // Theme changes take effect only when the app starts again, and the restart is
@@ -884,8 +884,7 @@ namespace WelcomeLauncher
             // only supporting one file or folder - as original functionality
             if (paths.Count() > 1)
             {
-                const string pl = "Currently only opening one file/folder is supported.";
-                notifier.ShowInfo("Not Supported", pl);
+                notifier.ShowInfo("Not Supported", "Currently only opening one file/folder is supported.");
                 return;
             }
 

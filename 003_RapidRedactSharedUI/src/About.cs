@@ -49,26 +49,26 @@ namespace RapidRedactSharedUI
         /// </summary>
         private void InitializeText(Color textColour)
         {
-            var lbl = new Font(Theme.Current.FontName, 11f, FontStyle.Regular);
-            labelVersion.Font = lbl;
+            var itemFont = new Font(Theme.Current.FontName, 11f, FontStyle.Regular);
+            labelVersion.Font = itemFont;
             labelVersion.ForeColor = textColour;
-            labelLicensedUser.Font = lbl;
+            labelLicensedUser.Font = itemFont;
             labelLicensedUser.ForeColor = textColour;
-            labelUser.Font = lbl;
+            labelUser.Font = itemFont;
             // The user name uses the brand colour instead of the passed colour so it stands out
             // from its "User:" caption.
             labelUser.ForeColor = Theme.Current.BrandColor1;
-            labelCopyright.Font = lbl;
+            labelCopyright.Font = itemFont;
             labelCopyright.ForeColor = textColour;
             
-            lbl = new Font(Theme.Current.FontName, 10f, FontStyle.Regular);
-            labelContactDetails.Font = lbl;
+            var contactFont = new Font(Theme.Current.FontName, 10f, FontStyle.Regular);
+            labelContactDetails.Font = contactFont;
             labelContactDetails.ForeColor = textColour;
-            labelWeb.Font = lbl;
+            labelWeb.Font = contactFont;
             labelWeb.ForeColor = textColour;
-            labelEmail.Font = lbl;
+            labelEmail.Font = contactFont;
             labelEmail.ForeColor = textColour;
-            labelSupport.Font = lbl;
+            labelSupport.Font = contactFont;
             labelSupport.ForeColor = textColour;
             labelPdfTronAck.ForeColor = textColour;
         }

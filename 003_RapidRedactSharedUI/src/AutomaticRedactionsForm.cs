@@ -186,12 +186,11 @@ namespace RapidRedactSharedUI
 
 		private void EditSearchTarget()
 		{
-			ListView.SelectedListViewItemCollection indices = searchTargetListView.SelectedItems;
-			int selected = indices.Count;
-			if (selected == 1)
+			int selectedCount = searchTargetListView.SelectedItems.Count;
+			if (selectedCount == 1)
 				EditSearchTarget(searchTargetListView.SelectedItems[0], searchTargetListView.SelectedIndices[0]);
 			else
-				Log.Warning(string.Format("Attempted to edit search terms with {0} selected.", selected));
+				Log.Warning(string.Format("Attempted to edit search terms with {0} selected.", selectedCount));
 		}
 
 		private void EditSearchTarget(ListViewItem item, int index)

@@ -1561,9 +1561,9 @@ namespace RapidRedactSharedUI
 		private void ClearSearchedPageCaches()
 		{
 			// We are clearing the cache so clean up the stored annotations
-			foreach (var pageNum in _pendingAutoRedactions.Values)
+			foreach (var pageRedactions in _pendingAutoRedactions.Values)
             {
-				foreach (var item in pageNum)
+				foreach (var item in pageRedactions)
                 {
 					item.Dispose();
 				}
@@ -2560,8 +2560,8 @@ namespace RapidRedactSharedUI
         {
 			var pageIsRedacted = _trapezePlugin.PageIsRedacted();
 			// Page numbers are 1-based, so a value below 1 means there is no page.
-			var isOnAPoint = _trapezePlugin.CurrentPageNum >= 1;
-			_trapezePlugin.Enable(RedactPageCommand, (!pageIsRedacted) & isOnAPoint);
+			var isOnAPage = _trapezePlugin.CurrentPageNum >= 1;
+			_trapezePlugin.Enable(RedactPageCommand, (!pageIsRedacted) & isOnAPage);
 		}
 
 		/// <summary>
@@ -3032,7 +3032,7 @@ namespace RapidRedactSharedUI
 			// the names of all the annotations and we can only get the custom text of annotations on the current page
 
 			// The special annotations are on page 1.
-			int tempActiveLayer = CurrentPageNum;
+			int pageNumToShow = CurrentPageNum;
 			// The special annotations can only be read from the current page, so the view moves to
 			// page 1 first.
 			CurrentPageNum = 1;
@@ -3046,14 +3046,14 @@ namespace RapidRedactSharedUI
 				autoRedactedPages = ReadSearchedPageNums(version);
 				// The page stored in the file replaces the original page. ReadCurrentPageNum
 				// returns 1 when the text is missing or cannot be parsed.
-				tempActiveLayer = ReadCurrentPageNum();
+				pageNumToShow = ReadCurrentPageNum();
 			}
 			finally
 			{
 				// Switch to the page recorded in the working file (or back to the original page).
-				if (tempActiveLayer != 0)
+				if (pageNumToShow != 0)
 				{
-					CurrentPageNum = tempActiveLayer;
+					CurrentPageNum = pageNumToShow;
 				}
 			}
 			// A version below 3 means the search targets come back empty and every page is treated

@@ -187,18 +187,18 @@ namespace RapidRedactSharedUI
 
 		private void UpdateExCodeControlsState()
 		{
-			bool handleSelected = exemptionCodesListView.SelectedIndices.Count == 1;
-			// handleSelected guards index 0, so no index is read when nothing is selected.
-			bool firstCodeSelected = handleSelected && exemptionCodesListView.SelectedIndices[0] == 0;
-			bool lastCodeSelected = handleSelected && exemptionCodesListView.SelectedIndices[0] == exemptionCodesListView.Items.Count - 1;
+			bool oneCodeSelected = exemptionCodesListView.SelectedIndices.Count == 1;
+			// oneCodeSelected guards index 0, so no index is read when nothing is selected.
+			bool firstCodeSelected = oneCodeSelected && exemptionCodesListView.SelectedIndices[0] == 0;
+			bool lastCodeSelected = oneCodeSelected && exemptionCodesListView.SelectedIndices[0] == exemptionCodesListView.Items.Count - 1;
 
 			exemptionCodesGroupBox.Enabled = Feature.ExemptionCodes.Licensed;
 			EnableControl(addExCodeButton, Feature.ExemptionCodes.Licensed);
 			// Non-short-circuit & is used, but because every operand is a plain bool the result is
 			// the same as &&.
-			EnableControl(upExCodeButton, Feature.ExemptionCodes.Licensed & handleSelected && !firstCodeSelected);
-			EnableControl(downExCodeButton, Feature.ExemptionCodes.Licensed & handleSelected && !lastCodeSelected);
-			EnableControl(removeExCodeButton, Feature.ExemptionCodes.Licensed & handleSelected);
+			EnableControl(upExCodeButton, Feature.ExemptionCodes.Licensed & oneCodeSelected && !firstCodeSelected);
+			EnableControl(downExCodeButton, Feature.ExemptionCodes.Licensed & oneCodeSelected && !lastCodeSelected);
+			EnableControl(removeExCodeButton, Feature.ExemptionCodes.Licensed & oneCodeSelected);
 			exemptionCodesGroupBox.Text = Feature.ExemptionCodes.Licensed ? "Exemption Codes" : "Exemption codes not licensed";
 
 			bool codesExist = exemptionCodesListView.Items.Count > 0;

@@ -313,7 +313,7 @@ namespace RapidRedactSharedUI
         private void searchableTextRadioButton_CheckedChanged(object sender, EventArgs e)
         {
             // Checking any OCR option clears the group's error marker left by a failed validation.
-            _errorProvider.SetError(searchableTextGroupBox, (string)null);
+            _errorProvider.SetError(searchableTextGroupBox, null);
         }
 
         private void watermarkCheckBox_CheckedChanged(object sender, EventArgs e)
@@ -331,19 +331,18 @@ namespace RapidRedactSharedUI
             {
                 return;
             }
-            bool flag = watermarkTextBox.Text.Trim().Length > 0;
-            watermarkCheckBox.Checked = flag;
+            watermarkCheckBox.Checked = watermarkTextBox.Text.Trim().Length > 0;
         }
 
         private void checkRgbTiffJfifButton_Click(object sender, EventArgs e)
         {
             var explanation1 = String.Format("JFIF images should always use a YCbCr color space but some software incorrectly creates JFIFs using RGB, whereby pages will display the wrong colors.");
             var explanation2 = String.Format("You can choose how {0} handles these pages using a {1}.", RapidRedact.RapidRedact.ProductName, "\"Check Image\" panel");
-            var markThisOneLabel = String.Format("Open the {0} for the next problem page?", "\"Check Image\" panel");
-            var noThankThem = "Check RGB TIFF JFIF Images";
+            var question = String.Format("Open the {0} for the next problem page?", "\"Check Image\" panel");
+            var title = "Check RGB TIFF JFIF Images";
             var message = $"{explanation1}{Environment.NewLine}{Environment.NewLine}{explanation2}";
             // The default button is No, so pressing Enter keeps the remembered colour choices.
-            var result = Notifier.AskYesNo(this, noThankThem, markThisOneLabel, message, MessageBoxDefaultButton.Button2);
+            var result = Notifier.AskYesNo(this, title, question, message, MessageBoxDefaultButton.Button2);
             if (result == DialogResult.Yes)
             {
                 // Runs only after a Yes, clearing every remembered RGB TIFF JFIF choice.

@@ -170,10 +170,9 @@ namespace ScanReviewTool
                 // every control is shown again and the header comes back.
                 if ( _currentDefInPreview != null && _currentDefInPreview == triggerControl )
                 {
-                    foreach ( var control in flowLayoutPanel1.Controls )
+                    foreach ( Control control in flowLayoutPanel1.Controls )
                     {
-                        Control theControl = (Control) control;
-                        theControl.Visible = true;
+                        control.Visible = true;
                     }
                     _currentDefInPreview = null;
                     ShowHeader ();
