@@ -227,11 +227,11 @@ namespace RapidRedact
 
         public static string GetDefinitionId(string definitionName, string defaultDefinitionId = _documentDefinitionId)
         {
-            var defById = RedactDefinitionsByName;
+            var defByName = RedactDefinitionsByName;
             // An unknown name, or definitions that were never loaded and so map to no name, falls
             // back to the supplied default ID. A null map throws here, because this call does not
             // load it.
-            return !defById.ContainsKey(definitionName) ? defaultDefinitionId : defById[definitionName].Id;
+            return !defByName.ContainsKey(definitionName) ? defaultDefinitionId : defByName[definitionName].Id;
         }
 
         public enum RedactDocumentType { Redacted, Audit, Working, Report, Project }

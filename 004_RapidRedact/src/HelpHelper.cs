@@ -61,8 +61,8 @@ namespace RapidRedact
                 progId = progIdValue.ToString();
             }
 
-            var exePath = progId + @"\shell\open\command";
-            using (RegistryKey pathKey = Registry.ClassesRoot.OpenSubKey(exePath))
+            var commandKeyPath = progId + @"\shell\open\command";
+            using (RegistryKey pathKey = Registry.ClassesRoot.OpenSubKey(commandKeyPath))
             {
                 if (pathKey == null)
                 {
@@ -73,7 +73,7 @@ namespace RapidRedact
                 {
                     // The command is lowercased and its quotes removed, so a path such as
                     // "C:\App\browser.exe" -1 -- "%1" keeps its arguments after ".exe".
-                    exePath = pathKey.GetValue(null).ToString().ToLower().Replace("\"", "");
+                    var exePath = pathKey.GetValue(null).ToString().ToLower().Replace("\"", "");
                     if (!exePath.EndsWith(".exe"))
                     {
                         // Cuts the string just after the last ".exe" to drop the arguments. If

@@ -48,9 +48,7 @@ namespace RapidRedact
 
 		public static bool IsWelcomeLauncherRunning()
 		{
-			var process = ProcessLauncher.GetExistingInstance(welcomeLauncherProcessName);
-			var alreadyRunning = process != null;
-			return alreadyRunning;
+			return ProcessLauncher.GetExistingInstance(welcomeLauncherProcessName) != null;
 		}
 
 		public static void BroadcastJobComplete(int jobID, JobResult result, Notifier notifier)

@@ -31,11 +31,11 @@ namespace RapidRedact.Reporting {
 		/// </summary>
 		public ICollection<string> SearchTargets {
 			get {
-				List<string> source = new List<string>(targets.Count);
+				List<string> targetNames = new List<string>(targets.Count);
 				foreach (BaseAutoTargetElement target in targets) {
-					source.Add(target.Name);
+					targetNames.Add(target.Name);
 				}
-				return source;
+				return targetNames;
 			}
 		}
 
