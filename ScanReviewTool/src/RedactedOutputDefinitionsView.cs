@@ -230,14 +230,10 @@ namespace ScanReviewTool
                 }
                 flowLayoutPanel1.Controls.Remove ( sender as Control );
                 // _definitionsToDelete takes control of the RedactedOutDefControl. We don't want it lying around
+                // Deleting the definition in preview leaves preview mode, as a second preview click does.
                 if ( _currentDefInPreview != null && _currentDefInPreview == sender as Control )
                 {
-                    foreach ( Control control in flowLayoutPanel1.Controls )
-                    {
-                        control.Visible = true;
-                    }
-                    _currentDefInPreview = null;
-                    ShowHeader ();
+                    DefinitionControl_PreviewMode_Click ( sender, e );
                 }
             }
             catch ( Exception ex ) 
