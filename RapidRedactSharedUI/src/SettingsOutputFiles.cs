@@ -179,12 +179,12 @@ namespace RapidRedactSharedUI
 			{
 				SetCompressions(BestLossless);
 			}
-			// With the custom button checked, the compressions chosen in the dialog are written,
-			// if any were chosen.
 			if (bestLossyRadioButton.Checked)
 			{
 				SetCompressions(BestLossy);
 			}
+			// With the custom button checked, the compressions chosen in the dialog are written,
+			// if any were chosen.
 			if (customCompressionRadioButton.Checked && _customCompressions != null)
 			{
 				SetCompressions(_customCompressions);
