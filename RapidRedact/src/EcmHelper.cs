@@ -803,10 +803,10 @@ namespace RapidRedact
             // linking.
             if (!string.IsNullOrEmpty(project.SaveLocation))
             {
-                // The returned locked copy is discarded. The caller's project, which has no lock
-                // of its own, is flagged and saved into that version by ReleaseLockWithSave,
-                // because the lock state is set on the project passed in.
-                await LockProject(project.SaveLocation);
+                // The caller's project is saved into the version the caller already holds open, or
+                // else into the one LockProject opens; the locked copy it returns is discarded.
+                project.PersistedDataVersion = versionId ?? (await LockProject(project.SaveLocation)).PersistedDataVersion;
+                project.HaveLock = true;
                 ReleaseLockWithSave(project);
                 return null;
             }

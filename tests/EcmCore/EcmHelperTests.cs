@@ -64,6 +64,8 @@ namespace Tests.EcmCore
             await EcmHelper.LoadRedactDefinitions();
             var projectDocumentId = await EcmHelper.SaveProjectToEcmDocument(project);
             Assert.True(await EcmHelper.IsEcmDocumentRedactProject(projectDocumentId));
+            // Saved again, as a refreshed project is: a new version of its document.
+            Assert.Null(await EcmHelper.SaveProjectToEcmDocument(project));
 
             // As the Review Tool marks a finalised item.
             var locked = await EcmHelper.LockProject(projectDocumentId);
@@ -74,7 +76,7 @@ namespace Tests.EcmCore
 
             var loaded = await EcmHelper.CreateProjectFromEcmDocumentId(projectDocumentId);
             Assert.Equal(new[] { project.Id, projectDocumentId, projectDocumentId }, new[] { loaded.Id, loaded.SaveLocation, loaded.EcmIntegrationConfig.ProjectDocumentId });
-            Assert.Equal(2, loaded.EcmDocument.CurrentVersionNumber);
+            Assert.Equal(3, loaded.EcmDocument.CurrentVersionNumber);
             Assert.Equal(ProjectItemStatus.Redacted, loaded.Items[letter].Status);
             Assert.Equal(4, loaded.Items[letter].TotalRedactions);
             Assert.False(locked.HaveLock);
@@ -108,9 +110,10 @@ namespace Tests.EcmCore
                 { 'Id': 'dotdA16', 'Type': 'definition', 'InternalName': 'ois:type:opengovfile' },
                 { 'Id': 'fdA30', 'Type': 'field', 'InternalName': 'redact:field:variables' },
                 { 'Id': 'fdA31', 'Type': 'field', 'InternalName': 'redact:field:inputcontainer' },
+                { 'Id': 'fdA32', 'Type': 'field', 'InternalName': 'redact:field:project' },
                 { 'Id': 'fA34', 'Type': 'folder', 'Name': 'Inputs', 'Parent': { 'Id': 'fA1', 'Type': 'folder' } },
                 { 'Id': 'eoA33', 'Type': 'electronicobject', 'Parent': { 'Id': 'fA1', 'Type': 'folder' },
-                  '_Catalogue': [ { 'FieldValues': [ { 'Field': { 'Id': 'fdA31' }, 'Values': [ { 'Value': 'fA34' } ] } ] } ] },
+                  '_Catalogue': [ { 'FieldValues': [ { 'Field': { 'Id': 'fdA31' }, 'Values': [ { 'Value': 'fA34' } ] }, { 'Field': { 'Id': 'fdA32' }, 'Values': [] } ] } ] },
                 { 'Id': 'qA35', 'Type': 'file', 'Name': 'Case 9', 'Parent': { 'Id': 'fA1', 'Type': 'folder' }, 'Definition': { 'Id': 'dotdA16' },
                   '_Catalogue': [ { 'FieldValues': [ { 'Field': { 'Id': 'fdA30' }, 'Values': [ { 'Value': 'eoA33' } ] } ] } ] } ]"))
                 repository["Items"][(string)item["Id"]] = item;
@@ -127,6 +130,12 @@ namespace Tests.EcmCore
 
                 Assert.True(project.IsHighVolume);
                 Assert.Equal(new[] { input }, project.UnprocessedItemIds.Concat(project.InProgressItems.Keys));
+
+                // New inputs are saved into the version opened for the update, and that version is released.
+                var added = server.Import(LocalFile("memo.pdf", "memo"), "qA35");
+                await EcmHelper.CreateProjectFromEcmFile("qA35");
+                var reopened = await EcmHelper.CreateProjectFromEcmFile("qA35");
+                Assert.Equal(new[] { input, added }, reopened.UnprocessedItemIds.Concat(reopened.InProgressItems.Keys).OrderBy(id => id == added));
             }
         }
     }
