@@ -83,10 +83,12 @@ namespace ScanReviewTool
             if (_original == null)
                 _original = await _ecm.GetDocument(_documentId);
 
-            // Reached on every call whose definition has no existing linked output. Calling this
-            // twice for the same definition before SetLinkedDocuments runs again creates two
-            // documents.
-            return await EcmHelper.SaveDocument(_original, filePath, config, definitionId, draft);
+            // Reached on every call whose definition has no existing linked output. The linked
+            // outputs are read again on the next call, so a second send of this definition
+            // becomes a new version of the document made here.
+            var documentId = await EcmHelper.SaveDocument(_original, filePath, config, definitionId, draft);
+            _linkedDocuments = null;
+            return documentId;
         }
 
         /// <summary> Public method to be called by other classes </summary>
@@ -206,11 +208,11 @@ namespace ScanReviewTool
 
                             case ProjectItemStatus.Redacted:
                             case ProjectItemStatus.Skipped:
+                                // _original is not set when every output went out as a new
+                                // version of one already linked, so it is fetched here.
+                                if (_original == null)
+                                    _original = await _ecm.GetDocument(_documentId);
                                 project.InProgressItems.Remove(_documentId);
-                                // _original is only set by SendOutputItem or
-                                // UpdateProjectSkipDocument. If neither has run, this throws, and
-                                // the finally block still saves the project with the item already
-                                // removed.
                                 var processedItem = new ProcessedProjectItem()
                                 {
                                     Status = newStatus,

@@ -85,12 +85,14 @@ namespace Tests.EcmReview
                 var output = new OutputProcessor(items, null, LocalFile("R - letter.pdf", text), null, null,
                     new RedactionsData { PagesWithRedactions = 1, TotalRedactions = 2 }, null, null, null, job);
                 Assert.True(await output.SendOutputItemOk(1));
+                // As a second redacted copy would be sent: a new version of the first.
+                Assert.True(await output.SendOutputItemOk(1));
                 await output.FinalizeOutput(3);
             }
 
             var redacted = await EcmHelper.EcmInstance.GetDocument((await EcmHelper.EcmInstance.GetDocumentLinks(original)).Single().Target.Id);
             Assert.Equal(new[] { "letter", "pdf", EcmHelper.GetDefinitionId(EcmHelper.RedactedDefinitionName) }, new[] { redacted.Name, redacted.Extension, redacted.Definition.Id });
-            Assert.Equal(2, redacted.CurrentVersionNumber);
+            Assert.Equal(4, redacted.CurrentVersionNumber);
             Assert.Equal("%PDF r2", File.ReadAllText(await EcmHelper.MakeDocumentFile(redacted.Id)));
             var item = (await EcmHelper.CreateProjectFromEcmDocumentId(projectDocumentId)).Items[original];
             Assert.Equal(new object[] { ProjectItemStatus.Complete, 3, 2 }, new object[] { item.Status, item.TotalPages, item.TotalRedactions });
@@ -131,6 +133,21 @@ namespace Tests.EcmReview
             Assert.Equal(new[] { second }, saved.InProgressItems.Keys);
             var inProgress = new ProjectView(saved).Controls.OfType<OdlListView>().Single().Items.Cast<ListViewItem>();
             Assert.Equal(second, inProgress.Single().Text);
+
+            // Finalised again after an earlier run sent its redacted output, so only a new version goes out.
+            SynchronizationContext.SetSynchronizationContext(null);
+            var items = new List<IOutputItem> { new RedactedFile(new DestinationType(DestinationMedia.Ecm, DocumentFormats.Pdf)) };
+            foreach (var finalise in new[] { false, true })
+            {
+                var reviewJob = NewJob(second, LocalFile("b.pdf", "b"));
+                await reviewJob.PrepareForFinalization();
+                var output = new OutputProcessor(items, null, LocalFile("R - b.pdf", "%PDF"), null, null, new RedactionsData(), null, null, null, reviewJob);
+                Assert.True(await output.SendOutputItemOk(1));
+                if (finalise)
+                    await output.FinalizeOutput(1);
+            }
+            var processed = (await EcmHelper.CreateProjectFromEcmFile(file)).ProcessedItems[second];
+            Assert.Equal(new object[] { ProjectItemStatus.Redacted, "b" }, new object[] { processed.Status, processed.Name });
         }
 
         [Fact]
