@@ -53,6 +53,7 @@ namespace RapidRedact.Reporting
             pageCount = totalPages;
 
             autoRedactList = new AutoRedactListElement(searchTargets, template);
+            ReportingRedaction.StartDocument();
             redactionList = new RedactionListElement();
         }
 

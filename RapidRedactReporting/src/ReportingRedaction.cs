@@ -24,10 +24,11 @@ namespace RapidRedact.Reporting
 
         /// <summary>
         /// Shared across all calls so that annotations and elements with the same redaction GUID
-        /// merge into one reporting redaction. Entries are never removed here, so the cache lives
-        /// as long as the process.
+        /// merge into one reporting redaction. Emptied as each document is started.
         /// </summary>
         static readonly Dictionary<Guid, ReportingRedaction> RedactionsByGuid = new Dictionary<Guid, ReportingRedaction>();
+
+        internal static void StartDocument() => RedactionsByGuid.Clear();
 
         public string Description => _redactionElement.Description;
 

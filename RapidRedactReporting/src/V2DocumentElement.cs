@@ -104,6 +104,7 @@ namespace RapidRedact.Reporting {
 		public void Start(XmlHelper helper) {
 			// A missing version attribute is taken as 1.
 			version = helper.GetIntAttribute(versionAttrName, 1);
+			ReportingRedaction.StartDocument();
 		}
 
 		/// <summary>

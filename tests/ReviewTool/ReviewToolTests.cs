@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using OCL_Trapeze;
 using RapidRedact;
@@ -66,9 +67,14 @@ namespace Tests.ReviewTool
             Assert.Equal(DialogResult.OK, autoRedact.ShowDialog(_view));
             Assert.Equal(2, autoRedact.RedactionsData.TotalRedactions);
             var reportData = Path.Combine(_dir, "letter.xml");
-            var reporting = new ReportingDocument(plugin, redactionPlugin.GetSearchTargets(), redactionPlugin.Template);
-            reporting.AddPage(1, plugin);
-            reporting.Write(reportData);
+            // Reported twice in one process, as by a second finalising; each rectangle stays one location.
+            for (var pass = 0; pass < 2; pass++)
+            {
+                var reporting = new ReportingDocument(plugin, redactionPlugin.GetSearchTargets(), redactionPlugin.Template);
+                reporting.AddPage(1, plugin);
+                reporting.Write(reportData);
+            }
+            Assert.Equal(2, Regex.Matches(File.ReadAllText(reportData), "<Location ").Count);
             var outDir = Directory.CreateDirectory(Path.Combine(_dir, "out")).FullName;
             Settings.DefaultFoldersRedactedOutputFolderPath = Settings.DefaultFoldersAuditCopyFolderPath = Settings.DefaultFoldersWorkingCopyFolderPath = outDir;
             var redactedItem = new RedactedFile(new DestinationType(DestinationMedia.DefaultFolder, DocumentFormats.Tiff));
